@@ -1,0 +1,7 @@
+namespace AlreRia.Core.Services
+{
+    public interface IPaymentService
+    {
+        void OpenStripeSite();
+    }
+}

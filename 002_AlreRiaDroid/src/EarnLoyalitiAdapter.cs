@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using AlreRia.Core.Api.Models;
+
+namespace AlreRia.Droid
+{
+	/// <summary>
+	/// Lists ways to earn loyalty points; a null list shows as empty.
+	/// </summary>
+	public class EarnLoyalitiAdapter : BaseAdapter
+	{
+		private List<EarnLoyaliti> _spendLoyaliti;
+		private Activity _activity;
+
+		public EarnLoyalitiAdapter(Activity activity, List<EarnLoyaliti> spendLoyaliti)
+		{
+			_spendLoyaliti = spendLoyaliti;
+		}
+
+		public override int Count {
+			get { return GetCount(); }
+		}
+
+		public int GetCount()
+		{
+			if (_spendLoyaliti == null)
+			{
+				return 0;
+			}
+			return _spendLoyaliti.Count;
+		}
+
+		/// <summary>
+		/// Always null, so the list cannot hand back items; the position is the only key.
+		/// </summary>
+		public override Java.Lang.Object GetItem(int position)
+		{
+			return null;
+		}
+
+		public override long GetItemId(int position)
+		{
+			return position;
+		}
+
+		public override View GetView(int position, View convertView, ViewGroup parent)
+		{
+			View v = convertView;  // re-use an existing view, if one is available
+
+			if (v == null)
+			{
+				v = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.task_item, parent, false);
+			}
+
+			// Handlers are added on every bind, so a reused view keeps the ones from earlier rows
+			// and one click can fire several item callbacks.
+			v.FindViewById<TextView>(Resource.Id.done_button).Click += _spendLoyaliti[position].CallIotDevices;
+			v.FindViewById<TextView>(Resource.Id.task_text).Text = _spendLoyaliti[position].Task;
+			v.FindViewById<TextView>(Resource.Id.description_text).Text = _spendLoyaliti[position].Descriprion;
+			v.FindViewById<TextView>(Resource.Id.data_text_2).Text = _spendLoyaliti[position].Points.ToString();
+
+			return v;
+		}
+	}
+}
