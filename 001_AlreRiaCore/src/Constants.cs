@@ -103,5 +103,27 @@ namespace AlreRia.Core
 
         public static bool ActivationAkita = false;
         public static string ID = null;
+
+        public const string TOKEN = ViewModels.BaseViewModel.TOKEN;
+        public const string IS_FIRST_START = ViewModels.BaseViewModel.IS_FIRST_START;
+
+        public static class Logs
+        {
+            public const string RESPONSE = ViewModels.BaseViewModel.RESPONSE;
+            public const string APP_VERSION = ViewModels.BaseViewModel.APP_VERSION;
+            public const string USER_NAME = ViewModels.BaseViewModel.USER_NAME;
+        }
+
+        public static class Strings
+        {
+            public const string OOPPS = ViewModels.BaseViewModel.OOPPS;
+            public const string SUCCESSFULLY = ViewModels.BaseViewModel.SUCCESSFULLY;
+        }
+
+        public static class Loggly
+        {
+            public const string AppVersionKey = ViewModels.BaseViewModel.APP_VERSION;
+            public const string ResponseKey = ViewModels.BaseViewModel.RESPONSE;
+        }
     }
 }

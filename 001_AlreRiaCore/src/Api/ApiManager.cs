@@ -212,7 +212,7 @@ namespace AlreRia.Core.Api
 						if (httpResponse.StatusCode == System.Net.HttpStatusCode.Unauthorized && !string.IsNullOrEmpty(token))
 						{
 							var run = _appRunningStateService.GetRunningState();
-							if (run == AppRunningState.RunningState.Foreground)
+							if (run == Models.AppRunningState.RunningState.Foreground)
 							{
 								// The probe reuses the same client, so it carries the same bearer
 								// token as the rejected request.

@@ -1,6 +1,5 @@
 using AlreRia.Core.Api.Models;
 using AlreRia.Core.Api.Models.Alerts;
-using AlreRia.Core.Helpers;
 using AlreRia.Core.ViewModels;
 using MvvmCross.Core.ViewModels;
 using System.Windows.Input;

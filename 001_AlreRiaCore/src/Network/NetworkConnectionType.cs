@@ -18,6 +18,12 @@ namespace AlreRia.Core.Network
         /// <summary>
         /// Connection is not metered (no data plan limits)
         /// </summary>
-        NonMetered
+        NonMetered,
+
+        NoNework = None,
+
+        Wifi = NonMetered,
+
+        Cellular = Metered
     }
 }

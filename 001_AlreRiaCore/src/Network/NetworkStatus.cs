@@ -9,7 +9,7 @@ namespace AlreRia.Core.Network
     	public readonly NetworkConnectionType ConnectionType;
     	public readonly bool IsFastNetwork;
 
-    	public NetworkStatus(NetworkConnectionType connectionType, bool isFastNetwork)
+    	public NetworkStatus(NetworkConnectionType connectionType, bool isFastNetwork = false)
         {
     		ConnectionType = connectionType;
     		IsFastNetwork = isFastNetwork;

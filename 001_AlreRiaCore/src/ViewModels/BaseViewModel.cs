@@ -128,12 +128,12 @@ namespace AlreRia.Core.ViewModels
         /// Reads connectivity at the moment of the call. The message is shown without waiting, so
         /// the method returns false at once.
         /// </summary>
-        protected bool IsConnected(bool showMessage)
+        protected bool IsConnected(bool showError = true)
         {
             var conn = CrossConnectivity.Current.IsConnected;
             if (!conn)
             {
-                if (showMessage)
+                if (showError)
                 {
                     ShowNoInternetMessage();
                 }
@@ -161,7 +161,7 @@ namespace AlreRia.Core.ViewModels
 
         private async void ShowNoInternetMessage()
         {
-            var res = await _messageService.ShowMessageAsync(ERROR, NO_INTERNET_CONNECTION, false, false, 
+            await _messageService.ShowMessageAsync(ERROR, NO_INTERNET_CONNECTION, false, false, 
                 new MessageButtonData(OK, () => { }));
         }
 

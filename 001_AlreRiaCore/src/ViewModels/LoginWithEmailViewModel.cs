@@ -5,7 +5,6 @@ using AlreRia.Core.Services;
 using AlreRia.Core.Api;
 using AlreRia.Core.Api.Models;
 using AlreRia.Core.Api.Common;
-using AlreRia.Core.Entity;
 using Plugin.Connectivity.Abstractions;
 using System.Windows.Input;
 

@@ -9,7 +9,6 @@ using AlreRia.Core.Api.Models;
 using AlreRia.Core.Api.Models.Alerts;
 using AlreRia.Core.Data;
 using AlreRia.Core.Models;
-using AlreRia.Core.OfflineData;
 using AlreRia.Core.Services;
 using MvvmCross.Core.ViewModels;
 namespace AlreRia.Core.ViewModels

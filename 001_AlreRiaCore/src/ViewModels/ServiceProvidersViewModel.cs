@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using AlreRia.Core.Api;
 using AlreRia.Core.Api.Models;
-using AlreRia.Core.Api.Models.ActiveSubscription;
 using AlreRia.Core.Api.Models.ServiceProviders;
 using AlreRia.Core.Data;
-using AlreRia.Core.Helpers;
 using AlreRia.Core.Services;
 using MvvmCross.Core.ViewModels;
 

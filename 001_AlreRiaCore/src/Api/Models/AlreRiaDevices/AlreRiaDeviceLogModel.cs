@@ -1,6 +1,5 @@
 using AlreRia.Core.Api.Models.Alerts;
 using AlreRia.Core.ViewModels;
-using AlreRia.Core.Exceptions.Extensions;
 using MvvmCross.Core.ViewModels;
 
 namespace AlreRia.Core.Api.Models.AlreRiaDevices

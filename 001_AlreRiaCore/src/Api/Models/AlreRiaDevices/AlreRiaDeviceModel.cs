@@ -1,7 +1,6 @@
 using System;
 using AlreRia.Core.Api.Models.Alerts;
 using AlreRia.Core.ViewModels;
-using AlreRia.Core.Exceptions.Extensions;
 using System.Windows.Input;
 using MvvmCross.Core.ViewModels;
 
@@ -57,6 +56,10 @@ namespace AlreRia.Core.Api.Models.AlreRiaDevices
         /// <summary>
         /// The dto must not be null; its fields are read here.
         /// </summary>
+        public AlreRiaDeviceModel(AlreRiaDeviceDto dto) : this(dto, null)
+        {
+        }
+
         public AlreRiaDeviceModel(AlreRiaDeviceDto dto, AkitaDevicesViewModel parent)
         {
             _parent = parent;

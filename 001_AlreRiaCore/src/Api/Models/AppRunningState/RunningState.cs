@@ -8,5 +8,9 @@ namespace AlreRia.Core.Api.Models.AppRunningState
         BackgroundOrClosed,
 
         Foreground,
+
+        NotRunning = BackgroundOrClosed,
+
+        Running = Foreground,
     }
 }

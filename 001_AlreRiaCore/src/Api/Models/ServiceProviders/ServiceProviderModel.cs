@@ -1,6 +1,5 @@
 using AlreRia.Core.Api.Models;
 
-using AlreRia.Core.Exceptions.Extensions;
 using AlreRia.Core.ViewModels;
 using AlreRia.Core.Data;
 
