@@ -27,8 +27,9 @@ namespace AlreRia.Core.Api
     public class ApiManager : MvxViewModel, IApiManager
     {
         Uri _apiBaseUri;
-		private const string _defaultHost = "https://mobile-api.example/";
-		private const string _functionsHost = "https://functions.example/";
+		// The hosts are settings (ALRERIA_API_HOST, ALRERIA_FUNCTIONS_HOST) that default to these.
+		private static string _defaultHost => Environment.GetEnvironmentVariable("ALRERIA_API_HOST") ?? "https://mobile-api.example/";
+		private static string _functionsHost => Environment.GetEnvironmentVariable("ALRERIA_FUNCTIONS_HOST") ?? "https://functions.example/";
 
 		private readonly IProxyConfiguratorService _proxyConfiguratorService;
 		private readonly IKeyValueStorageService _keyValueStorageService;
@@ -216,7 +217,7 @@ namespace AlreRia.Core.Api
 							{
 								// The probe reuses the same client, so it carries the same bearer
 								// token as the rejected request.
-								var res = await client.GetAsync("https://mobile-api.example/api/account/info");
+								var res = await client.GetAsync($"{_defaultHost}api/account/info");
 								var res1 = res;
 								if (res1.StatusCode == System.Net.HttpStatusCode.Unauthorized)
 								{

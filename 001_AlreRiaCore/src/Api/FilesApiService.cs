@@ -25,6 +25,7 @@ namespace AlreRia.Core.Api
 
         const string Host = "http://service-api.example/";
         const string TestHost = "http://service-api-test.example/";
+        static string ApiHost => Environment.GetEnvironmentVariable("ALRERIA_API_HOST") ?? "https://mobile-api.example/";
 
         public FilesApiService(IProxyConfiguratorService proxyConfiguratorService, IFileStoreService fileStoreService, IKeyValueStorageService keyValueStorageService)
         {
@@ -59,11 +60,11 @@ namespace AlreRia.Core.Api
             string baseurl;
             if (Constants.TestBuild)
             {
-                baseurl = "https://mobile-api.example/";
+                baseurl = ApiHost;
             }
             else
             {
-                baseurl = "https://mobile-api.example/";
+                baseurl = ApiHost;
             }
             string localUrl = "api/account/unknown-devices/" + vendor.DeviceId + "/photos";
             Uri baseAddress = new Uri(baseurl + localUrl);
@@ -123,11 +124,11 @@ namespace AlreRia.Core.Api
             string baseurl;
             if (Constants.TestBuild)
             {
-                baseurl = "https://mobile-api.example/";
+                baseurl = ApiHost;
             }
             else
             {
-                baseurl = "https://mobile-api.example/";
+                baseurl = ApiHost;
             }
             Uri baseAddress = new Uri(baseurl + "api/account/scan-logs");
             var client = new HttpClient(_proxyConfiguratorService.Configure()) { Timeout = TimeSpan.FromSeconds(30) };
