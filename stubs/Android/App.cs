@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -109,12 +110,20 @@ namespace Android.App
 
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback)
         {
-            _callbacks.Add(callback);
+            lock (_callbacks)
+            {
+                _callbacks.Add(callback);
+            }
         }
 
         internal void Dispatch(Action<IActivityLifecycleCallbacks> call)
         {
-            foreach (var callback in _callbacks.ToArray())
+            IActivityLifecycleCallbacks[] callbacks;
+            lock (_callbacks)
+            {
+                callbacks = _callbacks.ToArray();
+            }
+            foreach (var callback in callbacks)
             {
                 call(callback);
             }
@@ -153,9 +162,15 @@ namespace Android.App
         public Intent Intent { get; set; }
         public Window Window { get; }
         public Application Application => AndroidHost.Application;
-        public ActionBar ActionBar => _actionBar ?? (_actionBar = new ActionBar(null));
+        public ActionBar ActionBar => _actionBar ?? (_actionBar = new ActionBar(null) { Title = GetType().GetCustomAttribute<ActivityAttribute>()?.Label });
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed => _destroyed;
+
+        public string Title
+        {
+            get => ActionBar.Title;
+            set => ActionBar.Title = value;
+        }
 
         internal override Activity AsActivity()
         {
@@ -189,9 +204,15 @@ namespace Android.App
             return (T)FindViewById(id);
         }
 
+        /// <summary>The toolbar becomes the action bar and shows the activity's title.</summary>
         public void SetActionBar(Android.Widget.Toolbar toolbar)
         {
+            var title = Title;
             _actionBar = new ActionBar(toolbar);
+            if (title != null)
+            {
+                _actionBar.Title = title;
+            }
         }
 
         public void RunOnUiThread(Action action)

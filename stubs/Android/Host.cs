@@ -30,7 +30,7 @@ namespace Android.App
     {
         internal const int ScreenWidth = 1080, ScreenHeight = 1920;
         internal const float Density = 3;
-        private static readonly XNamespace AndroidNs = View.AndroidNs;
+        internal static readonly XNamespace AndroidNs = View.AndroidNs;
         private static readonly object Gate = new object();
         private static readonly List<Activity> _stack = new List<Activity>();
         internal static readonly List<Dialog> _dialogs = new List<Dialog>();
@@ -119,7 +119,6 @@ namespace Android.App
                 _services.Clear();
                 _preferences.Clear();
             }
-            WifiSsid = null;
         }
 
         // The UI thread
@@ -141,7 +140,7 @@ namespace Android.App
         public static T Run<T>(Func<T> func)
         {
             var result = default(T);
-            Run(() => result = func());
+            Loop.Send(s => result = func(), null);
             return result;
         }
 
@@ -346,7 +345,7 @@ namespace Android.App
             AnswerExternal(Result.Ok, data);
         }
 
-        /// <summary>The phone's current Wi-Fi; a null ssid means not connected.</summary>
+        /// <summary>The phone's current Wi-Fi (kept across boots); a null ssid means not connected.</summary>
         public static void SetWifi(string ssid, int frequency = 2437, string bssid = "00:11:22:33:44:55")
         {
             WifiSsid = ssid;
@@ -920,9 +919,9 @@ namespace Android.App
             {
                 menu.Items.Add(new Android.Views.MenuItem
                 {
-                    ItemId = ResolveId((string)item.Attribute(View.AndroidNs + "id") ?? "@+id/menu_item"),
-                    Title = Text((string)item.Attribute(View.AndroidNs + "title")),
-                    IsVisible = (string)item.Attribute(View.AndroidNs + "visible") != "false"
+                    ItemId = ResolveId((string)item.Attribute(AndroidHost.AndroidNs + "id") ?? "@+id/menu_item"),
+                    Title = Text((string)item.Attribute(AndroidHost.AndroidNs + "title")),
+                    IsVisible = (string)item.Attribute(AndroidHost.AndroidNs + "visible") != "false"
                 });
             }
         }
@@ -955,7 +954,7 @@ namespace Android.App
             {
                 var layout = (string)element.Attribute("layout");
                 var included = Inflate(context, AndroidHost.Table.File("layout/" + layout.Substring(layout.IndexOf('/') + 1)));
-                var id = (string)element.Attribute(View.AndroidNs + "id");
+                var id = (string)element.Attribute(AndroidHost.AndroidNs + "id");
                 if (id != null)
                 {
                     included.Id = AndroidHost.Table.ResolveId(id);

@@ -163,6 +163,10 @@ namespace Android.Views
         {
         }
 
+        public void Invalidate()
+        {
+        }
+
         public void SetBackgroundColor(Color color)
         {
         }
