@@ -1170,6 +1170,242 @@ namespace AlreRia.Droid
 			
 			public const int wrap_content = 2131231300;
 			
+			public const int ActiveList = 2131231301;
+			
+			public const int ArchiveList = 2131231302;
+			
+			public const int EulIIReadAnAgreeLink = 2131231303;
+			
+			public const int EulLink = 2131231304;
+			
+			public const int EulaSwitch = 2131231305;
+			
+			public const int FAQ = 2131231306;
+			
+			public const int LanSetup = 2131231307;
+			
+			public const int LoginButton = 2131231308;
+			
+			public const int LoginEmailButton = 2131231309;
+			
+			public const int NewWifiValue = 2131231310;
+			
+			public const int NoData = 2131231311;
+			
+			public const int NoteOnPrivacy = 2131231312;
+			
+			public const int OldWifiValue = 2131231313;
+			
+			public const int SignUpButton = 2131231314;
+			
+			public const int SpendLoyalitylistView = 2131231315;
+			
+			public const int SpinnerImage = 2131231316;
+			
+			public const int Status = 2131231317;
+			
+			public const int TextConnectWiFi = 2131231318;
+			
+			public const int TextLink = 2131231319;
+			
+			public const int Trademark = 2131231320;
+			
+			public const int WifiSetup = 2131231321;
+			
+			public const int auditText = 2131231322;
+			
+			public const int bOpen = 2131231323;
+			
+			public const int backgroundTop = 2131231324;
+			
+			public const int bandwidth = 2131231325;
+			
+			public const int bandwidth_label = 2131231326;
+			
+			public const int barCode = 2131231327;
+			
+			public const int benefit = 2131231328;
+			
+			public const int bottomLayout = 2131231329;
+			
+			public const int btChangePassword = 2131231330;
+			
+			public const int btnArchive = 2131231331;
+			
+			public const int btnArchiveRisk = 2131231332;
+			
+			public const int btnOneTime = 2131231333;
+			
+			public const int btnSkip = 2131231334;
+			
+			public const int btnStandard = 2131231335;
+			
+			public const int checkBox = 2131231336;
+			
+			public const int currentPlanText = 2131231337;
+			
+			public const int currentPointText = 2131231338;
+			
+			public const int customtabhost = 2131231339;
+			
+			public const int data_text_2 = 2131231340;
+			
+			public const int debugView = 2131231341;
+			
+			public const int description_text = 2131231342;
+			
+			public const int done_button = 2131231343;
+			
+			public const int earnPointsButton = 2131231344;
+			
+			public const int editTextUsername = 2131231345;
+			
+			public const int edittextEmail = 2131231346;
+			
+			public const int edittextPassword = 2131231347;
+			
+			public const int etAkitaNumber = 2131231348;
+			
+			public const int etAkitaPassword = 2131231349;
+			
+			public const int etAkitaPassword2 = 2131231350;
+			
+			public const int etEmail = 2131231351;
+			
+			public const int eulAgreeswitch = 2131231352;
+			
+			public const int fbViewButton = 2131231353;
+			
+			public const int first_list = 2131231354;
+			
+			public const int gexaView = 2131231355;
+			
+			public const int horizontal_recycler_view = 2131231356;
+			
+			public const int iconCountryFlag = 2131231357;
+			
+			public const int imageView = 2131231358;
+			
+			public const int imageView10 = 2131231359;
+			
+			public const int imageView11 = 2131231360;
+			
+			public const int imageView12 = 2131231361;
+			
+			public const int imageView38 = 2131231362;
+			
+			public const int imageView4 = 2131231363;
+			
+			public const int imageView5 = 2131231364;
+			
+			public const int imageView6 = 2131231365;
+			
+			public const int imageView7 = 2131231366;
+			
+			public const int imageView8 = 2131231367;
+			
+			public const int imageView9 = 2131231368;
+			
+			public const int imgProfile = 2131231369;
+			
+			public const int imvRefresh = 2131231370;
+			
+			public const int ivBack = 2131231371;
+			
+			public const int linearAccount = 2131231372;
+			
+			public const int list_empty = 2131231373;
+			
+			public const int loginWithEmail = 2131231374;
+			
+			public const int logo = 2131231375;
+			
+			public const int main_toolbar = 2131231376;
+			
+			public const int nextButton = 2131231377;
+			
+			public const int noDevices = 2131231378;
+			
+			public const int outsideView = 2131231379;
+			
+			public const int points_for_redeem = 2131231380;
+			
+			public const int popup_menu_name_your_iot = 2131231381;
+			
+			public const int popup_menu_rename = 2131231382;
+			
+			public const int pushNotifSwitch = 2131231383;
+			
+			public const int redeemButton = 2131231384;
+			
+			public const int refresh_btn = 2131231385;
+			
+			public const int refresh_icon = 2131231386;
+			
+			public const int rescan_icon = 2131231387;
+			
+			public const int resetPasswordRL = 2131231388;
+			
+			public const int second_list = 2131231389;
+			
+			public const int service_list = 2131231390;
+			
+			public const int skipStepButton = 2131231391;
+			
+			public const int spinnerReceiver = 2131231392;
+			
+			public const int tabArchived = 2131231393;
+			
+			public const int tabBandwith = 2131231394;
+			
+			public const int tabLayout = 2131231395;
+			
+			public const int tabSecured = 2131231396;
+			
+			public const int task_text = 2131231397;
+			
+			public const int termsLayout = 2131231398;
+			
+			public const int textOneTimeBay = 2131231399;
+			
+			public const int textView13 = 2131231400;
+			
+			public const int textView23 = 2131231401;
+			
+			public const int third_list = 2131231402;
+			
+			public const int titile_text = 2131231403;
+			
+			public const int titleText = 2131231404;
+			
+			public const int toolBart = 2131231405;
+			
+			public const int toolbar = 2131231406;
+			
+			public const int toolbarTitle = 2131231407;
+			
+			public const int toolbar_title = 2131231408;
+			
+			public const int tvPoints = 2131231409;
+			
+			public const int tv_risks_empty_active = 2131231410;
+			
+			public const int tv_risks_empty_archive = 2131231411;
+			
+			public const int tv_risks_empty_ignored = 2131231412;
+			
+			public const int tv_title = 2131231413;
+			
+			public const int txtMessage = 2131231414;
+			
+			public const int txtNoRiskView = 2131231415;
+			
+			public const int txtWizardText = 2131231416;
+			
+			public const int webView1 = 2131231417;
+			
+			public const int wellcomeTitle = 2131231418;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -391,6 +391,39 @@ namespace AlreRia.Droid
 
 			// aapt resource value: 0x7f0b007f
 			public const int zxingscannerfragmentlayout = 2131361919;
+
+			// aapt resource value: 0x7f0a0080
+			public const int ChangeAccountInfoLayout = 2131361920;
+
+			// aapt resource value: 0x7f0a0081
+			public const int ResetPassword = 2131361921;
+
+			// aapt resource value: 0x7f0a0082
+			public const int RiskLayout = 2131361922;
+
+			// aapt resource value: 0x7f0a0083
+			public const int SignUpView = 2131361923;
+
+			// aapt resource value: 0x7f0a0084
+			public const int VideoView = 2131361924;
+
+			// aapt resource value: 0x7f0a0085
+			public const int home = 2131361925;
+
+			// aapt resource value: 0x7f0a0086
+			public const int input_message_email = 2131361926;
+
+			// aapt resource value: 0x7f0a0087
+			public const int rating_iot_item = 2131361927;
+
+			// aapt resource value: 0x7f0a0088
+			public const int service_provider = 2131361928;
+
+			// aapt resource value: 0x7f0a0089
+			public const int spend_loyalty_points_item = 2131361929;
+
+			// aapt resource value: 0x7f0a008a
+			public const int task_item = 2131361930;
 			
 			static Layout()
 			{
@@ -407,6 +440,9 @@ namespace AlreRia.Droid
 			
 			// aapt resource value: 0x7f0c0000
 			public const int popupmenu = 2131427328;
+
+			// aapt resource value: 0x7f0b0001
+			public const int popup_menu = 2131427329;
 			
 			static Menu()
 			{
@@ -1326,6 +1362,153 @@ namespace AlreRia.Droid
 
 			// aapt resource value: 0x7f0d00b5
 			public const int You_should_by_subscription = 2131493045;
+
+			// aapt resource value: 0x7f0c012e
+			public const int ChangeWifiViewConnectWifi = 2131493166;
+
+			// aapt resource value: 0x7f0c012f
+			public const int ChangeWifiViewNote = 2131493167;
+
+			// aapt resource value: 0x7f0c0130
+			public const int ChangeWifiViewNoteLink = 2131493168;
+
+			// aapt resource value: 0x7f0c0131
+			public const int EnterCode = 2131493169;
+
+			// aapt resource value: 0x7f0c0132
+			public const int EnterEmail = 2131493170;
+
+			// aapt resource value: 0x7f0c0133
+			public const int EnterPassword = 2131493171;
+
+			// aapt resource value: 0x7f0c0134
+			public const int GoTo_FAQ = 2131493172;
+
+			// aapt resource value: 0x7f0c0135
+			public const int HomeTrademark = 2131493173;
+
+			// aapt resource value: 0x7f0c0136
+			public const int IAccept = 2131493174;
+
+			// aapt resource value: 0x7f0c0137
+			public const int IReadAnAgree = 2131493175;
+
+			// aapt resource value: 0x7f0c0138
+			public const int IpSetUp = 2131493176;
+
+			// aapt resource value: 0x7f0c0139
+			public const int LoginHint = 2131493177;
+
+			// aapt resource value: 0x7f0c013a
+			public const int Logs = 2131493178;
+
+			// aapt resource value: 0x7f0c013b
+			public const int MsgSetFail = 2131493179;
+
+			// aapt resource value: 0x7f0c013c
+			public const int NoInternet = 2131493180;
+
+			// aapt resource value: 0x7f0c013d
+			public const int NoRiskDetected = 2131493181;
+
+			// aapt resource value: 0x7f0c013e
+			public const int ProductTrademark = 2131493182;
+
+			// aapt resource value: 0x7f0c013f
+			public const int RiskScreen = 2131493183;
+
+			// aapt resource value: 0x7f0c0140
+			public const int Step1 = 2131493184;
+
+			// aapt resource value: 0x7f0c0141
+			public const int Step2 = 2131493185;
+
+			// aapt resource value: 0x7f0c0142
+			public const int TermsOfUse = 2131493186;
+
+			// aapt resource value: 0x7f0c0143
+			public const int aboutak_title = 2131493187;
+
+			// aapt resource value: 0x7f0c0144
+			public const int active = 2131493188;
+
+			// aapt resource value: 0x7f0c0145
+			public const int alreadyText = 2131493189;
+
+			// aapt resource value: 0x7f0c0146
+			public const int archived = 2131493190;
+
+			// aapt resource value: 0x7f0c0147
+			public const int bandwidth = 2131493191;
+
+			// aapt resource value: 0x7f0c0148
+			public const int earn_points = 2131493192;
+
+			// aapt resource value: 0x7f0c0149
+			public const int edit_user_title = 2131493193;
+
+			// aapt resource value: 0x7f0c014a
+			public const int eula_title = 2131493194;
+
+			// aapt resource value: 0x7f0c014b
+			public const int ignore = 2131493195;
+
+			// aapt resource value: 0x7f0c014c
+			public const int iot_protected_device = 2131493196;
+
+			// aapt resource value: 0x7f0c014d
+			public const int learnT = 2131493197;
+
+			// aapt resource value: 0x7f0c014e
+			public const int monitored_tital = 2131493198;
+
+			// aapt resource value: 0x7f0c014f
+			public const int noRiskMessage = 2131493199;
+
+			// aapt resource value: 0x7f0c0150
+			public const int noRiskScanMessage = 2131493200;
+
+			// aapt resource value: 0x7f0c0151
+			public const int no_wifi = 2131493201;
+
+			// aapt resource value: 0x7f0c0152
+			public const int normalText = 2131493202;
+
+			// aapt resource value: 0x7f0c0153
+			public const int policy_title = 2131493203;
+
+			// aapt resource value: 0x7f0c0154
+			public const int profile_title = 2131493204;
+
+			// aapt resource value: 0x7f0c0155
+			public const int secure = 2131493205;
+
+			// aapt resource value: 0x7f0c0156
+			public const int security_report = 2131493206;
+
+			// aapt resource value: 0x7f0c0157
+			public const int select_picture = 2131493207;
+
+			// aapt resource value: 0x7f0c0158
+			public const int sign_up_toolbar = 2131493208;
+
+			// aapt resource value: 0x7f0c0159
+			public const int sssssssssssss = 2131493209;
+
+			// aapt resource value: 0x7f0c015a
+			public const int standartText = 2131493210;
+
+			// aapt resource value: 0x7f0c015b
+			public const int subscription = 2131493211;
+
+			// aapt resource value: 0x7f0c015c
+			public const int system_message = 2131493212;
+
+			// aapt resource value: 0x7f0c015d
+			public const int toolbar_loyality_program = 2131493213;
+
+			// aapt resource value: 0x7f0c015e
+			public const int use_points = 2131493214;
 			
 			static String()
 			{
@@ -1333,6 +1516,22 @@ namespace AlreRia.Droid
 			}
 			
 			private String()
+			{
+			}
+		}
+		
+		public class Style
+		{
+			
+			// aapt resource value: 0x7f0d0000
+			public const int AppTheme = 2131558400;
+			
+			static Style()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style()
 			{
 			}
 		}

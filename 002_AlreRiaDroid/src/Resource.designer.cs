@@ -2,6 +2,17 @@ namespace AlreRia.Droid {
     
     
     public partial class Resource {
+        public class Color {
+            public const int colorActivated = 2131034112;
+            
+            static Color() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Color() {
+            }
+        }
+        
         public class Drawable {
             public const int abc_ab_share_pack_mtrl_alpha = 2131165190;
             
@@ -788,6 +799,32 @@ namespace AlreRia.Droid {
             public const int triangle_top_center = 2131165581;
             
             public const int wifi_24 = 2131165582;
+            
+            public const int agreeToSwitchEUL = 2131165583;
+            
+            public const int disagreeToSwitchEUL = 2131165584;
+            
+            public const int gray_star = 2131165585;
+            
+            public const int intro_1 = 2131165586;
+            
+            public const int intro_2 = 2131165587;
+            
+            public const int noti = 2131165588;
+            
+            public const int spend_points_first = 2131165589;
+            
+            public const int spend_points_other = 2131165590;
+            
+            public const int swoff = 2131165591;
+            
+            public const int swon = 2131165592;
+            
+            public const int track = 2131165593;
+            
+            public const int trackOff = 2131165594;
+            
+            public const int yellow_star = 2131165595;
             
             static Drawable() {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using AlreRia.Core.Api.Models;
+using AppRunningState = AlreRia.Core.Api.Models.AppRunningState;
 using AlreRia.Core.Services;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Droid;

@@ -9,7 +9,6 @@ using AlreRia.Core.Services;
 using AlreRia.Core.ViewModels;
 using AlreRia.Droid.Helpers;
 using ZXing.Mobile;
-using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Binding.Droid.Views;
 using System;
 using Android.Support.V7.View;

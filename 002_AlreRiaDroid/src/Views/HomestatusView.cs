@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.Widget;
 using AlreRia.Core;
 using AlreRia.Core.ViewModels;
-using AlreRia.Droid.Extensions;
 using System;
 
 namespace AlreRia.Droid.Views

@@ -4,19 +4,15 @@ using Android.OS;
 using MvvmCross.Droid.Views;
 using AlreRia.Core.ViewModels;
 using Android.Support.V7.Widget;
-using AlreRia.Droid.Services.AndroidProperties;
 using AlreRia.Droid.Services;
-using Android.Support.V7.Widget.Helper;
 
 using Android.Widget;
 using Android.Webkit;
 using System;
-using MvvmCross.Binding.BindingContext;
 using System.Collections.Generic;
 using Android.Views;
 using Newtonsoft.Json;
 using System.Linq;
-using AlreRia.Core.Infrastructure.Security;
 using AlreRia.Core.Api.Models;
 
 using Android.Net;
@@ -26,7 +22,6 @@ using static Android.Bluetooth.BluetoothClass;
 using static Android.Support.V7.Widget.RecyclerView;
 using MvvmCross.Binding.Droid.Views;
 using Android.Preferences;
-using AlreRia.Droid.Infrastructure;
 using AlreRia.Core.Api.Models.Alerts;
 using Android.Content;
 using Android.Content.PM;

@@ -1,10 +1,8 @@
 using System;
 using Android.App;
-using Android.App.Usage;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
-using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
@@ -13,8 +11,6 @@ using Android.Widget;
 using AlreRia.Core;
 using AlreRia.Core.ViewModels;
 using AlreRia.Droid.Views;
-using Java.Util.Zip;
-using Sequence.Plugins.InfiniteScroll.Droid;
 using static Android.Views.ViewGroup;
 using Activity = Android.App.Activity;
 

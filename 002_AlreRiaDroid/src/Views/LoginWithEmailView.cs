@@ -15,7 +15,6 @@ using AlreRia.Core.ViewModels;
 using AlreRia.Droid.Helpers;
 using Java.Interop;
 using Mixpanel.Android.MpMetrics;
-using MvvmCross.Platform.WeakSubscription;
 using Org.Json;
 using Plugin.InAppBilling;
 using ContextThemeWrapper = Android.Support.V7.View.ContextThemeWrapper;

@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
 using Android.Support.Design.Widget;
-using Android.Support.V7.App;
 using Android.Views;
 using Android.Webkit;
 using Android.Widget;

@@ -2,7 +2,6 @@ using Android.App;
 using AlreRia.Core.ViewModels;
 using Android.Widget;
 using Android.Views.InputMethods;
-using MvvmCross.Binding.BindingContext;
 using Android.Content.PM;
 using Android.OS;
 

@@ -6,7 +6,6 @@ using Android.Graphics;
 using AlreRia.Core.ViewModels;
 using AlreRia.Droid.Services;
 using Android.OS;
-using Android.Support.V7.App;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;

@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.Widget;
 using Android.Graphics;
 using AlreRia.Core.ViewModels;
-using MixpanelDroid;
 using Android.Graphics.Drawables;
 
 namespace AlreRia.Droid.Views

@@ -1,0 +1,8 @@
+using MvvmCross.Binding.Parse.Binding.Lang;
+
+namespace AlreRia.Droid.Helpers
+{
+    public class CustomLanguageBindingParser : IMvxLanguageBindingParser
+    {
+    }
+}

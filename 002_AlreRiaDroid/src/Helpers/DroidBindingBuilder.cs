@@ -1,0 +1,8 @@
+using MvvmCross.Binding;
+
+namespace AlreRia.Droid.Helpers
+{
+    public class DroidBindingBuilder : MvxBindingBuilder
+    {
+    }
+}
