@@ -56,7 +56,7 @@ namespace AlreRia.Backend
                 }
                 if (s.FindAccount(b.Email) != null)
                 {
-                    return Err(409, "User already exists");
+                    return Err(409, "This email already has an account.");
                 }
                 var k = s.BySerial(b.AlreRiaDeviceSerialNumber);
                 if (k == null || k.Owner != null)
