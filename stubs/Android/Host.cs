@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Diagnostics.Tracing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -45,7 +46,7 @@ namespace Android.App
 
         static AndroidHost()
         {
-            DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+            new HttpWatch();
         }
 
         public static Assembly AppAssembly { get; private set; }
@@ -760,37 +761,32 @@ namespace Android.App
         }
     }
 
-    /// <summary>Counts the HttpClient requests in flight, from the runtime's own diagnostic events.</summary>
-    internal sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    /// <summary>
+    /// Counts the HttpClient requests in flight, from the runtime's own System.Net.Http events: from
+    /// the call to the read response, so no gap is left before the request goes out.
+    /// </summary>
+    internal sealed class HttpWatch : EventListener
     {
         public static int InFlight;
 
-        public void OnNext(DiagnosticListener listener)
+        protected override void OnEventSourceCreated(EventSource source)
         {
-            if (listener.Name == "HttpHandlerDiagnosticListener")
+            if (source.Name == "System.Net.Http")
             {
-                listener.Subscribe(this);
+                EnableEvents(source, EventLevel.Informational);
             }
         }
 
-        public void OnNext(KeyValuePair<string, object> e)
+        protected override void OnEventWritten(EventWrittenEventArgs e)
         {
-            if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+            if (e.EventName == "RequestStart")
             {
                 Interlocked.Increment(ref InFlight);
             }
-            else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+            else if (e.EventName == "RequestStop")
             {
                 Interlocked.Decrement(ref InFlight);
             }
-        }
-
-        public void OnCompleted()
-        {
-        }
-
-        public void OnError(Exception error)
-        {
         }
     }
 
