@@ -1406,6 +1406,24 @@ namespace AlreRia.Droid
 			
 			public const int wellcomeTitle = 2131231418;
 			
+			public const int btnMyAlerts = 2131231500;
+			
+			public const int btnMyDevices = 2131231501;
+			
+			public const int btnIotDevices = 2131231502;
+			
+			public const int btnProfile = 2131231503;
+			
+			public const int btnLoyalty = 2131231504;
+			
+			public const int btnAkitaStatus = 2131231505;
+			
+			public const int btnCallProvider = 2131231506;
+			
+			public const int btnSubscription = 2131231507;
+			
+			public const int btnActivateDevice = 2131231508;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -16,7 +16,19 @@ namespace Firebase.Iid
 
         public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
 
-        public string Token => _token ?? (_token = "fcm-" + Guid.NewGuid().ToString("N"));
+        /// <summary>A new token (the first, or the first after DeleteInstanceId) is told to the app's FirebaseInstanceIdService.</summary>
+        public string Token
+        {
+            get
+            {
+                if (_token == null)
+                {
+                    _token = "fcm-" + Guid.NewGuid().ToString("N");
+                    AndroidHost.Post(() => AndroidHost.ServiceFor<FirebaseInstanceIdService>("com.google.firebase.INSTANCE_ID_EVENT")?.OnTokenRefresh());
+                }
+                return _token;
+            }
+        }
 
         public string GetToken(string authorizedEntity, string scope)
         {

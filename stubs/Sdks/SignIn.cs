@@ -93,7 +93,7 @@ namespace Android.App
         public static void RefreshToken()
         {
             FirebaseInstanceId.Instance.DeleteInstanceId();
-            AndroidHost.Post(() => AndroidHost.ServiceFor<FirebaseInstanceIdService>("com.google.firebase.INSTANCE_ID_EVENT")?.OnTokenRefresh());
+            var token = FirebaseInstanceId.Instance.Token;
         }
     }
 }

@@ -1,0 +1,147 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using AlreRia.Droid.CustomVievs;
+using Xunit;
+
+namespace AlreRia.Tests
+{
+    public class HomeTests
+    {
+        private static void Until(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition() && clock.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(10);
+            }
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void SigningInWithEmailOpensHomeAndClosesTheSignInScreens()
+        {
+            using (var app = new AppSession())
+            {
+                var before = SdkHost.HubRegistration;
+                app.SignIn();
+                Assert.Equal(new[] { "HomeView" }, AndroidHost.Activities.Select(a => a.GetType().Name));
+                Assert.Equal("Ann", app.Text("textViewName"));
+                Until(() => SdkHost.HubRegistration != before && SdkHost.HubRegistration.Tags.Contains("u-ann"));
+            }
+        }
+
+        [Fact]
+        public void AFailedSignInShowsTheServersMessageAndStoresNoToken()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn(password: "wrong");
+                Assert.Equal("LoginWithEmailView", app.Top);
+                Assert.Equal("The email or password is incorrect.", app.Text("alertMessageTextView"));
+                Assert.Empty(app.Store.Tokens);
+                app.Boot();
+                Assert.Equal("LoginPageView", app.Top);
+            }
+        }
+
+        [Fact]
+        public void ReopeningWithTheSavedTokenGoesStraightHome()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn();
+                app.Boot();
+                Assert.Equal(new[] { "HomeView" }, AndroidHost.Activities.Select(a => a.GetType().Name));
+                Assert.Equal("Ann", app.Text("textViewName"));
+            }
+        }
+
+        [Fact]
+        public void HomeShowsTheCountsHealthAndAlertsAndReportsTheAppVersion()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn();
+                Assert.Equal("2 (2)", app.Text("txtAlerts"));
+                Assert.Equal("2(2)", app.Text("textViewDeviceNumber"));
+                Assert.Equal("2", app.Text("textViewIotDevicesCount"));
+                Assert.Equal("1", app.Text("currentPointText"));
+                Assert.StartsWith("API ", app.Store.FindAccount("ann@test.example").MobileAppVersion);
+                var titles = AndroidHost.Notifications.Select(n => n.Title).ToList();
+                Assert.Contains("Akita alerts", titles);
+                Assert.Contains("Akita", titles);
+                Until(() => ((GexaView)app.Find("gexaView")).Sectors?.SequenceEqual(new[] { true, false, true, true, true }) == true);
+                Assert.Empty(AndroidHost.Crashes);
+            }
+        }
+
+        [Fact]
+        public void TheStatisticsFollowTheBackendsCountsOnReturningHome()
+        {
+            using (var app = new AppSession(s => s.Alerts.First().Shown = true))
+            {
+                app.SignIn();
+                Assert.Equal("2 (1)", app.Text("txtAlerts"));
+                app.Store.Devices.First(d => !d.IsArchived).IsArchived = true;
+                app.Store.Alerts.First().Status = 3;
+                app.Do("tap btnProfile", "back");
+                Assert.Equal("1 (1)", app.Text("txtAlerts"));
+                Assert.Equal("2(1)", app.Text("textViewDeviceNumber"));
+                Assert.Equal("1", app.Text("textViewIotDevicesCount"));
+            }
+        }
+
+        [Fact]
+        public void CallingTheServiceProviderOnAProtectedAccountSendsTheRequest()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn().Do("tap btnCallProvider");
+                Assert.Equal("We'd be glad to help", app.Text("alertTitle"));
+                app.Do("dialog Yes");
+                Assert.Equal("Request sent", app.Text("alertTitle"));
+                Assert.Contains("service provider call asked by ann@test.example", app.Store.Journal);
+            }
+        }
+
+        [Fact]
+        public void ASubscriptionThatEndedOffersToBuyOneAndSendsNothing()
+        {
+            using (var app = new AppSession(s => s.Subscriptions.Single().EndDate = DateTime.Now.AddDays(-1)))
+            {
+                app.SignIn().Do("tap btnCallProvider");
+                Assert.Equal("Are you sure?", app.Text("alertTitle"));
+                Assert.Equal("Do you want to buy a subscription?", app.Text("alertMessageTextView"));
+                app.Do("dialog No");
+                Assert.DoesNotContain(app.Store.Journal, l => l.StartsWith("service provider call"));
+            }
+        }
+
+        [Fact]
+        public void TheSubscriptionStatusDialogLeadsToTheProfile()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn().Do("tap btnSubscription");
+                Assert.Equal("Subscription status: Valid", app.Text("alertTitle"));
+                app.Do("dialog My profile");
+                Assert.Equal("UserProfileView", app.Top);
+            }
+        }
+
+        [Fact]
+        public void WithoutASubscriptionTheStatusIsNotValid()
+        {
+            using (var app = new AppSession(s => s.Subscriptions.Clear()))
+            {
+                app.SignIn().Do("tap btnSubscription");
+                Assert.Equal("Subscription status: Not valid", app.Text("alertTitle"));
+                app.Do("dialog Cancel");
+                Assert.Empty(AndroidHost.Dialogs);
+            }
+        }
+    }
+}
