@@ -44,7 +44,8 @@ namespace AlreRia.Phone
                     break;
                 case "type":
                     var typed = parts.Length > 2 ? rest.Substring(parts[1].Length).Trim() : "";
-                    AndroidHost.Type((TextView)Find(parts[1]), typed.Length > 1 && typed.StartsWith("\"") && typed.EndsWith("\"") ? typed.Substring(1, typed.Length - 2) : typed);
+                    var field = Find(parts[1]);
+                    AndroidHost.Type((TextView)(field is ViewGroup box ? box.GetChildAt(0) : field), typed.Length > 1 && typed.StartsWith("\"") && typed.EndsWith("\"") ? typed.Substring(1, typed.Length - 2) : typed);
                     break;
                 case "item":
                     AndroidHost.TapRow((AdapterView)Find(parts[1]), int.Parse(parts[2]));
@@ -75,6 +76,12 @@ namespace AlreRia.Phone
                     break;
                 case "pick":
                     AndroidHost.Pick(rest);
+                    break;
+                case "facebook" when rest == "":
+                    SdkHost.CancelFacebook();
+                    break;
+                case "facebook" when !rest.Contains("@"):
+                    SdkHost.FailFacebook(rest);
                     break;
                 case "facebook":
                     SdkHost.AnswerFacebook(rest);

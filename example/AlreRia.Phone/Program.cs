@@ -1,7 +1,7 @@
 // The host's part: starts the app on the phone and reads one command a line from standard input.
 // Commands: tap ID, type ID TEXT ("TEXT" keeps spaces), item LIST N, longtap ID | longtap LIST N, tapin LIST N ID,
 // dialog ID|TEXT, back, wait [S], quit, push KEY=VALUE..., notification N, scan TEXT, pick PATH,
-// facebook EMAIL, wifi [SSID [FREQ]]. The data folder is the first argument, else ALRERIA_PHONE_DATA,
+// facebook [EMAIL|ERROR], wifi [SSID [FREQ]]. The data folder is the first argument, else ALRERIA_PHONE_DATA,
 // else ./phone-data.
 using System;
 using System.IO;
