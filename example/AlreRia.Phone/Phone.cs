@@ -189,6 +189,10 @@ namespace AlreRia.Phone
             {
                 line.Append(button.Checked ? " [on]" : " [off]");
             }
+            if (view is Android.Webkit.WebView web && web.Url != null)
+            {
+                line.Append(" url \"" + web.Url + "\"");
+            }
             if (!string.IsNullOrEmpty(view.ContentDescription))
             {
                 line.Append(" desc \"" + view.ContentDescription + "\"");

@@ -321,7 +321,10 @@ namespace Android.Text.Style
 
 namespace Android.Webkit
 {
-    /// <summary>Loads nothing; it keeps the URL or the data it was given.</summary>
+    /// <summary>
+    /// Loads nothing; it keeps the URL or the data it was given. A page given as data that frames
+    /// another page keeps the framed page's URL.
+    /// </summary>
     public class WebView : View
     {
         public WebView(Context context) : base(context)
@@ -343,7 +346,8 @@ namespace Android.Webkit
 
         public void LoadData(string data, string mimeType, string encoding)
         {
-            Url = "data:" + mimeType;
+            var frame = System.Text.RegularExpressions.Regex.Match(data ?? "", "<iframe[^>]*\\bsrc=\"([^\"]*)\"");
+            Url = frame.Success ? frame.Groups[1].Value : "data:" + mimeType;
             Data = data;
         }
 
