@@ -1406,6 +1406,8 @@ namespace AlreRia.Droid
 			
 			public const int wellcomeTitle = 2131231418;
 			
+			public const int btnManual = 2131231600;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
