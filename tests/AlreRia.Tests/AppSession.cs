@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using Android.App;
 using AlreRia.Backend;
 using Microsoft.AspNetCore.Builder;
@@ -25,6 +26,7 @@ namespace AlreRia.Tests
             _backend = Program.Start("http://127.0.0.1:0", Path.Combine(AppContext.BaseDirectory, "test-seed.json"));
             Store = _backend.Services.GetRequiredService<Store>();
             seed?.Invoke(Store);
+            AndroidHost.SetWifi(null);
             var host = _backend.Urls.First() + "/";
             Environment.SetEnvironmentVariable("ALRERIA_API_HOST", host);
             Environment.SetEnvironmentVariable("ALRERIA_FUNCTIONS_HOST", host);
@@ -94,9 +96,14 @@ namespace AlreRia.Tests
             {
                 var fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToList();
                 fields.ForEach(f => f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null));
-                if (fields.Count > 0)
+                if (fields.Count > 0 && type.TypeInitializer != null)
                 {
-                    type.TypeInitializer?.Invoke(null, null);
+                    // Reflection's Invoke does not run a type initializer a second time; a call from IL does.
+                    var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+                    var il = rerun.GetILGenerator();
+                    il.Emit(OpCodes.Call, type.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    rerun.Invoke(null, null);
                 }
             }
         }
