@@ -1424,6 +1424,8 @@ namespace AlreRia.Droid
 			
 			public const int btnActivateDevice = 2131231508;
 			
+			public const int btnManual = 2131231600;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -26,6 +26,7 @@ namespace AlreRia.Tests
             _backend = Program.Start("http://127.0.0.1:0", Path.Combine(AppContext.BaseDirectory, "test-seed.json"));
             Store = _backend.Services.GetRequiredService<Store>();
             seed?.Invoke(Store);
+            AndroidHost.SetWifi(null);
             var host = _backend.Urls.First() + "/";
             Environment.SetEnvironmentVariable("ALRERIA_API_HOST", host);
             Environment.SetEnvironmentVariable("ALRERIA_FUNCTIONS_HOST", host);
