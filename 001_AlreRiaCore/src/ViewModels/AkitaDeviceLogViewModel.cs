@@ -131,6 +131,8 @@ namespace AlreRia.Core.ViewModels
 				// failures go to ExceptionHandling instead.
 				StopTimeTracker("AkitaDeviceLogViewT");
 				_loadingService.Hide();
+				if (!string.IsNullOrEmpty(warningText))
+					await _messageService.ShowMessageAsync(warningTitle, warningText, false, false, messageButton);
 			}
 			catch (Exception ex)
 			{
