@@ -1426,6 +1426,10 @@ namespace AlreRia.Droid
 			
 			public const int btnManual = 2131231600;
 			
+			public const int txtHigh = 2131231750;
+			
+			public const int txtMedium = 2131231751;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

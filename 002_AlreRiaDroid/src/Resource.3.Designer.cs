@@ -424,6 +424,9 @@ namespace AlreRia.Droid
 
 			// aapt resource value: 0x7f0a008a
 			public const int task_item = 2131361930;
+
+			// aapt resource value: 0x7f0a00c6
+			public const int home_status_item_view = 2131361990;
 			
 			static Layout()
 			{
