@@ -192,9 +192,7 @@ namespace AlreRia.Core.ViewModels
                 }
 
                 var ssid = _wifiMonitorService.GetCurrentSsid();
-                // Sets the field directly, so no property-changed notification is raised for
-                // WifiName.
-                _wifiName = ssid;
+                WifiName = ssid;
                 for (int i = 0; i < _wifiList.Length; i++)
                 {
                     WifiMonitorData listItem = new WifiMonitorData();
@@ -308,9 +306,8 @@ namespace AlreRia.Core.ViewModels
                 var dto = new AlreRiaDeviceDto();
                 dto.WifiName = SelectedNetwork.WifiName;
                 dto.WifiPassword = SelectedNetwork.WifiPassword;
-                // The device id comes from global state, not from the _id bundle value used for
-                // loading.
-                dto.AlreRiaDeviceId = Constants.AlreRiaDeviceId;
+                // The device this screen was opened for, as GetWifiNetworks stored it from the bundle.
+                dto.AlreRiaDeviceId = _connectData.AlreRiaDeviceId;
                 dto.MacAddress = _connectData.Bssid;
                 ShowSpinner?.Invoke(true);
                 var responseCW = await _apiManager.ChangeWifiSettings(dto);
