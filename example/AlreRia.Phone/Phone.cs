@@ -36,6 +36,9 @@ namespace AlreRia.Phone
             var rest = parts.Length > 1 ? line.Trim().Substring(parts[0].Length).Trim() : "";
             switch (parts[0])
             {
+                case "tap" when AndroidHost.IdOf(parts[1]) == 0:
+                    TapText(rest);
+                    break;
                 case "tap":
                     AndroidHost.Tap(Find(parts[1]));
                     break;
@@ -200,6 +203,10 @@ namespace AlreRia.Phone
             {
                 line.Append(" url \"" + web.Url + "\"");
             }
+            if (view is ImageView image && AndroidHost.ImageName(image) is string src)
+            {
+                line.Append(" " + src);
+            }
             if (!string.IsNullOrEmpty(view.ContentDescription))
             {
                 line.Append(" desc \"" + view.ContentDescription + "\"");
@@ -249,6 +256,23 @@ namespace AlreRia.Phone
         private static View Row(ViewGroup list, int position)
         {
             return list.GetChildAt(position) ?? throw new ArgumentException("No row " + position);
+        }
+
+        /// <summary>
+        /// A tap on the shown text (a tab's title...): the view that takes the click, the text's own
+        /// or its nearest container's, as a finger's tap would.
+        /// </summary>
+        private static void TapText(string text)
+        {
+            var view = AndroidHost.Run(() => AndroidHost.Dialogs.Reverse().Select(d => d.Window.DecorView).Append(AndroidHost.TopActivity?.Window.DecorView)
+                .Select(root => root == null ? null : FindInTree(root, v => v.IsShown && string.Equals((v as TextView)?.Text, text, StringComparison.OrdinalIgnoreCase)))
+                .FirstOrDefault(v => v != null)) ?? throw new ArgumentException("No view " + text + " on the screen");
+            AndroidHost.Post(() =>
+            {
+                for (var v = view; v != null && !v.PerformClick(); v = v.Parent as View)
+                {
+                }
+            });
         }
 
         /// <summary>A popup menu's item, or a dialog's button, by id name or by its text.</summary>

@@ -214,6 +214,12 @@ namespace Android.App
             return Table.IdName(id);
         }
 
+        /// <summary>"drawable/x" for the image an ImageView shows, null for none.</summary>
+        public static string ImageName(ImageView view)
+        {
+            return view.Drawable == null ? null : Table.Name(view.Drawable.ResourceId);
+        }
+
         /// <summary>The id for "x" or "android:x"; 0 when there is none.</summary>
         public static int IdOf(string name)
         {
@@ -871,6 +877,11 @@ namespace Android.App
                 _names[id] = name;
             }
             return id;
+        }
+
+        public string Name(int id)
+        {
+            return _names.TryGetValue(id, out var name) ? name : null;
         }
 
         public string IdName(int id)
