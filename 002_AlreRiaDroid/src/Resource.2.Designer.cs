@@ -1426,6 +1426,12 @@ namespace AlreRia.Droid
 			
 			public const int btnManual = 2131231600;
 			
+			public const int edLink = 2131231700;
+			
+			public const int imgFile = 2131231701;
+			
+			public const int tvFile = 2131231702;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -282,13 +282,13 @@ namespace AlreRia.Core.ViewModels
 
         /// <summary>
         /// This uploads the selected file path if one is set, otherwise the captured image bytes.
-        /// If there is neither stored data nor a camera stream, it returns early and HideSpinner is
-        /// not called.
+        /// If there is neither a file, stored data nor a camera stream, it returns early and
+        /// HideSpinner is not called.
         /// </summary>
         public async void SendVendor()
         {
             var responce = false;
-            if (_data == null)
+            if (_data == null && _filePath == null)
             {
                 if (Constants.CameraStream != null)
                 {

@@ -37,7 +37,8 @@ namespace AlreRia.Droid.Activities
     }
 
     /// <summary>
-    /// The model typed in goes into the vendor; the camera image opens the camera.
+    /// The model and link typed in go into the vendor; the camera image opens the camera, the file
+    /// image the file picker, and "Photo attached" shows once either has handed back a photo.
     /// </summary>
     public class ChangeVendorParamenertMessageDialog : MessageDialogBase
     {
@@ -48,6 +49,8 @@ namespace AlreRia.Droid.Activities
             _vendor = vendor;
             FindViewById<EditText>(Resource.Id.edName).Text = vendor?.Model;
             FindViewById<ImageView>(Resource.Id.imgCamera).Click += (s, e) => OpenCamera?.Invoke();
+            FindViewById<ImageView>(Resource.Id.imgFile).Click += (s, e) => Core.Constants.OpenFile?.Invoke();
+            Core.Constants.SetFile = file => FindViewById<TextView>(Resource.Id.tvFile).Visibility = Android.Views.ViewStates.Visible;
         }
 
         public IotDevicesViewModel.OpenCamera OpenCamera { get; set; }
@@ -57,6 +60,7 @@ namespace AlreRia.Droid.Activities
             if (_vendor != null)
             {
                 _vendor.Model = FindViewById<EditText>(Resource.Id.edName).Text;
+                _vendor.Link = FindViewById<EditText>(Resource.Id.edLink).Text;
             }
         }
     }
