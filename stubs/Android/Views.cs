@@ -800,8 +800,14 @@ namespace Android.Widget
             return ItemClick != null;
         }
 
+        public IOnItemLongClickListener OnItemLongClickListener { get; set; }
+
         internal bool PerformItemLongClick(View view, int position, long id)
         {
+            if (OnItemLongClickListener != null)
+            {
+                return OnItemLongClickListener.OnItemLongClick(this, view, position, id);
+            }
             var args = new ItemLongClickEventArgs(true, this, view, position, id);
             ItemLongClick?.Invoke(this, args);
             return ItemLongClick != null && args.Handled;

@@ -73,6 +73,7 @@ namespace AlreRia.Droid.Views
             
             FindViewById<ImageView>(Resource.Id.refresh_btn).Click += RefreshClick;
             FindViewById<Button>(Resource.Id.bandwidth).Click += ShowBand;
+            FindViewById<MvxListView>(Resource.Id.ActiveList).OnItemLongClickListener = FindViewById<MvxListView>(Resource.Id.ArchiveList).OnItemLongClickListener = new MyLongClickListener(ViewModel);
          
             base.ShowSpinner();
             ViewModel.ShowSpinner += ShowLoading;

@@ -12,6 +12,6 @@ namespace AlreRia.Core.Api.Models.Alerts
         NO_SHOW = 3,
         NOTHING = 4,
         IDLE = 5,
-        Disabled = 6,
+        Disabled = NOTHING,
     }
 }
