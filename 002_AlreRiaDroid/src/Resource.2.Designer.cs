@@ -1430,6 +1430,12 @@ namespace AlreRia.Droid
 			
 			public const int txtMedium = 2131231751;
 			
+			public const int edLink = 2131231700;
+			
+			public const int imgFile = 2131231701;
+			
+			public const int tvFile = 2131231702;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
