@@ -10,7 +10,7 @@ namespace AlreRia.Droid.Services
     {
         private const string DefaultLangauge = "ru-RU";
 
-        private readonly ResourceManager Manager = new ResourceManager(typeof(Strings));
+        private readonly ResourceManager Manager = new ResourceManager(typeof(Strings)) { IgnoreCase = true };
 
         /// <summary>
         /// Gets the value by key.
