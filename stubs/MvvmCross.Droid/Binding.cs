@@ -1,7 +1,8 @@
 // Stand-in for MvvmCross 5's data binding (MvvmCross.Binding, MvvmCross.Binding.Parse.Binding.Lang);
 // not the real library. It reads the layouts' `local:MvxBind` attributes in the forms the app's
-// layouts use: "Target Path[, Converter=Name][, ConverterParameter=Value]" joined by ';'. Text and
-// Checked are two-way; Click/LongClick take a command; other targets are set as view properties.
+// layouts use: "Target Path[, Converter=Name][, ConverterParameter=Value][, CommandParameter=Value]"
+// joined by ';'. Text and Checked are two-way; Click/LongClick take a command (with the
+// CommandParameter); other targets are set as view properties.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -71,6 +72,7 @@ namespace MvvmCross.Binding
         public string Path;
         public string Converter;
         public string ConverterParameter;
+        public string CommandParameter;
 
         public static IEnumerable<MvxBindingDescription> Parse(string text)
         {
@@ -92,6 +94,10 @@ namespace MvvmCross.Binding
                     else if (option[0].Trim() == "ConverterParameter")
                     {
                         description.ConverterParameter = option[1].Trim().Trim('\'');
+                    }
+                    else if (option[0].Trim() == "CommandParameter")
+                    {
+                        description.CommandParameter = option[1].Trim().Trim('\'');
                     }
                 }
                 yield return description;
@@ -208,9 +214,9 @@ namespace MvvmCross.Binding
 
         private void Execute(object command)
         {
-            if (command is ICommand c && c.CanExecute(null))
+            if (command is ICommand c && c.CanExecute(_description.CommandParameter))
             {
-                c.Execute(null);
+                c.Execute(_description.CommandParameter);
             }
         }
 

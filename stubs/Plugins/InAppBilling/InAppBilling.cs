@@ -1,6 +1,7 @@
 // Stand-in for Plugin.InAppBilling (Android); not the real library. The store is reachable but
 // nothing is paid: no purchases, and a purchase attempt returns null as an unfinished purchase
-// does. Only a test's own call (InAppBillingImplementation.AddTestPurchase) puts a purchase there.
+// does. Only a test's own call (InAppBillingImplementation.AddTestPurchase) puts a purchase there,
+// and a purchase attempt of that product then returns it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -104,8 +105,12 @@ namespace Plugin.InAppBilling
 
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType, string payload)
         {
-            AndroidHost.Log("I/InAppBilling: purchase " + productId + " not paid");
-            return Task.FromResult<InAppBillingPurchase>(null);
+            lock (_purchases)
+            {
+                var purchase = _purchases.FirstOrDefault(p => p.Key == itemType && p.Value.ProductId == productId).Value;
+                AndroidHost.Log("I/InAppBilling: purchase " + productId + (purchase == null ? " not paid" : " " + purchase.State));
+                return Task.FromResult(purchase);
+            }
         }
 
         public Task<InAppBillingPurchase> ConsumePurchaseAsync(string productId, string purchaseToken)
