@@ -47,8 +47,11 @@ namespace AlreRia.Phone
                     var field = Find(parts[1]);
                     AndroidHost.Type((TextView)(field is ViewGroup box ? box.GetChildAt(0) : field), typed.Length > 1 && typed.StartsWith("\"") && typed.EndsWith("\"") ? typed.Substring(1, typed.Length - 2) : typed);
                     break;
+                case "item" when Find(parts[1]) is AdapterView rows:
+                    AndroidHost.TapRow(rows, int.Parse(parts[2]));
+                    break;
                 case "item":
-                    AndroidHost.TapRow((AdapterView)Find(parts[1]), int.Parse(parts[2]));
+                    AndroidHost.Tap(AndroidHost.Run(() => Row((ViewGroup)Find(parts[1]), int.Parse(parts[2]))));
                     break;
                 case "longtap":
                     AndroidHost.LongTapRow((AdapterView)Find(parts[1]), int.Parse(parts[2]));
