@@ -16,7 +16,6 @@ namespace AlreRia.Droid.Services
     public class RisksAdapter : BaseAdapter
     {
         private readonly RisksView _activity;
-        private readonly bool _isSubscribed;
         private readonly int _subscriptionPlanId;
         private readonly ICommand _showAlertDialogCommand;
         private readonly bool _otherTab;
@@ -25,7 +24,6 @@ namespace AlreRia.Droid.Services
         {
             _activity = activity;
             AlertsCollection = alerts;
-            _isSubscribed = isSubscribed;
             _subscriptionPlanId = subscriptionPlanId;
             _showAlertDialogCommand = showAlertDialogCommand;
             _otherTab = otherTab;
@@ -58,11 +56,19 @@ namespace AlreRia.Droid.Services
                 (string)new RiskDeviceNameTextValueConverter().Convert(alert.Dto, typeof(string), null, CultureInfo.CurrentUICulture);
             view.FindViewById<TextView>(Resource.Id.textViewAlertRiskLevelText).Text =
                 (string)new AlertRiskTextValueConverter().Convert(alert.Dto.Severity, typeof(string), null, CultureInfo.CurrentUICulture);
+            view.FindViewById<TextView>(Resource.Id.txtCritical).Text =
+                (string)new AlertSecurityWarningTextValueConverter().Convert(alert.Dto.Severity, typeof(string), null, CultureInfo.CurrentUICulture);
+            view.FindViewById<TextView>(Resource.Id.tvName).Text = alert.Dto.AlertType?.Name;
             view.FindViewById<TextView>(Resource.Id.tvMessage).Text = alert.Dto.Message;
+            view.FindViewById<TextView>(Resource.Id.txtNum).Text =
+                (string)new RiskCounterValueConverter().Convert(alert.Dto.Counter ?? 0, typeof(string), null, CultureInfo.CurrentUICulture);
+            view.FindViewById<TextView>(Resource.Id.status).Text = alert.HandledByText;
+            view.FindViewById<TextView>(Resource.Id.tvState).Text = alert.Dto.Status.ToString();
 
             var description = view.FindViewById<TextView>(Resource.Id.txtDescription);
             description.Text = alert.Dto.AlertType?.HowToFix;
-            description.Visibility = ViewStates.Gone;
+            var learn = view.FindViewById<TextView>(Resource.Id.txtLearn);
+            learn.Text = alert.Dto.AlertType?.LearnText;
             view.FindViewById<Button>(Resource.Id.btnFix).Click += (s, e) =>
             {
                 if (_subscriptionPlanId == 1 || _subscriptionPlanId == 2)
@@ -71,7 +77,7 @@ namespace AlreRia.Droid.Services
                 }
                 else if (_subscriptionPlanId > 0)
                 {
-                    description.Visibility = ViewStates.Visible;
+                    description.Visibility = learn.Visibility = ViewStates.Visible;
                 }
             };
 
@@ -86,7 +92,6 @@ namespace AlreRia.Droid.Services
 
             var solve = view.FindViewById<Button>(Resource.Id.buttonSolve);
             solve.Click += (s, e) => alert.CallServiceProviderCommand.Execute(null);
-            solve.Visibility = _isSubscribed ? ViewStates.Visible : ViewStates.Gone;
 
             return view;
         }
