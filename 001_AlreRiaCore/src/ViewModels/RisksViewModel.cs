@@ -177,6 +177,7 @@ namespace AlreRia.Core.ViewModels
                 // move it out first, so this only restores one that was already moved elsewhere.
                 var list = ManipulateCollectionUnignore(id);
                 FailResponseToLog(response, id, "ignore");
+                ShowSpinner?.Invoke(false);
 
                 await _messageService.ShowMessageAsync(
                     _localizationService.GetValue(ViewModelsContants.ERROR),
@@ -220,6 +221,7 @@ namespace AlreRia.Core.ViewModels
                 // active list.
                 var list2 = ManipulateCollectionUnignore(id);
                 ShowSpinner?.Invoke(false);
+                IsLoading = false;
                 FailResponseToLog(response, id, "archieve");
                 await _messageService.ShowMessageAsync(
                     _localizationService.GetValue(ViewModelsContants.ERROR),

@@ -359,9 +359,9 @@ namespace AlreRia.Droid.Views
             switch (id)
             {
                 case Resource.Id.first_list:
-                    if (_endActive < listView.LastVisiblePosition)
+                    if (_endActive < listView.LastVisiblePosition + 1)
                     {
-                         _endActive = listView.LastVisiblePosition;
+                         _endActive = listView.LastVisiblePosition + 1;
                     }
                     break;
                 default:
