@@ -65,6 +65,8 @@ namespace AlreRia.Tests
                 app.Do("tap btnArchive");
                 Assert.Equal("Ignored (1)", Tabs(app)[1]);
                 Assert.Equal("TV password", Cell(app, "third_list", 0, "tvMessage"));
+                app.Do("item tabLayout 2", "tap btnArchive");
+                Assert.Equal("Archived (-)", Tabs(app)[2]);
                 AddAlert(app.Store);
                 app.Do("item tabLayout 0", "tap refresh_icon");
                 Assert.Equal(3, Rows(app));
