@@ -4,8 +4,6 @@ using Android.Webkit;
 using Android.Widget;
 using AlreRia.Core.Services;
 using MvvmCross.Platform;
-using Plugin.InAppBilling;
-using Plugin.InAppBilling.Abstractions;
 using Xunit;
 
 namespace AlreRia.Tests
@@ -128,32 +126,11 @@ namespace AlreRia.Tests
                 Assert.Equal("2024-03-01", app.Text("startDate"));
                 Assert.Equal("2099-12-31", app.Text("endDate"));
                 app.Do("tap btnStandard");
-                Assert.DoesNotContain(app.Store.Journal, l => l.StartsWith("payment"));
+                Assert.Contains("payment from ann@test.example: com.alreria.mob.standard via Google, IsSuccessful=False; not verified, no plan granted", app.Store.Journal);
                 Assert.Equal(1, app.Store.Subscriptions.Single().SubscriptionPlanId);
             }
         }
 
-        [Fact]
-        public void AnUnpaidPurchaseIsReportedAsNotSuccessful()
-        {
-            using (var app = new AppSession())
-            {
-                InAppBillingImplementation.AddTestPurchase(ItemType.Subscription, new InAppBillingPurchase
-                {
-                    Id = "p1", ProductId = "com.alreria.mob.standard", PurchaseToken = "tok1", State = PurchaseState.Purchasing
-                });
-                try
-                {
-                    app.SignIn().Do("tap btnProfile", "tap linearLayoutChangeProvider", "tap btnStandard");
-                    Assert.Contains("payment from ann@test.example: com.alreria.mob.standard via Google, IsSuccessful=False; not verified, no plan granted", app.Store.Journal);
-                    Assert.Equal(1, app.Store.Subscriptions.Single().SubscriptionPlanId);
-                }
-                finally
-                {
-                    InAppBillingImplementation.ClearTestPurchases();
-                }
-            }
-        }
 
         [Fact]
         public void ThePolicyAndEulaPagesKeepTheirUrls()

@@ -156,7 +156,8 @@ namespace AlreRia.Tests
                 Assert.Equal("Click Purchase to allow Akita engineers to handle this risk for you", app.Text("alertMessageTextView"));
                 app.Do("dialog Purchase");
                 Assert.Empty(AndroidHost.Dialogs);
-                Assert.DoesNotContain(app.Store.Journal, l => l.StartsWith("payment") || l.StartsWith("service provider call"));
+                Assert.Contains(app.Store.Journal, l => l.StartsWith("payment") && l.Contains("IsSuccessful=False"));
+                Assert.DoesNotContain(app.Store.Journal, l => l.StartsWith("service provider call"));
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for Plugin.InAppBilling (Android); not the real library. The store is reachable but
-// nothing is paid: no purchases, and a purchase attempt returns null as an unfinished purchase
-// does. Only a test's own call (InAppBillingImplementation.AddTestPurchase) puts a purchase there,
-// and a purchase attempt of that product then returns it.
+// nothing is paid: no purchases, and a purchase attempt returns a failed, unpaid purchase. Only a
+// test's own call (InAppBillingImplementation.AddTestPurchase) puts a purchase there, and a purchase
+// attempt of that product then returns it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -109,7 +109,7 @@ namespace Plugin.InAppBilling
             {
                 var purchase = _purchases.FirstOrDefault(p => p.Key == itemType && p.Value.ProductId == productId).Value;
                 AndroidHost.Log("I/InAppBilling: purchase " + productId + (purchase == null ? " not paid" : " " + purchase.State));
-                return Task.FromResult(purchase);
+                return Task.FromResult(purchase ?? new InAppBillingPurchase { ProductId = productId, State = PurchaseState.Failed });
             }
         }
 
