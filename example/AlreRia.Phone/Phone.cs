@@ -290,9 +290,11 @@ namespace AlreRia.Phone
                 return;
             }
             var dialog = AndroidHost.Dialogs.LastOrDefault() ?? throw new ArgumentException("No dialog open");
+            // By id, else the last view showing the text: a button comes after a title that reads the same.
+            View byText = null;
             var view = AndroidHost.Run(() => FindInTree(dialog.Window.DecorView, v => v.IsShown && (AndroidHost.IdName(v.Id) == name
                 || AndroidHost.IdName(v.Id) == "android:" + name
-                || string.Equals((v as TextView)?.Text, name, StringComparison.OrdinalIgnoreCase))));
+                || string.Equals((v as TextView)?.Text, name, StringComparison.OrdinalIgnoreCase) && (byText = v) == null)) ?? byText);
             AndroidHost.Tap(view ?? throw new ArgumentException("No button " + name + " in the dialog"));
         }
 

@@ -189,7 +189,8 @@ namespace Android.App
         /// <summary>The intent of the other app's screen on top (camera, picker, browser, settings), or null.</summary>
         public static Intent ExternalIntent => (Snapshot(_stack).LastOrDefault() as ExternalActivity)?.Intent;
 
-        public static IReadOnlyList<Dialog> Dialogs => Snapshot(_dialogs);
+        /// <summary>The open dialogs of the top screen; a screen's dialogs are hidden with it.</summary>
+        public static IReadOnlyList<Dialog> Dialogs => Snapshot(_dialogs).Where(d => d.Context?.AsActivity() == null || d.Context.AsActivity() == TopActivity).ToList();
         public static IReadOnlyList<PopupMenu> PopupMenus => Snapshot(_popups);
 
         /// <summary>The notifications posted and not cancelled.</summary>
@@ -293,11 +294,11 @@ namespace Android.App
                 {
                     _popups.Last().Dismiss();
                 }
-                else if (_dialogs.Count > 0)
+                else if (Dialogs.Count > 0)
                 {
-                    if (_dialogs.Last()._cancelable)
+                    if (Dialogs.Last()._cancelable)
                     {
-                        _dialogs.Last().Cancel();
+                        Dialogs.Last().Cancel();
                     }
                 }
                 else
