@@ -247,13 +247,18 @@ namespace AlreRia.Phone
             return id != 0 ? id : throw new ArgumentException("No view id " + name);
         }
 
-        /// <summary>The view with this id: in the open dialog first, then on the top screen.</summary>
         private static View Find(string name)
         {
-            var id = IdOf(name);
+            IdOf(name);
+            return Lookup(name) ?? throw new ArgumentException("No view " + name + " on the screen");
+        }
+
+        /// <summary>The view with this id: in the open dialog first, then on the top screen; null for none.</summary>
+        public static View Lookup(string name)
+        {
+            var id = AndroidHost.IdOf(name);
             return AndroidHost.Run(() => AndroidHost.Dialogs.Reverse().Select(d => d.FindViewById(id)).FirstOrDefault(v => v != null)
-                ?? AndroidHost.TopActivity?.FindViewById(id)
-                ?? throw new ArgumentException("No view " + name + " on the screen"));
+                ?? AndroidHost.TopActivity?.FindViewById(id));
         }
 
         private static View Row(ViewGroup list, int position)

@@ -76,8 +76,7 @@ namespace AlreRia.Tests
 
         public Android.Views.View Find(string id)
         {
-            return AndroidHost.Run(() => AndroidHost.Dialogs.Reverse().Select(d => d.FindViewById(AndroidHost.IdOf(id))).FirstOrDefault(v => v != null)
-                ?? AndroidHost.TopActivity?.FindViewById(AndroidHost.IdOf(id)));
+            return Phone.Phone.Lookup(id);
         }
 
         public void Dispose()
