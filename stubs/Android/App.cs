@@ -152,6 +152,7 @@ namespace Android.App
         internal int _requestCode = -1;
         internal Result _resultCode = Result.Canceled;
         internal Intent _resultData;
+        internal readonly List<Action> _results = new List<Action>();
         internal bool _noHistory, _started, _resumed, _destroyed;
 
         public Activity()

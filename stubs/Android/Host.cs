@@ -285,7 +285,7 @@ namespace Android.App
             });
         }
 
-        /// <summary>The back key: closes a popup menu, else cancels a cancelable dialog, else OnBackPressed of the top screen.</summary>
+        /// <summary>The back key: closes a popup menu, else another app's screen on top, else cancels a cancelable dialog, else OnBackPressed of the top screen.</summary>
         public static void Back()
         {
             Post(() =>
@@ -293,6 +293,10 @@ namespace Android.App
                 if (_popups.Count > 0)
                 {
                     _popups.Last().Dismiss();
+                }
+                else if (_stack.LastOrDefault() is ExternalActivity external)
+                {
+                    external.OnBackPressed();
                 }
                 else if (Dialogs.Count > 0)
                 {
@@ -525,7 +529,7 @@ namespace Android.App
             }
         }
 
-        /// <summary>Finishing the top: it pauses, the one below gets the result and resumes, then it stops and is destroyed.</summary>
+        /// <summary>Finishing the top: it pauses, the one below gets the results it asked for and resumes, then it stops and is destroyed.</summary>
         internal static void FinishNow(Activity activity)
         {
             if (activity._destroyed || !_stack.Contains(activity))
@@ -539,13 +543,16 @@ namespace Android.App
                 activity.OnPause();
             }
             Close(_stack, activity);
+            var caller = activity._caller;
+            if (caller != null && _stack.Contains(caller))
+            {
+                caller._results.Add(() => caller.OnActivityResult(activity._requestCode, activity._resultCode, activity._resultData));
+            }
             var next = _stack.LastOrDefault();
             if (wasTop && next != null)
             {
-                if (activity._caller == next)
-                {
-                    next.OnActivityResult(activity._requestCode, activity._resultCode, activity._resultData);
-                }
+                next._results.ForEach(result => result());
+                next._results.Clear();
                 if (!next._started)
                 {
                     next.OnRestart();

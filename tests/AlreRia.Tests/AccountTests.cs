@@ -220,16 +220,22 @@ namespace AlreRia.Tests
             }
         }
 
-        [Fact]
-        public void AFiveGigahertzWifiIsRefusedAndNextThenSendsNothing()
+        [Theory]
+        [InlineData("Fast 5180", "")]
+        [InlineData("", "Your mobile device is currently not connected to Wi-Fi")]
+        public void WithoutATwoGigahertzWifiTheBoxStaysUntickedAndNextSendsNothing(string wifi, string shown)
         {
             using (var app = new AppSession())
             {
-                OpenSignUp(app, "Fast 5180");
-                Assert.Equal("Akita does not support 5 GHz Wi-Fi networks. Please connect your phone to a 2.4 GHz network.", Message(app));
-                app.Do("dialog OK");
+                OpenSignUp(app, wifi);
+                if (wifi != "")
+                {
+                    Assert.Equal("Akita does not support 5 GHz Wi-Fi networks. Please connect your phone to a 2.4 GHz network.", Message(app));
+                    app.Do("dialog OK");
+                }
                 FillSignUp(app);
-                Assert.Equal("Use your current Wi-Fi()", app.Text("tvWifi"));
+                Assert.Equal("Use your current Wi-Fi(" + shown + ")", app.Text("tvWifi"));
+                Assert.False(AndroidHost.Run(() => ((Android.Widget.CheckBox)app.Find("checkBox")).Checked));
                 app.Do("tap nextButton");
                 Assert.Empty(AndroidHost.Dialogs);
                 Assert.Null(app.Store.FindAccount("cat@test.com"));

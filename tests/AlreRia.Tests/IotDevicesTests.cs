@@ -155,7 +155,7 @@ namespace AlreRia.Tests
         }
 
         [Fact]
-        public void UploadSendsAChosenFileAndNothingWithoutAPhoto()
+        public void UploadSendsAChosenFileEachTimeAndNothingWithoutAPhoto()
         {
             using (var app = OpenDevices())
             {
@@ -165,6 +165,12 @@ namespace AlreRia.Tests
                 var photo = Photo();
                 app.Do("item ActiveList 1", "tap imgFile", "pick " + photo, "dialog Upload");
                 Assert.Contains(app.Store.Journal, l => l.StartsWith("photo of device 22 from ann@test.example: " + Path.GetFileName(photo) + " (4 bytes), Model=Unknown, Link="));
+                // The closed screen's handler opens a second chooser; the live screen still gets its file.
+                var second = Photo();
+                app.Do("dialog OK", "back", "tap btnIotDevices", "item ActiveList 1", "tap imgFile", "pick " + second, "back");
+                Assert.True(app.Find("tvFile").IsShown);
+                app.Do("dialog Upload");
+                Assert.Contains(app.Store.Journal, l => l.StartsWith("photo of device 22 from ann@test.example: " + Path.GetFileName(second)));
             }
         }
 
