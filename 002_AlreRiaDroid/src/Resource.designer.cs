@@ -5,6 +5,10 @@ namespace AlreRia.Droid {
         public class Color {
             public const int colorActivated = 2131034112;
             
+            public const int sector_bad = 2131034113;
+            
+            public const int sector_ok = 2131034114;
+            
             static Color() {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();
             }

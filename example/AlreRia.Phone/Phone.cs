@@ -206,6 +206,10 @@ namespace AlreRia.Phone
             {
                 line.Append(" url \"" + web.Url + "\"");
             }
+            if (AndroidHost.Drawn(view).Count > 0)
+            {
+                line.Append(" drawn: " + string.Join(" ", AndroidHost.Drawn(view)));
+            }
             if (view is ImageView image && AndroidHost.ImageName(image) is string src)
             {
                 line.Append(" " + src);

@@ -221,6 +221,12 @@ namespace Android.App
             return view.Drawable == null ? null : Table.Name(view.Drawable.ResourceId);
         }
 
+        /// <summary>The colours a view drew last, each by its colour resource's name or else as #AARRGGBB.</summary>
+        public static IReadOnlyList<string> Drawn(View view)
+        {
+            return view._canvas?._drawn.Select(Table.ColorName).ToList() ?? new List<string>();
+        }
+
         /// <summary>The id for "x" or "android:x"; 0 when there is none.</summary>
         public static int IdOf(string name)
         {
@@ -890,6 +896,12 @@ namespace Android.App
         public string Name(int id)
         {
             return _names.TryGetValue(id, out var name) ? name : null;
+        }
+
+        public string ColorName(Color color)
+        {
+            var hex = $"#{color.A:X2}{color.R:X2}{color.G:X2}{color.B:X2}";
+            return _values.FirstOrDefault(v => v.Key.StartsWith("color/") && Color.ParseColor(v.Value).Equals(color)).Key?.Substring(6) ?? hex;
         }
 
         public string IdName(int id)

@@ -201,6 +201,32 @@ namespace Android.Graphics
             return new Bitmap { Data = File.ReadAllBytes(pathName) };
         }
     }
+
+    public class Paint : Java.Lang.Object
+    {
+        public Color Color { get; set; }
+    }
+
+    public class RectF : Java.Lang.Object
+    {
+        public RectF(float left, float top, float right, float bottom)
+        {
+        }
+    }
+
+    /// <summary>A view's drawing surface, the size of the screen's width; it keeps the colour of each shape drawn.</summary>
+    public class Canvas : Java.Lang.Object
+    {
+        internal readonly List<Color> _drawn = new List<Color>();
+
+        public int Width => AndroidHost.ScreenWidth;
+        public int Height => AndroidHost.ScreenWidth;
+
+        public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint)
+        {
+            _drawn.Add(paint.Color);
+        }
+    }
 }
 
 namespace Android.Graphics.Drawables

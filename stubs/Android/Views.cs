@@ -163,7 +163,16 @@ namespace Android.Views
         {
         }
 
+        internal Canvas _canvas;
+
+        /// <summary>Draws the view again at once: OnDraw on a fresh Canvas, kept for AndroidHost.Drawn.</summary>
         public void Invalidate()
+        {
+            _canvas = new Canvas();
+            OnDraw(_canvas);
+        }
+
+        protected virtual void OnDraw(Canvas canvas)
         {
         }
 

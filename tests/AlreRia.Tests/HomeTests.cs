@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Android.App;
-using AlreRia.Droid.CustomVievs;
 using Xunit;
 
 namespace AlreRia.Tests
@@ -73,8 +72,43 @@ namespace AlreRia.Tests
                 var titles = AndroidHost.Notifications.Select(n => n.Title).ToList();
                 Assert.Contains("Akita alerts", titles);
                 Assert.Contains("Akita", titles);
-                Until(() => ((GexaView)app.Find("gexaView")).Sectors?.SequenceEqual(new[] { true, false, true, true, true }) == true);
+                Until(() => Hexagon(app) == "sector_ok sector_bad sector_ok sector_ok sector_ok");
                 Assert.Empty(AndroidHost.Crashes);
+            }
+        }
+
+        private static string Hexagon(AppSession app)
+        {
+            return AndroidHost.Run(() => string.Join(" ", AndroidHost.Drawn(app.Find("gexaView"))));
+        }
+
+        [Fact]
+        public void AnAkitaWhoseWifiFailedFailsEverySectorOfTheHexagon()
+        {
+            using (var app = new AppSession(s => s.BySerial("T-11").IsWiFiFailed = true))
+            {
+                app.SignIn();
+                Until(() => Hexagon(app) == "sector_bad sector_bad sector_bad sector_bad sector_bad");
+            }
+        }
+
+        [Theory]
+        [InlineData("9.9", true)]
+        [InlineData("0.1", false)]
+        public void OnlyAHigherStoreVersionThanTheInstalledOnePromptsAnUpdate(string store, bool prompt)
+        {
+            Environment.SetEnvironmentVariable("ALRERIA_STORE_VERSION", store);
+            try
+            {
+                using (var app = new AppSession())
+                {
+                    app.SignIn();
+                    Assert.Equal(prompt, app.Screen.Contains("New version is available in store"));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ALRERIA_STORE_VERSION", null);
             }
         }
 

@@ -1,4 +1,5 @@
 using Android.Content;
+using Android.Graphics;
 using Android.Util;
 using Android.Views;
 
@@ -18,6 +19,24 @@ namespace AlreRia.Droid.CustomVievs
         public void Show()
         {
             Invalidate();
+        }
+
+        /// <summary>One pie sector a flag, clockwise from the top, in the healthy or the failing colour.</summary>
+        protected override void OnDraw(Canvas canvas)
+        {
+            base.OnDraw(canvas);
+            if (Sectors == null)
+            {
+                return;
+            }
+            var paint = new Paint();
+            var bounds = new RectF(0, 0, canvas.Width, canvas.Height);
+            var sweep = 360f / Sectors.Length;
+            for (var i = 0; i < Sectors.Length; i++)
+            {
+                paint.Color = Resources.GetColor(Sectors[i] ? Resource.Color.sector_ok : Resource.Color.sector_bad);
+                canvas.DrawArc(bounds, i * sweep - 90, sweep, true, paint);
+            }
         }
     }
 }
