@@ -1,8 +1,8 @@
 // Stand-in for the smaller Android namespaces of Xamarin.Android (Android, Android.Util,
 // Android.Graphics, Android.Text, Android.Webkit, Android.Net, Android.Net.Wifi, Android.Telephony,
-// Android.Locations, Android.Provider, Android.Database, Android.Media, Android.Bluetooth); not the
+// Android.Locations, Android.Provider, Android.Database, Android.Media); not the
 // real library. The network comes from the machine's interfaces and the Wi-Fi from AndroidHost.SetWifi;
-// there is no GPS fix, no content provider and nothing is drawn.
+// there is no GPS fix and no content provider; a Canvas keeps only the colours drawn.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -717,12 +717,5 @@ namespace Android.Media
         {
             return Android.Net.Uri.Parse("content://settings/system/notification_sound");
         }
-    }
-}
-
-namespace Android.Bluetooth
-{
-    public class BluetoothClass : Java.Lang.Object
-    {
     }
 }

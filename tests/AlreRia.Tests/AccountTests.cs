@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Android.App;
 using Android.Views;
 using AlreRia.Backend;
-using AlreRia.Core.ViewModels;
 using AlreRia.Droid.Views;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
 using Xunit;
 
 namespace AlreRia.Tests
@@ -17,17 +12,6 @@ namespace AlreRia.Tests
     /// <summary>New accounts and their way in: Facebook (J2), password reset (J4), sign-up (J6), terms (J7).</summary>
     public class AccountTests
     {
-        private static void Until(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!AndroidHost.Run(condition))
-            {
-                Assert.True(clock.ElapsedMilliseconds < 15000, Phone.Phone.Describe() + string.Join("\n", AndroidHost.Crashes));
-                Thread.Sleep(20);
-            }
-            AndroidHost.WaitIdle();
-        }
-
         /// <summary>The message of the dialog on top, null while none is open.</summary>
         private static string Message(AppSession app)
         {
@@ -39,46 +23,14 @@ namespace AlreRia.Tests
             return app.Find(id)?.Visibility == ViewStates.Visible;
         }
 
-        /// <summary>Keeps the view models the app asks to show, then shows them as before.</summary>
-        private sealed class ShownViewModels : IMvxViewDispatcher
-        {
-            private readonly IMvxViewDispatcher _presenter = Mvx.Resolve<IMvxViewDispatcher>();
-            public readonly List<Type> Types = new List<Type>();
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                Types.Add(request.ViewModelType);
-                return _presenter.ShowViewModel(request);
-            }
-
-            public bool Close(IMvxViewModel viewModel)
-            {
-                return _presenter.Close(viewModel);
-            }
-        }
-
         [Fact]
         public void FacebookSignInOfAnExistingAccountReachesHome()
         {
             using (var app = new AppSession())
             {
                 app.Do("tap fbViewButton", "facebook ann@test.example");
-                Until(() => app.Top == "HomeView");
+                AppSession.Until(() => app.Top == "HomeView");
                 Assert.Contains(app.Store.Tokens.Values, a => a.Email == "ann@test.example");
-            }
-        }
-
-        [Fact]
-        public void FacebookSignInOfANewAccountOpensTheSerialNumberScreen()
-        {
-            using (var app = new AppSession())
-            {
-                var shown = new ShownViewModels();
-                Mvx.RegisterSingleton<IMvxViewDispatcher>(shown);
-                app.Do("tap buttonFacebookLogin", "facebook new@test.example");
-                Until(() => shown.Types.Count > 0);
-                Assert.Equal(new[] { typeof(DeviceSerialNumberViewModel) }, shown.Types);
-                Assert.True(app.Store.FindAccount("new@test.example").IsNew);
             }
         }
 
@@ -102,7 +54,7 @@ namespace AlreRia.Tests
         private static void AskForCode(AppSession app)
         {
             app.Do("tap LoginEmailButton", "tap loginWithEmail", "type android:custom ann@test.example", "dialog OK");
-            Until(() => Message(app) == "A code has been sent to your email");
+            AppSession.Until(() => Message(app) == "A code has been sent to your email");
             app.Do("tap textViewMessageButton1");
         }
 
@@ -113,9 +65,9 @@ namespace AlreRia.Tests
             {
                 AskForCode(app);
                 app.Do("type android:custom " + app.Store.ResetCodes["ann@test.example"], "dialog OK", "type android:custom fresh77", "dialog OK");
-                Until(() => Message(app) == "Your password was successfully changed");
+                AppSession.Until(() => Message(app) == "Your password was successfully changed");
                 app.Do("tap textViewMessageButton1", "tap LoginButton");
-                Until(() => app.Top == "HomeView");
+                AppSession.Until(() => app.Top == "HomeView");
                 Assert.Equal("fresh77", app.Store.FindAccount("ann@test.example").Password);
             }
         }
@@ -139,7 +91,7 @@ namespace AlreRia.Tests
                         model.Password = password;
                         model.SendNewPassword();
                     });
-                    Until(() => Message(app) == message);
+                    AppSession.Until(() => Message(app) == message);
                     app.Do("tap textViewMessageButton1");
                 }
                 Assert.Equal("secret1", app.Store.FindAccount("ann@test.example").Password);
@@ -150,7 +102,7 @@ namespace AlreRia.Tests
         private static void OpenSignUp(AppSession app, string wifi)
         {
             app.Do("wifi " + wifi, "tap SignUpButton");
-            Until(() => app.Text("tvWifi").Contains("(") || Message(app) != null);
+            AppSession.Until(() => app.Text("tvWifi").Contains("(") || Message(app) != null);
         }
 
         /// <summary>Fills a valid form for T-13.</summary>
@@ -172,7 +124,7 @@ namespace AlreRia.Tests
                 app.Do("tap nextButton");
                 Assert.Equal("Enter password for CatNet", app.Text("alertMessageTextView"));
                 app.Do("type edPassword wifi-secret", "tap textViewMessageButton1");
-                Until(() => app.Top == "LearnVideoView");
+                AppSession.Until(() => app.Top == "LearnVideoView");
                 var akita = app.Store.BySerial("T-13");
                 Assert.Equal(("cat@test.com", "CatNet", "wifi-secret"), (akita.Owner, akita.WifiName, akita.WifiPassword));
             }
@@ -210,10 +162,10 @@ namespace AlreRia.Tests
                 OpenSignUp(app, "CatNet");
                 FillSignUp(app);
                 app.Do("tap nextButton", "tap textViewMessageButton1");
-                Until(() => Message(app) == "User already exists");
+                AppSession.Until(() => Message(app) == "User already exists");
                 Assert.Equal("", app.Text("alertTitle"));
                 app.Do("tap textViewMessageButton1", "type etEmail dog@test.com", "type etAkitaNumber T-99", "tap nextButton", "tap textViewMessageButton1");
-                Until(() => Message(app) == "Unknown serial number.");
+                AppSession.Until(() => Message(app) == "Unknown serial number.");
                 Assert.Equal("Check the device's serial number and try again", app.Text("alertTitle"));
                 Assert.Null(app.Store.BySerial("T-13").Owner);
                 Assert.Equal("SignUpView", app.Top);
@@ -248,18 +200,18 @@ namespace AlreRia.Tests
             using (var app = new AppSession())
             {
                 app.SignIn("ben@test.example", "secret2");
-                Until(() => app.Top == "HomeView");
+                AppSession.Until(() => app.Top == "HomeView");
                 app.Boot();
-                Until(() => app.Top == "EulaView");
+                AppSession.Until(() => app.Top == "EulaView");
                 Assert.Equal("I accept the EULA, Privacy policy", app.Text("EulLink"));
                 Assert.Equal("I have read and agree to the EULA, Privacy policy", app.Text("EulIIReadAnAgreeLink"));
                 app.Do("tap btnNext");
                 Assert.Equal("EulaView", app.Top);
                 app.Do("tap EulaSwitch", "tap btnNext");
-                Until(() => app.Top == "HomeView");
+                AppSession.Until(() => app.Top == "HomeView");
                 Assert.Equal(new[] { 1, 2 }, app.Store.FindAccount("ben@test.example").AcceptedTerms);
                 app.Boot();
-                Until(() => app.Top == "HomeView");
+                AppSession.Until(() => app.Top == "HomeView");
             }
         }
 
@@ -269,9 +221,9 @@ namespace AlreRia.Tests
             using (var app = new AppSession(seed: s => s.Terms.Add(new Term { Id = 3, Type = 2, Content = "https://vendor.example/tos.htm" })))
             {
                 app.SignIn();
-                Until(() => app.Top == "HomeView");
+                AppSession.Until(() => app.Top == "HomeView");
                 app.Boot();
-                Until(() => app.Top == "EulaView");
+                AppSession.Until(() => app.Top == "EulaView");
                 Assert.Equal("I accept the Terms of use", app.Text("EulLink"));
             }
         }

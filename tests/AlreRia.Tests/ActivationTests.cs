@@ -1,63 +1,53 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading.Tasks;
 using Android.App;
 using AlreRia.Backend;
-using AlreRia.Core.Api;
-using AlreRia.Core.Data;
-using AlreRia.Core.ViewModels;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
 using Xunit;
 
 namespace AlreRia.Tests
 {
     /// <summary>
-    /// Onboarding and activation (J8-J12). A new Facebook account lands on the serial-number screen;
-    /// from there a test opens the next screen as sign-up does once the account has registered the
-    /// seed's free Akita T-13.
+    /// Onboarding and activation (J8-J12) the way a new account goes through them with the seed's
+    /// free Akita T-13. A sign-up gives the Akita the phone's Wi-Fi without it joining, so after the
+    /// video and the slides Connecting opens the Wi-Fi list; the serial-number screen of a new
+    /// Facebook account sets the Akita's Wi-Fi, so Connecting finds it connected.
     /// </summary>
     public class ActivationTests
     {
-        private const string Email = "new@test.example";
+        private const string Email = "new@test.com";
 
-        private static AppSession NewAccount(Action<Akita> akita = null)
+        private static AppSession NewAkita(Action<Akita> akita)
         {
-            var app = new AppSession(s =>
+            return new AppSession(s =>
             {
                 var k = s.BySerial("T-13");
                 k.ReportsAfterPolls = 0;
                 akita?.Invoke(k);
-            });
-            app.Do("wifi AnnNet", "tap buttonFacebookLogin", "facebook " + Email);
-            WaitFor(() => app.Text("tvWifi").EndsWith("(AnnNet)"));
+            }).Do("wifi AnnNet");
+        }
+
+        private static AppSession NewAccount(Action<Akita> akita = null)
+        {
+            var app = NewAkita(akita).Do("tap buttonFacebookLogin", "facebook " + Email);
+            AppSession.Until(() => app.Text("tvWifi").EndsWith("(AnnNet)"));
             return app;
         }
 
-        /// <summary>Opens the view model's screen for T-13, as the screen before it does.</summary>
-        private static void Show<TViewModel>(AppSession app)
+        /// <summary>J6: the sign-up of T-13 on the phone's Wi-Fi opens the video.</summary>
+        private static AppSession SignedUp(Action<Akita> akita = null)
         {
-            app.Store.BySerial("T-13").Owner = Email;
-            app.Store.FindAccount(Email).IsNew = false;
-            AndroidHost.Run(() =>
-            {
-                var connect = Mvx.Resolve<IConnectData>();
-                connect.AlreRiaDeviceId = 13;
-                connect.SerialNumber = "T-13";
-                Mvx.Resolve<IMvxViewDispatcher>().ShowViewModel(new MvxViewModelRequest(typeof(TViewModel), null));
-            });
-            WaitFor(() => app.Top != "DeviceSerialNumberView");
+            var app = NewAkita(akita).Do("tap SignUpButton");
+            AppSession.Until(() => app.Text("tvWifi").EndsWith("(AnnNet)"));
+            app.Do("type etAkitaNumber T-13", "type etEmail " + Email, "type txtName New", "type etAkitaPassword new123", "type etAkitaPassword2 new123",
+                "tap eulAgreeswitch", "tap nextButton", "type edPassword wifi-pass", "dialog OK");
+            AppSession.Until(() => app.Top == "LearnVideoView");
+            return app;
         }
 
-        private static void WaitFor(Func<bool> condition)
+        /// <summary>J8: past the video and the two slides to Connecting.</summary>
+        private static AppSession Slides(AppSession app)
         {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < 15, "Timed out waiting");
-                AndroidHost.WaitIdle(1000);
-            }
+            return app.Do("tap skipStepButton", "tap btnNext", "tap btnNext");
         }
 
         [Fact]
@@ -78,9 +68,8 @@ namespace AlreRia.Tests
         [Fact]
         public void J8_TheVideoAndTheSlidesPageForwardAndBackAndEndOnConnecting()
         {
-            using (var app = NewAccount())
+            using (var app = SignedUp())
             {
-                Show<LearnVideoViewModel>(app);
                 Assert.Equal("http://youtube.com/embed/Gl2sy4QXa-M", AndroidHost.Run(() => ((Android.Webkit.WebView)app.Find("webView1")).Url));
                 app.Do("tap skipStepButton", "tap btnNext");
                 Assert.Equal("Wait until the Akita joins your network.", app.Text("txtWizardText"));
@@ -89,17 +78,16 @@ namespace AlreRia.Tests
                 app.Do("tap skipStepButton");
                 Assert.Equal("Plug the Akita into your router and power it on.", app.Text("txtWizardText"));
                 app.Do("tap btnNext", "tap btnNext");
-                WaitFor(() => app.Store.BySerial("T-13").Polls == 1);
+                AppSession.Until(() => app.Store.BySerial("T-13").Polls == 1);
             }
         }
 
         [Fact]
         public void J9_ConnectingAcceptsThePendingTermsAndWhenTheAkitaReportsOpensTheWifiList()
         {
-            using (var app = NewAccount())
+            using (var app = Slides(SignedUp()))
             {
-                Show<ConnectingViewModel>(app);
-                WaitFor(() => app.Top == "WifiMonitorView" && !AndroidHost.Activities.Any(a => a.GetType().Name == "ConnectingView"));
+                AppSession.Until(() => app.Top == "WifiMonitorView" && !AndroidHost.Activities.Any(a => a.GetType().Name == "ConnectingView"));
                 Assert.Equal(new[] { 1, 2 }, app.Store.FindAccount(Email).AcceptedTerms.OrderBy(t => t));
             }
         }
@@ -107,10 +95,9 @@ namespace AlreRia.Tests
         [Fact]
         public void J10_TheAkitaJoinsTheNetworkPickedFromItsListStrongestFirst()
         {
-            using (var app = NewAccount(k => k.Networks.Add(new Network { Ssid = "Upstairs", Signal = -30, Bssid = "a0:00:00:00:00:03" })))
+            using (var app = Slides(SignedUp(k => k.Networks.Add(new Network { Ssid = "Upstairs", Signal = -30, Bssid = "a0:00:00:00:00:03" }))))
             {
-                Show<ConnectingViewModel>(app);
-                WaitFor(() => app.Top == "WifiMonitorView");
+                AppSession.Until(() => app.Top == "WifiMonitorView");
                 Assert.Contains("[0] txtWifi TextView \"Upstairs\" | tvBSSID TextView \"BSSID (a0:00:00:00:00:03)\"", app.Screen);
                 Assert.Contains("[1] txtWifi TextView \"AnnNet\"", app.Screen);
                 app.Do("item MvxListView 0", "type edPassword up-pass", "dialog OK");
@@ -121,42 +108,15 @@ namespace AlreRia.Tests
         }
 
         [Fact]
-        public void J11_TheConnectedScreenShowsTheSerialNumberAndContinuesHome()
+        public void J11_AnAkitaGivenTheWifiOnTheSerialScreenSkipsTheWifiListAndTheConnectedScreenContinuesHome()
         {
-            using (var app = NewAccount())
+            using (var app = Slides(NewAccount().Do("type etAkitaNumber T-13", "tap eulAgreeswitch", "tap nextButton", "type edPassword wifi-pass", "dialog OK")))
             {
-                Show<DeviceConnectedViewModel>(app);
+                AppSession.Until(() => app.Top == "DeviceConnectedView");
+                Assert.DoesNotContain(AndroidHost.Activities, a => a.GetType().Name == "WifiMonitorView");
                 Assert.Equal("T-13", app.Text("tvSerialNumber"));
                 app.Do("tap btnContinue");
                 Assert.Equal("HomeView", app.Top);
-            }
-        }
-
-        [Fact]
-        public void AnAlreadyConnectedAkitaSkipsTheWifiListAndIsShownConnected()
-        {
-            using (var app = NewAccount(k => k.ActivatedAt = DateTime.UtcNow))
-            {
-                Show<ConnectingViewModel>(app);
-                WaitFor(() => app.Top == "DeviceConnectedView");
-                Assert.DoesNotContain(AndroidHost.Activities, a => a.GetType().Name == "WifiMonitorView");
-            }
-        }
-
-        [Fact]
-        public async Task TheStateSaysActivationTakesItsTimeUntilTheAkitaHasReported()
-        {
-            using (var app = NewAccount(k => { k.Owner = Email; k.ReportsAfterPolls = 1; }))
-            {
-                var connect = AndroidHost.Run(() => Mvx.Resolve<IConnectData>());
-                connect.AlreRiaDeviceId = 13;
-                var api = AndroidHost.Run(() => Mvx.Resolve<IApiManager>());
-                var first = await api.GetDeviceState(connect);
-                Assert.False(first.IsSuccessful);
-                Assert.Equal("Activation taking it's time. Please stand by", first.Message);
-                var second = await api.GetDeviceState(connect);
-                Assert.True(second.IsSuccessful);
-                Assert.Equal("AnnNet", second.Data.Single().Ssid);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using Android.App;
 using Android.Views;
@@ -13,16 +12,6 @@ namespace AlreRia.Tests
     /// </summary>
     public class AkitaTests
     {
-        private static void WaitFor(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < 15, "Timed out waiting");
-                AndroidHost.WaitIdle(1000);
-            }
-        }
-
         [Fact]
         public void J29_TheListShowsEachAkitasStateAndWhetherItIsActivated()
         {
@@ -44,9 +33,9 @@ namespace AlreRia.Tests
             using (var app = new AppSession())
             {
                 app.SignIn().Do("wifi AnnNet", "tap btnMyDevices", "tap btnActivateDevice");
-                WaitFor(() => app.Text("tvWifi").EndsWith("(AnnNet)"));
+                AppSession.Until(() => app.Text("tvWifi").EndsWith("(AnnNet)"));
                 app.Do("type etAkitaNumber T-13", "tap eulAgreeswitch", "tap nextButton", "type edPassword wifi-pass", "dialog OK");
-                WaitFor(() => app.Top == "DeviceConnectedView");
+                AppSession.Until(() => app.Top == "DeviceConnectedView");
                 app.Do("tap btnContinue");
                 Assert.Equal(new[] { "HomeView", "HomeView" }, AndroidHost.Activities.Select(a => a.GetType().Name));
                 Assert.StartsWith("3(", app.Text("textViewDeviceNumber"));

@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Threading;
 using Android.App;
 using AlreRia.Backend;
 using Microsoft.AspNetCore.Builder;
@@ -67,6 +69,18 @@ namespace AlreRia.Tests
         public AppSession SignIn(string email = "ann@test.example", string password = "secret1")
         {
             return Do("tap LoginEmailButton", "type edittextEmail " + email, "type edittextPassword " + password, "tap LoginButton");
+        }
+
+        /// <summary>Waits up to 15 s until the condition, read on the UI thread, holds; then until the app is idle.</summary>
+        public static void Until(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!AndroidHost.Run(condition))
+            {
+                Assert.True(clock.ElapsedMilliseconds < 15000, Phone.Phone.Describe() + string.Join("\n", AndroidHost.Crashes));
+                Thread.Sleep(20);
+            }
+            AndroidHost.WaitIdle();
         }
 
         public string Text(string id)

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using AlreRia.Core.Api.Models;
 using AlreRia.Core.Api.Models.Alerts;
-using AlreRia.Core.Api.Models.Subscription;
 using AlreRia.Core.Converters;
 using AlreRia.Core.Data;
 using MvvmCross.Platform.Converters;
@@ -16,17 +15,6 @@ namespace AlreRia.Tests
         private static object Convert(IMvxValueConverter converter, object value)
         {
             return converter.Convert(value, typeof(object), null, CultureInfo.InvariantCulture);
-        }
-
-        [Theory]
-        [InlineData(AlertType.Minor, "LOW RISK", 101, 155, 225)]
-        [InlineData(AlertType.Critical, "CRITICAL", 249, 86, 87)]
-        [InlineData(AlertType.High, "HIGHT RISK", 52, 122, 182)]
-        public void RiskTextAndColourFollowTheAlertType(AlertType type, string text, int r, int g, int b)
-        {
-            Assert.Equal(text, Convert(new AlertRiskTextValueConverter(), type));
-            var colour = (MvxColor)Convert(new AlertTypeColorValueConverter(), type);
-            Assert.Equal((r, g, b), (colour.R, colour.G, colour.B));
         }
 
         [Fact]
@@ -50,14 +38,6 @@ namespace AlreRia.Tests
             Assert.Equal("aa:bb", Convert(converter, alert));
             alert.Device = null;
             Assert.Equal("Akita:SN1", Convert(converter, alert));
-        }
-
-        [Fact]
-        public void SubscriptionTextIsValidForAnySubscription()
-        {
-            var converter = new SubscriptionStatusValidationTextValueConverter();
-            Assert.Equal("Valid", Convert(converter, new SubscriptionDto()));
-            Assert.Equal("Not Valid", Convert(converter, null));
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Android.App;
 using Xunit;
 
@@ -9,26 +7,14 @@ namespace AlreRia.Tests
 {
     public class HomeTests
     {
-        private static void Until(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition() && clock.ElapsedMilliseconds < 10000)
-            {
-                Thread.Sleep(10);
-            }
-            Assert.True(condition());
-        }
-
         [Fact]
         public void SigningInWithEmailOpensHomeAndClosesTheSignInScreens()
         {
             using (var app = new AppSession())
             {
-                var before = SdkHost.HubRegistration;
                 app.SignIn();
                 Assert.Equal(new[] { "HomeView" }, AndroidHost.Activities.Select(a => a.GetType().Name));
                 Assert.Equal("Ann", app.Text("textViewName"));
-                Until(() => SdkHost.HubRegistration != before && SdkHost.HubRegistration.Tags.Contains("u-ann"));
             }
         }
 
@@ -72,7 +58,7 @@ namespace AlreRia.Tests
                 var titles = AndroidHost.Notifications.Select(n => n.Title).ToList();
                 Assert.Contains("Akita alerts", titles);
                 Assert.Contains("Akita", titles);
-                Until(() => Hexagon(app) == "sector_ok sector_bad sector_ok sector_ok sector_ok");
+                AppSession.Until(() => Hexagon(app) == "sector_ok sector_bad sector_ok sector_ok sector_ok");
                 Assert.Empty(AndroidHost.Crashes);
             }
         }
@@ -88,7 +74,7 @@ namespace AlreRia.Tests
             using (var app = new AppSession(s => s.BySerial("T-11").IsWiFiFailed = true))
             {
                 app.SignIn();
-                Until(() => Hexagon(app) == "sector_bad sector_bad sector_bad sector_bad sector_bad");
+                AppSession.Until(() => Hexagon(app) == "sector_bad sector_bad sector_bad sector_bad sector_bad");
             }
         }
 

@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using AlreRia.Core.ViewModels;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
 using Xunit;
 
 namespace AlreRia.Tests
@@ -69,9 +65,7 @@ namespace AlreRia.Tests
             using (var app = OpenDevices(s => s.Devices.Single(d => d.DeviceId == 22).AlreRiaDeviceId = 12))
             {
                 Assert.Equal("21", Rows(app, "ActiveList"));
-                AndroidHost.Run(() => Mvx.Resolve<IMvxViewDispatcher>().ShowViewModel(
-                    new MvxViewModelRequest(typeof(IotDevicesViewModel), new Dictionary<string, string> { { "AlreRiaDeviceId", "12" } })));
-                AndroidHost.WaitIdle(30000);
+                app.Do("back", "tap btnMyDevices", "tapin MvxListView 1 textViewIotDevicesText");
                 Assert.Equal("22", Rows(app, "ActiveList"));
                 Assert.Equal("Monitored (1), Bandwidth (1), Archived (1)", Tabs());
             }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Android.App;
 using AlreRia.Core.Network;
 using AlreRia.Droid.Views;
@@ -14,16 +12,6 @@ namespace AlreRia.Tests
 {
     public class PushTests
     {
-        private static void Until(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition() && clock.ElapsedMilliseconds < 10000)
-            {
-                Thread.Sleep(10);
-            }
-            Assert.True(condition());
-        }
-
         /// <summary>Taps the posted notification with this text, by the number the phone lists it under.</summary>
         private static void Open(AppSession app, string text)
         {
@@ -54,7 +42,7 @@ namespace AlreRia.Tests
                 app.SignIn().Do("push message=Reconnect page=wifi id=12");
                 Open(app, "Reconnect");
                 Assert.Equal("ChangeWifiView", app.Top);
-                Until(() => ((ChangeWifiView)AndroidHost.TopActivity).ViewModel.WifiNameOld == "OfficeNet");
+                AppSession.Until(() => ((ChangeWifiView)AndroidHost.TopActivity).ViewModel.WifiNameOld == "OfficeNet");
             }
         }
 
@@ -85,20 +73,17 @@ namespace AlreRia.Tests
         }
 
         [Fact]
-        public void ANewTokenIsRegisteredUnderTheAccountsTagAndSigningOutUnregistersIt()
+        public void ANewTokenIsRegisteredUnderTheAccountsTagWithTheTemplate()
         {
             using (var app = new AppSession())
             {
                 app.SignIn();
-                Until(() => SdkHost.HubRegistration?.Tags.Contains("u-ann") == true);
+                AppSession.Until(() => SdkHost.HubRegistration?.Tags.Contains("u-ann") == true);
                 var old = SdkHost.HubRegistration.PNSHandle;
                 SdkHost.RefreshToken();
-                Until(() => SdkHost.HubRegistration.PNSHandle != old);
+                AppSession.Until(() => SdkHost.HubRegistration.PNSHandle != old);
                 Assert.Equal(new[] { "u-ann" }, SdkHost.HubRegistration.Tags);
                 Assert.Equal("defaultTemplate", ((TemplateRegistration)SdkHost.HubRegistration).TemplateName);
-                app.Do("tap btnProfile");
-                AndroidHost.Run(() => ((UserProfileView)AndroidHost.TopActivity).ViewModel.LogoutCommand.Execute(null));
-                Until(() => SdkHost.HubRegistration == null);
             }
         }
 

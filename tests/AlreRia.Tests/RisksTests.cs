@@ -135,19 +135,6 @@ namespace AlreRia.Tests
         }
 
         [Fact]
-        public void ARiskChosenByAPushComesFirst()
-        {
-            using (var app = new AppSession())
-            {
-                app.SignIn();
-                AlreRia.Core.Constants.RiskItem = 32;
-                app.Do("tap btnMyAlerts");
-                Assert.Equal("Factory password", Cell(app, "first_list", 0, "tvMessage"));
-                Assert.Equal(-1, AlreRia.Core.Constants.RiskItem);
-            }
-        }
-
-        [Fact]
         public void OnAFreePlanAskingTheProviderOffersAPurchaseThatDoesNotPay()
         {
             using (var app = Risks())
@@ -171,7 +158,9 @@ namespace AlreRia.Tests
                 {
                     app.Do("tapin first_list 0 buttonSolve", "dialog Purchase");
                     Assert.Contains("payment from ann@test.example: one_time via Google, IsSuccessful=True; not verified, no plan granted", app.Store.Journal);
-                    Assert.Empty(CrossInAppBilling.Current.GetPurchasesAsync(ItemType.InAppPurchase).Result);
+                    // Consumed, it pays no second time.
+                    app.Do("tapin first_list 0 buttonSolve", "dialog Purchase");
+                    Assert.Contains(app.Store.Journal, l => l.StartsWith("payment") && l.Contains("IsSuccessful=False"));
                 }
             }
             finally

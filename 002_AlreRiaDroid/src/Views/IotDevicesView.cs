@@ -18,7 +18,6 @@ using AlreRia.Core.Api.Models;
 using Android.Net;
 using Android.Provider;
 using Android.Database;
-using static Android.Bluetooth.BluetoothClass;
 using static Android.Support.V7.Widget.RecyclerView;
 using MvvmCross.Binding.Droid.Views;
 using Android.Preferences;

@@ -56,10 +56,6 @@ namespace AlreRia.Core.Api.Models.AlreRiaDevices
         /// <summary>
         /// The dto must not be null; its fields are read here.
         /// </summary>
-        public AlreRiaDeviceModel(AlreRiaDeviceDto dto) : this(dto, null)
-        {
-        }
-
         public AlreRiaDeviceModel(AlreRiaDeviceDto dto, AkitaDevicesViewModel parent)
         {
             _parent = parent;
@@ -69,6 +65,10 @@ namespace AlreRia.Core.Api.Models.AlreRiaDevices
 			HeaderBig = !String.IsNullOrEmpty(dto.Name) ? dto.Name : !String.IsNullOrEmpty(dto.Vendor) ? dto.Vendor : "Unknown";
 			// Empty string instead of null keeps bound labels blank.
 			HeaderSmall = !String.IsNullOrEmpty(dto.MacAddress) ? dto.MacAddress : String.Empty;
+        }
+
+        public AlreRiaDeviceModel(AlreRiaDeviceDto dto) : this(dto, null)
+        {
         }
 
         public void ShowActivate()
