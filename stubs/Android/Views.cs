@@ -1,7 +1,7 @@
 // Stand-in for Android.Views (+ .InputMethods) and Android.Widget of Xamarin.Android; not the real
 // library. Views keep their state (id, text, visibility, enabled, checked, children) and raise their
-// events; Invalidate runs OnDraw on a Canvas that keeps only the colours drawn. Lists lay out every row (a tall screen) on the UI thread, as a layout
-// pass would.
+// events; Invalidate runs OnDraw on a Canvas that keeps only the colours drawn. Lists lay out every
+// row (a tall screen) on the UI thread, as a layout pass would.
 //
 // Inflation hook (stand-in only, not Android API): LayoutInflater.ViewInflated is raised on the UI
 // thread for every view the inflater creates from a layout file, right after its (Context,
