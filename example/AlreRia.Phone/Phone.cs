@@ -206,9 +206,9 @@ namespace AlreRia.Phone
             {
                 line.Append(" url \"" + web.Url + "\"");
             }
-            if (AndroidHost.Drawn(view).Count > 0)
+            if (AndroidHost.Drawn(view) is var drawn && drawn.Count > 0)
             {
-                line.Append(" drawn: " + string.Join(" ", AndroidHost.Drawn(view)));
+                line.Append(" drawn: " + string.Join(" ", drawn));
             }
             if (view is ImageView image && AndroidHost.ImageName(image) is string src)
             {
