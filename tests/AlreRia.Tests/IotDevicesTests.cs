@@ -169,6 +169,36 @@ namespace AlreRia.Tests
         }
 
         [Fact]
+        public void ManyDevicesWithoutAnAddressAreListed()
+        {
+            using (var app = OpenDevices(s => s.Devices.AddRange(Enumerable.Range(60, 17).Select(i =>
+                new AlreRia.Backend.Device { DeviceId = i, Owner = "ann@test.example", MacAddress = "3c:00:00:00:00:" + i, Name = "Plug", Ip = "", State = 1 }))))
+            {
+                Assert.Equal("Monitored (19), Bandwidth (19), Archived (1)", Tabs());
+            }
+        }
+
+        [Fact]
+        public void DevicesWithoutAnAkitaAreListed()
+        {
+            using (var app = OpenDevices(s => s.Akitas.RemoveAll(k => k.Owner == "ann@test.example")))
+            {
+                Assert.Equal("Monitored (2), Bandwidth (2), Archived (1)", Tabs());
+            }
+        }
+
+        [Fact]
+        public void AnArchivedDeviceWithoutAVendorOpensTheUploadDialog()
+        {
+            using (var app = OpenDevices(s => s.Devices.Single(d => d.DeviceId == 23).Vendor = null))
+            {
+                app.Do("tap Archived (1)", "item ArchiveList 0");
+                Assert.True(app.Find("imgFile").IsShown);
+                Assert.Empty(AndroidHost.Crashes);
+            }
+        }
+
+        [Fact]
         public void ALongPressArchivesAnActiveDevice()
         {
             using (var app = OpenDevices())

@@ -532,13 +532,15 @@ namespace AlreRia.Core.ViewModels
 
                         OtherDevicesCollectionArchive[i].ClickDevice += OnItemSelected;
                         OtherDevicesCollectionArchive[i].RenameDevice += OnRenameDevice;
+                        // A tap opens the vendor dialog here too, so the vendor gets the same default.
+                        OtherDevicesCollectionArchive[i].Vendor = OtherDevicesCollectionArchive[i].Vendor ?? new Vendor();
                     }
                 }
 
                 // Traffic is loaded for the gateway MAC taken from the first device in the sorted
                 // list, which is ON devices first. The result is applied only to the active
-                // collection.
-                if (devices.Length != 0)
+                // collection. Without an Akita on the first device there is no MAC to ask for.
+                if (devices.Length != 0 && devices[0].AlreRiaDevice != null)
                 {
                     await GetBands(devices[0].AlreRiaDevice.MacAddress);
                 }
@@ -639,13 +641,18 @@ namespace AlreRia.Core.ViewModels
 
         private int IotDeviceIpsCompare(DeviceDto x, DeviceDto y)
         {
-            if (x.Ip == null && y.Ip == null)
+            if (string.IsNullOrEmpty(x.Ip) && string.IsNullOrEmpty(y.Ip))
             {
                 return 0;
             }
 
             if (x.Ip == y.Ip)
             {
+                if ((x.State == DeviceState.ON) == (y.State == DeviceState.ON))
+                {
+                    return 0;
+                }
+
                 if (x.State != DeviceState.ON)
                 {
                     return 1;
