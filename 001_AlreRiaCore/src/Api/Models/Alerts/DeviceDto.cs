@@ -39,14 +39,14 @@ namespace AlreRia.Core.Api.Models.Alerts
         public float Rating { get; set; }
 
         /// <summary>
-        /// Reading AlreRiaDevice.ActivatedAt throws when AlreRiaDevice is null.
+        /// A device without an AlreRiaDevice counts as not activated.
         /// </summary>
         public DeviceActivatedStatus ActivatedStatus
 		{
 			get 
 			{
 				// A null nullable DateTime prints as an empty string, giving NotActivated.
-				if (!String.IsNullOrEmpty(this.AlreRiaDevice.ActivatedAt.ToString()))
+				if (!String.IsNullOrEmpty(this.AlreRiaDevice?.ActivatedAt.ToString()))
 				{
 					// The getter also sets ActivatedStr, so that text is current only after a
 					// read.
