@@ -125,12 +125,14 @@ namespace AlreRia.Tests
             }
         }
 
-        [Fact]
-        public void OnlyTheLastRoleDecidesTheArchivedTab()
+        [Theory]
+        [InlineData(new[] { "Admin", "User" }, new[] { "Active (2)", "Ignored", "Archived" })]
+        [InlineData(new[] { "User" }, new[] { "Active (2)", "Ignored" })]
+        public void AnAdminRoleAnywhereInTheListGivesTheArchivedTab(string[] roles, string[] tabs)
         {
-            using (var app = Risks(s => s.FindAccount("ann@test.example").Roles = new[] { "Admin", "User" }))
+            using (var app = Risks(s => s.FindAccount("ann@test.example").Roles = roles))
             {
-                Assert.Equal(new[] { "Active (2)", "Ignored" }, Tabs(app));
+                Assert.Equal(tabs, Tabs(app));
             }
         }
 

@@ -101,8 +101,6 @@ namespace AlreRia.Core.ViewModels
         {
             base.Start();
 
-            IsLoading = true;
-
             Endpoints = new EndPoints();
 
             _logService.OpenScreen("Risk");
@@ -110,10 +108,11 @@ namespace AlreRia.Core.ViewModels
             {
                 {"RisksViewModel", "Start" }
             });
-            // When offline, no roles or alerts are loaded and IsLoading stays true, which blocks
-            // ArchiveRisk until a later load clears it.
+            // When offline, no roles or alerts are loaded and IsLoading is left clear, so a later
+            // refresh or archive still runs.
             if (!IsConnected())
                 return;
+            IsLoading = true;
             SetRoles();
             GetAlerts();
         }
@@ -448,9 +447,8 @@ namespace AlreRia.Core.ViewModels
             var response = await _apiManager.GetAlertsByCustomer(0);
             if (response == null || !response.IsSuccessful || response.Data == null)
             {
-                // This branch also runs when response is null, and response.Message would then
-                // throw before the spinner and IsLoading are reset.
-                await _messageService.ShowMessageAsync(_localizationService.GetValue(ViewModelsContants.OOPPS), response.Message);
+                // This branch also runs when response is null; the dialog then has no message.
+                await _messageService.ShowMessageAsync(_localizationService.GetValue(ViewModelsContants.OOPPS), response?.Message);
                 ShowSpinner?.Invoke(false);
                 FailGetAlertsResponseToLog(response);
                 IsLoading = false;
@@ -499,8 +497,10 @@ namespace AlreRia.Core.ViewModels
         }
         public async Task GetOtherAlerts(int type)
         {
-            // The ignore list is cleared even when archive alerts (type 2) are asked for.
-            AlertsCollectionIgnore = new List<AlertModel>();
+            // Only the ignore list is cleared before its load; the archive list is replaced when
+            // archive alerts (type 2) arrive.
+            if (type == 1)
+                AlertsCollectionIgnore = new List<AlertModel>();
             var watch = Stopwatch.StartNew();
             var response = await _apiManager.GetAlertsByCustomer(type + 1);
             watch.Stop();
@@ -517,9 +517,8 @@ namespace AlreRia.Core.ViewModels
             _mixpanelService.Track("RisksView", dict);
             if (response == null || !response.IsSuccessful || response.Data == null)
             {
-                // Same null-response risk as in GetAlerts: Message is read before the null case is
-                // handled.
-                await _messageService.ShowMessageAsync(_localizationService.GetValue(ViewModelsContants.OOPPS), response.Message);
+                // As in GetAlerts, a null response gives a dialog without a message.
+                await _messageService.ShowMessageAsync(_localizationService.GetValue(ViewModelsContants.OOPPS), response?.Message);
                 ShowSpinner?.Invoke(false);
                 FailGetAlertsResponseToLog(response);
                 IsLoading = false;
@@ -540,8 +539,8 @@ namespace AlreRia.Core.ViewModels
                 _alertRole = "";
                 return;
             }
-            // Each role overwrites the last, so only the final role in the list sets AlertsRole.
-            // Example: roles Admin then Viewer give an empty role.
+            // The first admin-like role sets AlertsRole and ends the loop, so a later role does
+            // not take it back. Example: roles Admin then Viewer give the admin role.
             foreach (var role in AccountInfoData.Roles)
             {
                 switch (role)
@@ -552,7 +551,7 @@ namespace AlreRia.Core.ViewModels
                     case "Customer":
                     case "Manufacturer":
                         _alertRole = ALERT_ROLE_ADMIN;
-                        break;
+                        return;
 
                     default:
                         _alertRole = "";
@@ -699,7 +698,7 @@ namespace AlreRia.Core.ViewModels
         {
             var dict = new Dictionary<string, string>
             {
-                {RESPONSE, response.ToString()},
+                {RESPONSE, response?.ToString()},
                 {APP_VERSION, Constants.CurrentAppVersion}
             };
             FailResponseToLog(dict, "get alerts");
