@@ -60,6 +60,9 @@ namespace AlreRia.Core.ViewModels
     public int CriticalAlert;
     public int MiddleAlert;
     private Timer _timer;
+    private static Action _goSubscription;
+    private static Action _goRisks;
+    private static Action _logout;
     private static bool isOK = true;
     public bool IsInternet { get; set; }
     public StatisticsDto StatisticData { get; set; }
@@ -177,12 +180,15 @@ namespace AlreRia.Core.ViewModels
       Action closeApp = Constants.CloseApp;
       if (closeApp != null)
         closeApp();
-      // Delegate.Combine adds a handler rather than replacing one. Each run of Start attaches
-      // another copy, so the static action calls every instance that ever started.
-      Constants.GoSubscription = (Action)Delegate.Combine(Constants.GoSubscription, (Action)(() => this.GoSubscription()));
-      // Appends a handler in the same way as GoSubscription, so one GoRisks call reaches every
-      // started instance.
-      Constants.GoRisks = (Action)Delegate.Combine(Constants.GoRisks, (Action)(() => this.GoRisks()));
+      // Each run of Start first removes the handler that the last started instance added, so the
+      // static action calls only the newest instance and keeps no earlier one alive.
+      Constants.GoSubscription = (Action)Delegate.Remove(Constants.GoSubscription, _goSubscription);
+      _goSubscription = () => this.GoSubscription();
+      Constants.GoSubscription = (Action)Delegate.Combine(Constants.GoSubscription, _goSubscription);
+      // Replaces the last instance's handler in the same way as GoSubscription.
+      Constants.GoRisks = (Action)Delegate.Remove(Constants.GoRisks, _goRisks);
+      _goRisks = () => this.GoRisks();
+      Constants.GoRisks = (Action)Delegate.Combine(Constants.GoRisks, _goRisks);
       data = new Dictionary<string, string>()
             {
                 {
@@ -191,9 +197,11 @@ namespace AlreRia.Core.ViewModels
                 }
             };
       this._mixpanelService.Track("HomeView", data);
-      // A global Logout closes this view through the handler added here, alongside any handlers
-      // already attached.
-      Constants.Logout = (Action)Delegate.Combine(Constants.Logout, (Action)(() => this.CloseSelf()));
+      // A global Logout closes this view through the handler added here, alongside the handlers
+      // that others attached; the last started instance's handler is replaced.
+      Constants.Logout = (Action)Delegate.Remove(Constants.Logout, _logout);
+      _logout = () => this.CloseSelf();
+      Constants.Logout = (Action)Delegate.Combine(Constants.Logout, _logout);
       try
       {
         // With no connection the method returns at this point, and the alert check after the try
@@ -351,10 +359,10 @@ namespace AlreRia.Core.ViewModels
     /// </summary>
     private void SetState(AkitaStatus akitaState)
     {
-      // The sectors are reset to healthy on every call, but _problem is never reset here, so the
-      // count only grows across calls.
+      // The sectors are reset to healthy and the problem count to zero on every call.
       for (int index = 0; index < this._sectors.Length; ++index)
         this._sectors[index] = true;
+      this._problem = 0;
 
       AlreRiaDeviceDto alreRiaDeviceDto = this._alreRiaDevices[0];
       // A WiFi failure marks all five sectors as failing, but adds only one to the count.
@@ -436,8 +444,8 @@ namespace AlreRia.Core.ViewModels
           // catch.
           this.GetAlerts(((AlreRiaDeviceDto[])alreriaDevices.Data)[0].AlreRiaDeviceId.ToString());
           AlreRiaDeviceModel[] alreRiaDeviceModels = ((AlreRiaDeviceDto[])alreriaDevices.Data).Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
-          // Reads the stored _alreRiaDevices, not the list just fetched, so the state shown
-          // follows the earlier load.
+          // The list just fetched is stored first, so the state shown follows this load.
+          this._alreRiaDevices = alreriaDevices.Data;
           this.GetDevicesState((object)null);
         }
       }
