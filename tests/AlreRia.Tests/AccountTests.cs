@@ -73,6 +73,16 @@ namespace AlreRia.Tests
         }
 
         [Fact]
+        public void AResetCodeForAnUnknownEmailSaysWhy()
+        {
+            using (var app = new AppSession())
+            {
+                app.Do("tap LoginEmailButton", "tap loginWithEmail", "type android:custom nobody@test.example", "dialog OK");
+                AppSession.Until(() => Message(app) == "No account has this email.");
+            }
+        }
+
+        [Fact]
         public void ResetCodeChecksComeBeforeTheRequestAndAWrongCodeChangesNothing()
         {
             using (var app = new AppSession())
@@ -162,11 +172,11 @@ namespace AlreRia.Tests
                 OpenSignUp(app, "CatNet");
                 FillSignUp(app);
                 app.Do("tap nextButton", "tap textViewMessageButton1");
-                AppSession.Until(() => Message(app) == "User already exists");
-                Assert.Equal("", app.Text("alertTitle"));
+                AppSession.Until(() => Message(app) == "");
+                Assert.Equal("User already exists", app.Text("alertTitle"));
                 app.Do("tap textViewMessageButton1", "type etEmail dog@test.com", "type etAkitaNumber T-99", "tap nextButton", "tap textViewMessageButton1");
-                AppSession.Until(() => Message(app) == "Unknown serial number.");
-                Assert.Equal("Check the device's serial number and try again", app.Text("alertTitle"));
+                AppSession.Until(() => Message(app) == "Check the device's serial number and try again");
+                Assert.Equal("Unknown serial number.", app.Text("alertTitle"));
                 Assert.Null(app.Store.BySerial("T-13").Owner);
                 Assert.Equal("SignUpView", app.Top);
             }
@@ -175,7 +185,7 @@ namespace AlreRia.Tests
         [Theory]
         [InlineData("Fast 5180", "")]
         [InlineData("", "Your mobile device is currently not connected to Wi-Fi")]
-        public void WithoutATwoGigahertzWifiTheBoxStaysUntickedAndNextSendsNothing(string wifi, string shown)
+        public void WithoutATwoGigahertzWifiTheBoxStaysUntickedAndNextSignsUpWithoutWifi(string wifi, string shown)
         {
             using (var app = new AppSession())
             {
@@ -189,8 +199,9 @@ namespace AlreRia.Tests
                 Assert.Equal("Use your current Wi-Fi(" + shown + ")", app.Text("tvWifi"));
                 Assert.False(AndroidHost.Run(() => ((Android.Widget.CheckBox)app.Find("checkBox")).Checked));
                 app.Do("tap nextButton");
+                AppSession.Until(() => app.Top == "LearnVideoView");
                 Assert.Empty(AndroidHost.Dialogs);
-                Assert.Null(app.Store.FindAccount("cat@test.com"));
+                Assert.Equal(("cat@test.com", ""), (app.Store.BySerial("T-13").Owner, app.Store.BySerial("T-13").WifiName));
             }
         }
 

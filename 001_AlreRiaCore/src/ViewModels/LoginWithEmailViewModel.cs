@@ -127,24 +127,28 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         public async void GetCode(string email)
         {
-            this.ShowSpinner?.Invoke(true);
-            var response = await this.ApiService.ResetPassword(email);
-            this.ShowSpinner?.Invoke(false);
-            // This check runs after the reset request has already been sent, so an empty Email
-            // still costs a request. A failed response shows no message.
+            // Checked before the reset request, so an empty Email sends nothing.
             if (string.IsNullOrEmpty(this.Email))
             {
                 string message = this._localizationService.GetValue("Email_is_empty");
                 await this._messageService.ShowMessageAsync(string.Empty, message, false);
                 return;
             }
-            else if (response.IsSuccessful)
+            this.ShowSpinner?.Invoke(true);
+            var response = await this.ApiService.ResetPassword(email);
+            this.ShowSpinner?.Invoke(false);
+            if (response.IsSuccessful)
             {
                 string message = this._localizationService.GetValue("Code_has_been_sent_to_your_email");
                 await this._messageService.ShowMessageAsync(string.Empty, message, true);
                 // Raised only after the user dismisses the success message, so the view moves to
                 // code entry once it is acknowledged.
                 this.OnCode?.Invoke();
+            }
+            else
+            {
+                await this._messageService.ShowMessageAsync(this._localizationService.GetValue(RequestResponse.ERROR),
+                                                            response.Message, false);
             }
         }
 

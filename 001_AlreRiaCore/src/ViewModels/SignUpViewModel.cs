@@ -248,9 +248,8 @@ namespace AlreRia.Core.ViewModels
 
         private async void NextStep()
         {
-            // The method stops here unless IsWifiChecked is true, so the else branch below is only
-            // reached if IsWifiChecked changes while the terms dialog is awaited.
-            if (!Validation() || !IsConnected(true) || !IsWifiChecked) return;
+            // With IsWifiChecked false the else branch below signs up without Wi-Fi.
+            if (!Validation() || !IsConnected(true)) return;
 
             if (!IsConnected(true)) return;
 
@@ -323,7 +322,7 @@ namespace AlreRia.Core.ViewModels
                     }); ;
 					TrackEvent?.Invoke(header);
 					IsSend = false;
-                    await _messageService.ShowMessageAsync(message, header, oneButton, isCardView, errorButton, bottomButton);
+                    await _messageService.ShowMessageAsync(header, message, oneButton, isCardView, errorButton, bottomButton);
                     return;
                 }
 
@@ -401,7 +400,7 @@ namespace AlreRia.Core.ViewModels
 					return;
 				});;
 				TrackEvent?.Invoke(header);
-				await _messageService.ShowMessageAsync(message, header, oneButton, isCardView, errorButton, bottomButton);
+				await _messageService.ShowMessageAsync(header, message, oneButton, isCardView, errorButton, bottomButton);
 				return;
 			}
 
