@@ -376,7 +376,7 @@ namespace AlreRia.Core.Api
 			// ConnectAkita until GetDeviceState runs again.
 			_getAkitaUrl = "api/account/password";
 
-			return WrapRequest<object>($"api/account/password", HttpMethod.Post, request, 90, true);
+			return WrapRequest<object>($"api/account/password", HttpMethod.Post, request, 90, false);
 		}
 
 		public Task<ApiResponse<SendFbLoginRequest>> LoginFb(FacebookDto loginData)

@@ -157,7 +157,7 @@ namespace AlreRia.Core.ViewModels
                 propertiesMixpanel.Add(nameof(SaveUserPassword), "***");
                 _mixpanelService.Track("PasswordView", propertiesMixpanel);
 
-                if (!Constants.ConnectAkita)
+                if (!result.IsSuccessful)
                 {
                     FailChangePasswordToLog(result);
                     message = result.Message;

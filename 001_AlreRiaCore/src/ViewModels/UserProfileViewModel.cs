@@ -163,11 +163,11 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         private async void Logout()
         {
-            // The early return on no connection still runs the finally block, so local storage is
-            // cleared and Constants.Logout fires even when the server was never called.
+            // Checked before the try, so with no connection nothing is cleared and the user stays
+            // signed in.
+            if (!IsConnected(true)) return;
             try
             {
-                if (!IsConnected(true)) return;
                 ShowSpinner?.Invoke(true);
                 var response = await _apiManager.Logout();
                 ShowSpinner?.Invoke(false);
@@ -214,7 +214,7 @@ namespace AlreRia.Core.ViewModels
                     _keyValueStorageService.Set(rateKey.Value, "Rate");
                 }
  
-                // Runs after storage is cleared, on success, failure and the early return alike.
+                // Runs after storage is cleared, on success and failure alike.
                 Constants.Logout?.Invoke();
                 Close(this);
             }
