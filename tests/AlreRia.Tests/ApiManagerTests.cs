@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -50,6 +51,62 @@ namespace AlreRia.Tests
                 listener.Stop();
             });
             return $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+        }
+
+        /// <summary>A host on a loopback port that answers every request 200 with the body, keeping each request's path and body.</summary>
+        private static HttpListener Serve(string body, List<string> seen, out string url)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+            listener.Stop();
+            var http = new HttpListener();
+            http.Prefixes.Add(url);
+            http.Start();
+            Task.Run(async () =>
+            {
+                while (http.IsListening)
+                {
+                    var context = await http.GetContextAsync();
+                    using (var reader = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding))
+                    {
+                        seen.Add(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                    }
+                    var reply = Encoding.UTF8.GetBytes(body);
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            return http;
+        }
+
+        [Fact]
+        public async Task AnInfoReplyWithoutHostFallsBackToTheDefaultHost()
+        {
+            var (app, api) = Start(out _);
+            var seen = new List<string>();
+            using (app)
+            using (Serve("{}", seen, out var host))
+            {
+                Environment.SetEnvironmentVariable("ALRERIA_API_HOST", host);
+                Assert.True((await api.KeepAlive()).IsSuccessful);
+                Assert.Equal(new[] { "/api/account/info ", "/api/account/keep-alive " }, seen);
+            }
+        }
+
+        [Fact]
+        public async Task ScanIPSendsTheEmail()
+        {
+            var (app, api) = Start(out _);
+            var seen = new List<string>();
+            using (app)
+            using (Serve("", seen, out var host))
+            {
+                Environment.SetEnvironmentVariable("ALRERIA_FUNCTIONS_HOST", host);
+                Assert.True((await api.ScanIP("ann@test.example")).IsSuccessful);
+                Assert.Equal("/api/scan-public-ips {\"Email\":\"ann@test.example\"}", seen.Single());
+            }
         }
 
         [Fact]

@@ -127,10 +127,10 @@ namespace AlreRia.Core.Api
 						if (webResponse?.Content != null && webResponse.IsSuccessStatusCode)
 						{
 							var content = await webResponse.Content.ReadAsStringAsync();
-							// If the info call fails, _apiBaseUri stays null and the fallback
-							// below joins the url onto _defaultHost. The lookup is then tried
-							// again on the next relative request.
-							_apiBaseUri = new Uri(JsonConvert.DeserializeObject<GetBuildingsResponse>(content)?.Host);
+							// If the info call fails or names no absolute Host, _apiBaseUri stays
+							// null and the fallback below joins the url onto _defaultHost. The
+							// lookup is then tried again on the next relative request.
+							Uri.TryCreate(JsonConvert.DeserializeObject<GetBuildingsResponse>(content)?.Host, UriKind.Absolute, out _apiBaseUri);
 						}
 					}
 					// Uri.TryCreate with a null base returns false, so a missing cached host drops
@@ -481,8 +481,7 @@ namespace AlreRia.Core.Api
             {
                 Email = email
             };
-            // The request body built above is not passed on, so this POST carries an empty body.
-            return WrapRequest<object>($"{_functionsHost}api/scan-public-ips", HttpMethod.Post, null, 90, false);
+            return WrapRequest<object>($"{_functionsHost}api/scan-public-ips", HttpMethod.Post, request, 90, false);
         }
 
         public Task<ApiResponse<object>> Purchase()
