@@ -68,9 +68,7 @@ namespace AlreRia.Core
         /// </summary>
         public static long? ConvertDateTimeToUnixTime(DateTime? date, bool isDatarequiredInMilliSeconds = false, DateTimeKind dateTimeKind = DateTimeKind.Local)
         {
-            // Seconds are rounded by Convert.ToInt64 before the millisecond multiply, so
-            // sub-second precision is lost even when milliseconds are requested.
-            return date.HasValue ? ((Convert.ToInt64((DateTime.SpecifyKind(date.Value, dateTimeKind).ToUniversalTime() - EpochDateTime).TotalSeconds)) * (isDatarequiredInMilliSeconds ? 1000 : 1)) : new Nullable<long>();
+            return date.HasValue ? (Convert.ToInt64((DateTime.SpecifyKind(date.Value, dateTimeKind).ToUniversalTime() - EpochDateTime).TotalSeconds * (isDatarequiredInMilliSeconds ? 1000 : 1))) : new Nullable<long>();
         }
 
         public static int HeightIphone = 650;

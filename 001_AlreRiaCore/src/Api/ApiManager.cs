@@ -538,9 +538,7 @@ namespace AlreRia.Core.Api
 
 		public Task<ApiResponse<AkitaTrack[]>> GetParcel(string email)
 		{
-			// The email is appended without URL encoding, so characters such as "+" may be read
-			// differently by the server.
-			return WrapRequest<AkitaTrack[]>("api/parcels?email=" + email, HttpMethod.Get, null, 90, true);
+			return WrapRequest<AkitaTrack[]>("api/parcels?email=" + Uri.EscapeDataString(email), HttpMethod.Get, null, 90, true);
 		}
 
 		public Task<ApiResponse<object>> ResetPassword(string email)

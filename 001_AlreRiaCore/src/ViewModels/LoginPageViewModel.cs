@@ -63,8 +63,7 @@ namespace AlreRia.Core.ViewModels
 				base.Start();
 				_logService.OpenScreen("Login page", null, null);
 				CheckAuth();
-				// Subscribed on every Start with no unsubscribe, so repeated starts add more
-				// CloseModel handlers.
+				// Subscribed on every Start; CloseModel takes the handler off again.
 				Constants.CloseApp += CloseModel;
 				Constants.CurrentAppVersion = _versionService.GetCurrentAppVersion(_localizationService.GetValue(PACKAGE_NAME));
 			}
@@ -174,6 +173,7 @@ namespace AlreRia.Core.ViewModels
 		}
 		private void CloseModel()
 		{
+			Constants.CloseApp -= CloseModel;
 			Close(this);
 		}
 		private void SignUp()

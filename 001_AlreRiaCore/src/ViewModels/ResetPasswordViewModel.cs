@@ -103,8 +103,7 @@ namespace AlreRia.Core.ViewModels
 			if (successful)
 			{
 				Dictionary<string, string> properties = new Dictionary<string, string>();
-				// The event logs the stored account email, not the address typed into Email.
-				properties.Add("User email", AccountInfoData.Email);
+				properties.Add("User email", Email);
 				properties.Add("AppVersion", Constants.CurrentAppVersion);
 				_logService.SendCustomEvent("Event: Reset user password", properties);
 				// On success the screen closes and navigates to login before the message is
