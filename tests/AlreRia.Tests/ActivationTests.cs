@@ -136,5 +136,17 @@ namespace AlreRia.Tests
                 Assert.Null(app.Store.BySerial("T-13").Owner);
             }
         }
+
+        [Fact]
+        public void WithoutWifiTheSerialScreenGoesOnWithoutAPassword()
+        {
+            using (var app = NewAkita(null).Do("wifi", "tap buttonFacebookLogin", "facebook " + Email))
+            {
+                AppSession.Until(() => app.Text("tvWifi").EndsWith("not connected to Wi-Fi)"));
+                app.Do("type etAkitaNumber T-13", "tap eulAgreeswitch", "tap nextButton");
+                AppSession.Until(() => app.Top == "LearnVideoView");
+                Assert.Empty(AndroidHost.Dialogs);
+            }
+        }
     }
 }

@@ -144,10 +144,9 @@ namespace AlreRia.Core.ViewModels
 
 		private async void NextStep()
 		{
-			// Nothing happens until there is a connection and the Wi-Fi check is done, so the
-			// branch that closes and navigates without asking for a password is never reached from
-			// here.
-			if (!IsConnected(true) || !IsWifiChecked) return;
+			// Nothing happens until there is a connection; without the Wi-Fi check the screen
+			// closes and navigates without asking for a password.
+			if (!IsConnected(true)) return;
 			string title = "";
 			string message = "";
 			bool success = false;
