@@ -33,7 +33,7 @@ namespace AlreRia.Droid.PushNotification
 
         public static string ListenConnectionString { get; set; } = Core.Constants.TestBuild
             ? "Endpoint=sb://notify-test-hub.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=YOUR_TEST_SHARED_ACCESS_KEY"
-            : "Endpoint=sb://notify-hub.example/;SharedAccessKeyName=DefaultFullSharedAccessSignature;SharedAccessKey=YOUR_SHARED_ACCESS_KEY";
+            : "Endpoint=sb://notify-hub.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=YOUR_LISTEN_SHARED_ACCESS_KEY";
     }
     public class PushNotificationService : IPushNotificationService
     {
