@@ -633,6 +633,7 @@ namespace Android.App
     public class NotificationManager : Java.Lang.Object
     {
         private readonly Dictionary<string, NotificationChannel> _channels = new Dictionary<string, NotificationChannel>();
+        internal readonly List<PendingIntent> _pendingIntents = new List<PendingIntent>();
 
         internal NotificationManager()
         {
@@ -666,21 +667,47 @@ namespace Android.App
 
     public class PendingIntent : Java.Lang.Object
     {
-        private readonly Intent _intent;
+        private Intent _intent;
+        private readonly int _requestCode;
+        private readonly bool _oneShot;
+        private readonly List<PendingIntent> _live;
 
-        private PendingIntent(Intent intent)
+        private PendingIntent(Intent intent, int requestCode, PendingIntentFlags flags, List<PendingIntent> live)
         {
             _intent = intent;
+            _requestCode = requestCode;
+            _oneShot = flags.HasFlag(PendingIntentFlags.OneShot);
+            _live = live;
         }
 
+        /// <summary>
+        /// As on Android, a live one for an intent that differs only in its extras, under the same
+        /// request code, is handed back: with the new extras only when UpdateCurrent is set.
+        /// </summary>
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
         {
-            return new PendingIntent(intent);
+            var live = NotificationManager.FromContext(context)._pendingIntents;
+            var pending = live.FirstOrDefault(p => p._requestCode == requestCode && p._intent.ComponentType == intent.ComponentType
+                && p._intent.Action == intent.Action && p._intent.Data?.ToString() == intent.Data?.ToString());
+            if (pending == null)
+            {
+                pending = new PendingIntent(intent, requestCode, flags, live);
+                live.Add(pending);
+            }
+            else if (flags.HasFlag(PendingIntentFlags.UpdateCurrent))
+            {
+                pending._intent = intent;
+            }
+            return pending;
         }
 
-        /// <summary>Starts the activity with the intent, as a tap on the notification does.</summary>
+        /// <summary>Starts the activity with the intent, as a tap on the notification does; a one-shot one is then gone.</summary>
         public void Send()
         {
+            if (_oneShot)
+            {
+                _live.Remove(this);
+            }
             AndroidHost.StartActivity(null, _intent, -1);
         }
     }

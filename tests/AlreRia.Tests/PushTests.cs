@@ -47,6 +47,17 @@ namespace AlreRia.Tests
         }
 
         [Fact]
+        public void ASecondPushBeforeTheFirstIsOpenedOpensItsOwnPage()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn().Do("push message=Reconnect page=wifi id=12", "push message=Password risk=32");
+                Open(app, "Password");
+                Assert.Equal("RisksView", app.Top);
+            }
+        }
+
+        [Fact]
         public void APushWithoutANumericRiskOrTheWifiPageOpensJustHome()
         {
             using (var app = new AppSession())

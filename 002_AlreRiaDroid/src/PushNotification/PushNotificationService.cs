@@ -250,7 +250,7 @@ namespace AlreRia.Droid.PushNotification
                 intent.PutExtra("notify", risItem);
             }
 
-            var pendingIntent = PendingIntent.GetActivity(this, 0 /* Request code */, intent, PendingIntentFlags.OneShot);
+            var pendingIntent = PendingIntent.GetActivity(this, 0 /* Request code */, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
 
             var notificationBuilder = new NotificationCompat.Builder(this, PushNotificationData.NotificationChannelName)
                 .SetContentTitle("Akita")
