@@ -1,7 +1,7 @@
 // Stand-in for Firebase Cloud Messaging (Firebase.Iid, Firebase.Messaging) and Azure Notification
 // Hubs (WindowsAzure.Messaging) as bound by Xamarin; not the real libraries. The token is made up on
 // the device; messages arrive through SdkHost.DeliverPush; the hub keeps the registration
-// (SdkHost.HubRegistration) and writes it to the log.
+// (SdkHost.HubRegistration, the template one once registered) and writes it to the log.
 using System;
 using System.Collections.Generic;
 using Android.App;
@@ -128,10 +128,23 @@ namespace WindowsAzure.Messaging
             return (TemplateRegistration)Keep(new TemplateRegistration(pnsHandle, tags, templateName, template));
         }
 
+        /// <summary>Drops the native registration; a template registration stays until UnregisterTemplate.</summary>
         public void Unregister()
         {
-            SdkHost.HubRegistration = null;
+            if (!(SdkHost.HubRegistration is TemplateRegistration))
+            {
+                SdkHost.HubRegistration = null;
+            }
             AndroidHost.Log("I/NotificationHub: " + _path + " unregister");
+        }
+
+        public void UnregisterTemplate(string templateName)
+        {
+            if (SdkHost.HubRegistration is TemplateRegistration t && t.TemplateName == templateName)
+            {
+                SdkHost.HubRegistration = null;
+            }
+            AndroidHost.Log("I/NotificationHub: " + _path + " unregister template " + templateName);
         }
 
         private Registration Keep(Registration registration)

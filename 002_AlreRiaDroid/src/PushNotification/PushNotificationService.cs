@@ -70,6 +70,7 @@ namespace AlreRia.Droid.PushNotification
         {
             if (PushNotificationData.NotificationHub != null)
             {
+                PushNotificationData.NotificationHub.UnregisterTemplate("defaultTemplate");
                 PushNotificationData.NotificationHub.Unregister();
                 PushNotificationData.NotificationHub = null;
             }
