@@ -654,8 +654,13 @@ namespace Android.App
             _channels.Remove(channelId);
         }
 
+        /// <summary>As on Android 8 and later, a channel of importance None shows none of its notifications.</summary>
         public void Notify(int id, Notification notification)
         {
+            if (notification.ChannelId != null && _channels.TryGetValue(notification.ChannelId, out var channel) && channel.Importance == NotificationImportance.None)
+            {
+                return;
+            }
             AndroidHost.PostNotification(id, notification);
         }
 

@@ -264,7 +264,7 @@ namespace AlreRia.Droid.Views
 
             var name = Resources.GetString(Resource.String.channel_name);
             var description = GetString(Resource.String.channel_description);
-            var channel = new NotificationChannel(CHANNEL_ID, "Local Notifications", NotificationImportance.None)
+            var channel = new NotificationChannel(CHANNEL_ID, "Local Notifications", NotificationImportance.Default)
             {
                 Description = description
             };
