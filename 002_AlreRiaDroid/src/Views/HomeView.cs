@@ -238,6 +238,12 @@ namespace AlreRia.Droid.Views
           
         }
 
+        protected override void OnDestroy()
+        {
+            Constants.Logout -= Close;
+            base.OnDestroy();
+        }
+
         public override void ShowSpinner()
         {
             base.ShowSpinner();
