@@ -33,6 +33,27 @@ namespace AlreRia.Tests
         }
 
         [Fact]
+        public void ASpinnerShownTwiceIsGoneAfterHide()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn();
+                var loading = MvvmCross.Platform.Mvx.Resolve<AlreRia.Core.Services.ILoadingService>();
+                loading.Show("Loading");
+                loading.Show("Loading");
+                loading.Hide();
+                AndroidHost.WaitIdle();
+                Assert.Equal(0, AndroidHost.Run(() => ShownSpinners(AndroidHost.TopActivity.Window.DecorView)));
+            }
+        }
+
+        private static int ShownSpinners(Android.Views.View view)
+        {
+            var own = view is Android.Widget.ProgressBar && view.IsShown ? 1 : 0;
+            return own + (view is Android.Views.ViewGroup group ? Enumerable.Range(0, group.ChildCount).Sum(i => ShownSpinners(group.GetChildAt(i))) : 0);
+        }
+
+        [Fact]
         public void ReopeningWithTheSavedTokenGoesStraightHome()
         {
             using (var app = new AppSession())

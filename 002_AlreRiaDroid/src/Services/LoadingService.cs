@@ -41,6 +41,8 @@ namespace AlreRia.Droid.Services
             _activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
             _activity.RunOnUiThread(() =>
             {
+                // A spinner still shown, here or on an earlier activity, is taken away first.
+                ((ViewGroup)progressBar?.Parent)?.RemoveView(progressBar);
                 progressBar = new ProgressBar(_activity, null, Android.Resource.Attribute.ProgressBarStyleSmall);
 
                 //Get size of window
