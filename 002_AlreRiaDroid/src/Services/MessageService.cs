@@ -161,7 +161,8 @@ namespace AlreRia.Droid.Services
 				return;
 			}
 
-			var alert = new AlertDialog.Builder (topActivity);
+			// A dialog needs an activity's window, so it is built on the top activity.
+			var alert = new AlertDialog.Builder (Mvx.Resolve<IMvxAndroidCurrentTopActivity> ().Activity);
 
 			alert.SetTitle (title);
 			alert.SetMessage (message);
@@ -188,8 +189,8 @@ namespace AlreRia.Droid.Services
 			var taskCompletitionSource = new TaskCompletionSource<object> ();
 			var activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity> ().Activity;
 
-			// If posting to the UI thread throws, the exception is swallowed and the returned task
-			// never completes.
+			// If posting to the UI thread throws, no dialog opens and the returned task completes
+			// at once, as after a dismiss, so an awaiting caller goes on.
 			try {
 				activity.RunOnUiThread (() => {
 					MessageDialogBase alert;
@@ -237,6 +238,7 @@ namespace AlreRia.Droid.Services
 					alert.Show ();
 				});
 			} catch (Exception) {
+				taskCompletitionSource.SetResult (null);
 			}
 
 			return taskCompletitionSource.Task;
