@@ -75,6 +75,17 @@ namespace AlreRia.Tests
         }
 
         [Fact]
+        public void InvokeTapItemSelectsThatTab()
+        {
+            using (var app = Risks())
+            {
+                AndroidHost.Run(() => ((AlreRia.Droid.Views.RisksView)AndroidHost.TopActivity).InvokeTapItem(1));
+                AndroidHost.WaitIdle();
+                Assert.Equal("Tap Show to present the risks", app.Text("txtNoRiskView"));
+            }
+        }
+
+        [Fact]
         public void IgnoringARiskChangesItsStatusAndReloads()
         {
             using (var app = Risks())

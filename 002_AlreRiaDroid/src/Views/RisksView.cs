@@ -601,16 +601,16 @@ namespace AlreRia.Droid.Views
             switch (index)
             {
                 case 0:
-                    tabHost.SetCurrentTabByTag(ACTIVE_TAB);
+                    _tabLayout.GetTabAt(0)?.Select();
                     break;
                 case 1:
-                    tabHost.SetCurrentTabByTag(IGNORED_TAB);
+                    _tabLayout.GetTabAt(1)?.Select();
                     break;
                 case 2:
-                    tabHost.SetCurrentTabByTag(ARCHIVED_TAB);
+                    _tabLayout.GetTabAt(2)?.Select();
                     break;
                 case 3:
-                    tabHost.SetCurrentTabByTag(SYSTEM_TAB);
+                    _tabLayout.GetTabAt(3)?.Select();
                     break;
                 default:
                     break;
