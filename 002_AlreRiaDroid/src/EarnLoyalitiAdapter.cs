@@ -19,6 +19,7 @@ namespace AlreRia.Droid
 	{
 		private List<EarnLoyaliti> _spendLoyaliti;
 		private Activity _activity;
+		private readonly Dictionary<View, EventHandler> _clicks = new Dictionary<View, EventHandler>();
 
 		public EarnLoyalitiAdapter(Activity activity, List<EarnLoyaliti> spendLoyaliti)
 		{
@@ -60,9 +61,14 @@ namespace AlreRia.Droid
 				v = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.task_item, parent, false);
 			}
 
-			// Handlers are added on every bind, so a reused view keeps the ones from earlier rows
-			// and one click can fire several item callbacks.
-			v.FindViewById<TextView>(Resource.Id.done_button).Click += _spendLoyaliti[position].CallIotDevices;
+			// A reused view drops the handler of the row it showed before, so a click runs only the
+			// shown item's callback.
+			var doneButton = v.FindViewById<TextView>(Resource.Id.done_button);
+			if (_clicks.TryGetValue(doneButton, out var click))
+			{
+				doneButton.Click -= click;
+			}
+			doneButton.Click += _clicks[doneButton] = _spendLoyaliti[position].CallIotDevices;
 			v.FindViewById<TextView>(Resource.Id.task_text).Text = _spendLoyaliti[position].Task;
 			v.FindViewById<TextView>(Resource.Id.description_text).Text = _spendLoyaliti[position].Descriprion;
 			v.FindViewById<TextView>(Resource.Id.data_text_2).Text = _spendLoyaliti[position].Points.ToString();
