@@ -352,6 +352,10 @@ namespace AlreRia.Droid.Views
             {
                 FindViewById<TextView>(Resource.Id.noDevices).Visibility = ViewStates.Visible;
             }
+            else
+            {
+                FindViewById<TextView>(Resource.Id.noDevices).Visibility = ViewStates.Gone;
+            }
 
             var tabWidget = FindViewById<TabWidget>(Android.Resource.Id.Tabs);
 
@@ -488,16 +492,16 @@ namespace AlreRia.Droid.Views
                     Android.Net.Uri contentUri = null;
                     try
                     {
-                        // A numeric Downloads id is appended to the public downloads URI. Any
-                        // other id is parsed as a URI itself. If that throws, contentUri stays
-                        // null and is passed to the query below as it is.
+                        // A numeric Downloads id is appended to the public downloads URI. A
+                        // "raw:" id carries the file's path itself; any other id has no path to
+                        // look up, and contentUri stays null, as it does if the append throws.
                         if (long.TryParse(docId, out long result))
                         {
                             contentUri = Android.Content.ContentUris.WithAppendedId(Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(docId));
                         }
-                        else
+                        else if (docId.StartsWith("raw:"))
                         {
-                            contentUri = Android.Content.ContentUris.WithAppendedId(Android.Net.Uri.Parse(docId), 0);
+                            return docId.Substring(4);
                         }
                     }
                     catch (Exception ex)
@@ -586,11 +590,16 @@ namespace AlreRia.Droid.Views
         }
 
         /// <summary>
-        /// Reads the "_data" column of the first row, or returns null if nothing matches. The
-        /// cursor is closed in every case, including when GetColumnIndexOrThrow throws.
+        /// Reads the "_data" column of the first row, or returns null if nothing matches or there
+        /// is no URI to query. The cursor is closed in every case, including when
+        /// GetColumnIndexOrThrow throws.
         /// </summary>
         public static String getDataColumn(Android.Content.Context context, Android.Net.Uri uri, String selection, String[] selectionArgs)
         {
+            if (uri == null)
+            {
+                return null;
+            }
 
             ICursor cursor = null;
             string column = "_data";
