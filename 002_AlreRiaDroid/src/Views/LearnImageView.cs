@@ -37,7 +37,7 @@ namespace AlreRia.Droid.Views
 
         private void ClickPrev(object sender, EventArgs e)
         {
-            _page--;
+            _page = Math.Max(_page - 1, -1);
             SetScreen();
         }
 

@@ -55,11 +55,15 @@ namespace AlreRia.Droid.Views
         {
             FindViewById<TextView>(Resource.Id.tvPoints).Text = ViewModel.LoyalityString;
             HideCustomSpinner();
-            // Redeem is disabled when the balance is zero, but it is never re-enabled here if a
-            // later refresh finds points.
+            // Redeem is disabled when the balance is zero, and enabled again when a later refresh
+            // finds points.
             if(ViewModel.Loyality == 0)
             {
                 FindViewById<Button>(Resource.Id.redeemButton).Enabled = false;
+            }
+            else
+            {
+                FindViewById<Button>(Resource.Id.redeemButton).Enabled = true;
             }
         }
 
