@@ -33,7 +33,7 @@ namespace AlreRia.Droid.PushNotification
 
         public static string ListenConnectionString { get; set; } = Core.Constants.TestBuild
             ? "Endpoint=sb://notify-test-hub.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=YOUR_TEST_SHARED_ACCESS_KEY"
-            : "Endpoint=sb://notify-hub.example/;SharedAccessKeyName=DefaultFullSharedAccessSignature;SharedAccessKey=YOUR_SHARED_ACCESS_KEY";
+            : "Endpoint=sb://notify-hub.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=YOUR_LISTEN_SHARED_ACCESS_KEY";
     }
     public class PushNotificationService : IPushNotificationService
     {
@@ -70,6 +70,7 @@ namespace AlreRia.Droid.PushNotification
         {
             if (PushNotificationData.NotificationHub != null)
             {
+                PushNotificationData.NotificationHub.UnregisterTemplate("defaultTemplate");
                 PushNotificationData.NotificationHub.Unregister();
                 PushNotificationData.NotificationHub = null;
             }
@@ -250,7 +251,7 @@ namespace AlreRia.Droid.PushNotification
                 intent.PutExtra("notify", risItem);
             }
 
-            var pendingIntent = PendingIntent.GetActivity(this, 0 /* Request code */, intent, PendingIntentFlags.OneShot);
+            var pendingIntent = PendingIntent.GetActivity(this, 0 /* Request code */, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
 
             var notificationBuilder = new NotificationCompat.Builder(this, PushNotificationData.NotificationChannelName)
                 .SetContentTitle("Akita")

@@ -238,6 +238,12 @@ namespace AlreRia.Droid.Views
           
         }
 
+        protected override void OnDestroy()
+        {
+            Constants.Logout -= Close;
+            base.OnDestroy();
+        }
+
         public override void ShowSpinner()
         {
             base.ShowSpinner();
@@ -264,7 +270,7 @@ namespace AlreRia.Droid.Views
 
             var name = Resources.GetString(Resource.String.channel_name);
             var description = GetString(Resource.String.channel_description);
-            var channel = new NotificationChannel(CHANNEL_ID, "Local Notifications", NotificationImportance.None)
+            var channel = new NotificationChannel(CHANNEL_ID, "Local Notifications", NotificationImportance.Default)
             {
                 Description = description
             };
