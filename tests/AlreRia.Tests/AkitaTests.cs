@@ -95,10 +95,28 @@ namespace AlreRia.Tests
                 app.SignIn().Do("tap btnMyDevices", "tapin MvxListView 0 imageViewChangeWifiParameters");
                 Assert.Equal(("AnnNet", "Connected"), (app.Text("OldWifiValue"), app.Text("tvState")));
                 Assert.Contains("[1] txtWifi TextView \"Other\" | tvBSSID TextView \"BSSID (a0:00:00:00:00:02)\"", app.Screen);
-                app.Do("tap btnManual", "type edName Attic", "dialog Next", "type edPassword attic-pass", "dialog OK");
+                app.Do("tap btnManual", "type edName Attic", "dialog Next", "dialog OK");
+                Assert.Equal("Wi-Fi password is empty", app.Text("alertMessageTextView"));
+                app.Do("dialog OK", "tap btnManual", "type edName Attic", "dialog Next", "type edPassword attic-pass", "dialog OK");
                 Assert.Equal(("Verifying", "Attic"), (app.Text("tvState"), app.Text("OldWifiValue")));
                 var hall = app.Store.Akitas.Single(k => k.AlreRiaDeviceId == 11);
                 Assert.Equal(("Attic", "attic-pass"), (hall.WifiName, hall.WifiPassword));
+            }
+        }
+
+        [Fact]
+        public void AReconnectOrATypedNetworkAfterAListPickLeavesThatRowAndSendsNotItsBssid()
+        {
+            using (var app = new AppSession())
+            {
+                app.SignIn().Do("tap btnMyDevices", "tapin MvxListView 0 imageViewChangeWifiParameters", "item MvxListView 1", "back",
+                    "tap btnContinue", "type edPassword ann-pass", "dialog OK");
+                var hall = app.Store.Akitas.Single(k => k.AlreRiaDeviceId == 11);
+                Assert.Contains("[1] txtWifi TextView \"Other\"", app.Screen);
+                Assert.Equal(("AnnNet", null), (hall.WifiName, hall.WiFiBssid));
+                app.Do("item MvxListView 1", "type edPassword other-pass", "dialog OK",
+                    "tap btnManual", "type edName Attic", "dialog Next", "type edPassword attic-pass", "dialog OK");
+                Assert.Equal(("Attic", null, "BSSID ()"), (hall.WifiName, hall.WiFiBssid, app.Text("NewWifiValue")));
             }
         }
 

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 namespace AlreRia.Core.ViewModels
@@ -111,14 +112,15 @@ namespace AlreRia.Core.ViewModels
             var dict = new Dictionary<string, string>();
             dict.Add("ChangeWifiViewModel", "Start");
             _mixpanelService.Track("ChangeWifi", dict);
-            // GetWifiNetworks is not awaited, so this flag is cleared before the load finishes.
+            // The flag is cleared once the load has finished.
             _isLoadingShow = true;
-            GetWifiNetworks();
+            await GetWifiNetworks();
             _isLoadingShow = false;
         }
         private void ManualSet()
         {
-            // Blocks a second manual entry until Connect clears the flag in its finally.
+            // Blocks a second manual entry until Connect clears the flag in its finally, or the
+            // password prompt is cancelled or given an empty password.
             if (_isbuisy)
                 return;
             WifiMonitorData selectedNetwork = new WifiMonitorData();
@@ -150,26 +152,29 @@ namespace AlreRia.Core.ViewModels
                 return;
             }
 
-            // Cancel does nothing, so the busy flag set by ManualSet stays set when the user backs
-            // out here.
+            // Cancel releases the busy flag set by ManualSet, so another manual entry is allowed.
             _messageService.ShowInputMessage(null, $"{_localizationService.GetValue("Enter_password_for")} {SelectedNetwork.WifiName}", new MessageButtonData(_localizationService.GetValue(OK), delegate
                 {
                     CheckPass();
                 }),
                 new MessageButtonData(_localizationService.GetValue(CANCEL), delegate
                 {
+                    _isbuisy = false;
                 }), SelectedNetwork);
         }
         private async void CheckPass()
         {
-            // An empty password is refused here, but the other entry points call Connect without
-            // this check.
+            // An empty password is refused here, and the busy flag is released so the entry can
+            // be started again; the other entry points call Connect without this check.
             if (string.IsNullOrEmpty(SelectedNetwork.WifiPassword))
+            {
+                _isbuisy = false;
                 await _messageService.ShowMessageAsync(_localizationService.GetValue(ERROR), _localizationService.GetValue("WiFi_password_is_empty"), false, false, new MessageButtonData(_localizationService.GetValue(OK), delegate { }), null);
+            }
             else
                 Connect();
         }
-        public async void GetWifiNetworks()
+        public async Task GetWifiNetworks()
         {
             try
             {
@@ -243,6 +248,8 @@ namespace AlreRia.Core.ViewModels
         }
         private void OnItemSelected()
         {
+            // A network of its own, so a list item picked earlier is neither renamed nor sent.
+            SelectedNetwork = new WifiMonitorData();
             // In UI test builds Connect runs at once and the password prompt below is still shown.
             if (Constants.UITestBuild)
             {
@@ -264,6 +271,7 @@ namespace AlreRia.Core.ViewModels
         private void OnItemSelectedAV()
         {
             // Same flow as above, but for the phone's current network name.
+            SelectedNetwork = new WifiMonitorData();
             if (Constants.UITestBuild)
             {
                 SelectedNetwork.WifiName = "Test";
@@ -303,6 +311,12 @@ namespace AlreRia.Core.ViewModels
                     // closing ")", e.g. "BSSID (aa:bb)" gives "aa:bb". A shorter string throws.
                     _connectData.Bssid = SelectedNetwork.Bssid.Substring(7, SelectedNetwork.Bssid.Length - 8);
                 }
+                else
+                {
+                    // A network typed in or reconnected to has no Bssid, so an earlier network's one
+                    // is not sent with it.
+                    _connectData.Bssid = null;
+                }
                 var dto = new AlreRiaDeviceDto();
                 dto.WifiName = SelectedNetwork.WifiName;
                 dto.WifiPassword = SelectedNetwork.WifiPassword;
@@ -312,13 +326,11 @@ namespace AlreRia.Core.ViewModels
                 ShowSpinner?.Invoke(true);
                 var responseCW = await _apiManager.ChangeWifiSettings(dto);
 
-                // On an unsuccessful response the spinner is not hidden here and the screen state
-                // is left unchanged.
+                // On an unsuccessful response the screen state is left unchanged.
                 if (responseCW.IsSuccessful)
                 {
                     WifiState = _localizationService.GetValue("Verifying");
                     Constants.IsAkitaWifi = false;
-                    ShowSpinner?.Invoke(false);
                     WifiNameOld = SelectedNetwork.WifiName;
                     BSSID = "BSSID (" + _connectData.Bssid + ")";
                     // Marks the new network as awaiting verification.
@@ -339,8 +351,10 @@ namespace AlreRia.Core.ViewModels
             }
             finally
             {
-                // Always releases the busy flag so another manual entry is allowed.
+                // Always releases the busy flag so another manual entry is allowed, and hides the
+                // spinner whether the change succeeded or not.
                 _isbuisy = false;
+                ShowSpinner?.Invoke(false);
                 OnWiFi?.Invoke();
             }
 
