@@ -108,6 +108,23 @@ namespace AlreRia.Tests
         }
 
         [Fact]
+        public void ANetworkTypedInAfterARefusedListPickIsSentWithoutThatRowsBssid()
+        {
+            using (var app = Slides(SignedUp()))
+            {
+                AppSession.Until(() => app.Top == "WifiMonitorView");
+                var akita = app.Store.BySerial("T-13");
+                akita.Owner = null;
+                app.Do("item MvxListView 0", "type edPassword ann-pass", "dialog OK");
+                Assert.Equal("No such Akita.", app.Text("alertMessageTextView"));
+                akita.Owner = Email;
+                app.Do("dialog OK", "tap btnManual", "type edName Attic", "dialog Next", "type edPassword attic-pass", "dialog OK");
+                Assert.Equal("DeviceConnectedView", app.Top);
+                Assert.Equal(("Attic", "attic-pass", null), (akita.WifiName, akita.WifiPassword, akita.WiFiBssid));
+            }
+        }
+
+        [Fact]
         public void J11_AnAkitaGivenTheWifiOnTheSerialScreenSkipsTheWifiListAndTheConnectedScreenContinuesHome()
         {
             using (var app = Slides(NewAccount().Do("type etAkitaNumber T-13", "tap eulAgreeswitch", "tap nextButton", "type edPassword wifi-pass", "dialog OK")))

@@ -223,14 +223,18 @@ namespace AlreRia.Core.ViewModels
                 var message = "";
                 var isError = false;
 
-                // A network entered by hand through ManualSet has no Bssid, so the device MAC
-                // address is left as it was.
+                // A network entered by hand through ManualSet has no Bssid, so no MAC address is
+                // sent for it, not even one of a network picked earlier.
                 if (SelectedNetwork.Bssid != null)
                 {
                     // Bssid is stored with a prefix, as "BSSID (xx)". Substring(7, Length - 8)
                     // drops the seven characters "BSSID (" and the closing ")". For "BSSID
                     // (ab:cd)" of length 13 it keeps 5 characters, "ab:cd".
                     _connectData.Bssid = SelectedNetwork.Bssid.Substring(7, SelectedNetwork.Bssid.Length - 8);
+                }
+                else
+                {
+                    _connectData.Bssid = null;
                 }
 
                 _connectData.WifiName = SelectedNetwork.WifiName;
@@ -311,6 +315,7 @@ namespace AlreRia.Core.ViewModels
             }
             catch (Exception e)
             {
+                ShowSpinner?.Invoke(false);
                 ExceptionHandling("Failed to Connect method in WifiMonitorViewModel", e);
             }
         }
