@@ -57,11 +57,11 @@ namespace AlreRia.Core.Data
         }
 
         /// <summary>
-        /// Delegates to the object's own hash, which does not follow the name-based Equals above.
+        /// Hashes the network name, so entries that Equals matches by name share a hash.
         /// </summary>
         public int GetHashCode(object obj)
         {
-            return obj.GetHashCode();
+            return (obj as WifiMonitorData)?.WifiName?.GetHashCode() ?? 0;
         }
     }
 }

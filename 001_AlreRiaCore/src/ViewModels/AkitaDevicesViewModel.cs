@@ -136,6 +136,7 @@ namespace AlreRia.Core.ViewModels
 			}
 			catch (Exception ex)
 			{
+				ShowSpinner?.Invoke(false);
 				ExceptionHandling("Failed to start SubscriptionInfoViewModel", ex);
 			}
 		}
