@@ -102,9 +102,9 @@ namespace AlreRia.Core.ViewModels
                 Constants.Eulas = response.Data;
             }
 
-            // Accepts every EULA in Constants.Eulas. If the request fails, the list already there
-            // is used.
-            for (int i = 0; i < Constants.Eulas.Length; i++)
+            // Accepts every EULA in Constants.Eulas. If the request fails, the list already there,
+            // if any, is used.
+            for (int i = 0; i < Constants.Eulas?.Length; i++)
             {
                 await _apiManager.SendAgree(Constants.Eulas[i].Id.ToString());
             }
@@ -118,11 +118,11 @@ namespace AlreRia.Core.ViewModels
             var autoEvent = new AutoResetEvent(false);
 
             // Polls device state at once and then every 30 seconds. This thread blocks until a
-            // callback sets autoEvent.
-            _timer = new Timer(GetDeviceState, autoEvent, TimeSpan.FromSeconds(0), TimeSpan.FromSeconds(30));
+            // callback sets autoEvent, then stops its own timer, not one a retry has started since.
+            var timer = _timer = new Timer(GetDeviceState, autoEvent, TimeSpan.FromSeconds(0), TimeSpan.FromSeconds(30));
 
             autoEvent.WaitOne();
-            _timer.Dispose();
+            timer.Dispose();
 
             // |= also sets _connected in UI test builds, so the activation is logged and the
             // screen closes even if the device never reported. The flag is then cleared for any
@@ -151,9 +151,10 @@ namespace AlreRia.Core.ViewModels
         private async void GetDeviceState(Object obj)
         {
             // The counter increments before the comparison, so a callback that arrives after
-            // MaxTries does nothing. The retry prompt shows only on the call that brings the count
-            // to MaxTries.
-            if (_triesCount++ > MaxTries)
+            // MaxTries does nothing. Callbacks may overlap, so each takes its own count at once;
+            // the retry prompt shows only on the call that brings the count to MaxTries.
+            var tries = Interlocked.Increment(ref _triesCount);
+            if (tries > MaxTries + 1)
             {
                 return;
             }
@@ -210,7 +211,7 @@ namespace AlreRia.Core.ViewModels
                     return;
                 }
 
-                if (_triesCount == MaxTries)
+                if (tries == MaxTries)
                 {
                     TrackEvent?.Invoke(response.Message);
                     await _messageService.ShowMessageAsync(_localizationService.GetValue(OOPPS), response.Message,
