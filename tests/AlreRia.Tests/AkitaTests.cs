@@ -95,7 +95,7 @@ namespace AlreRia.Tests
                 app.SignIn().Do("tap btnMyDevices", "tapin MvxListView 0 imageViewChangeWifiParameters");
                 Assert.Equal(("AnnNet", "Connected"), (app.Text("OldWifiValue"), app.Text("tvState")));
                 Assert.Contains("[1] txtWifi TextView \"Other\" | tvBSSID TextView \"BSSID (a0:00:00:00:00:02)\"", app.Screen);
-                app.Do("tap btnManual", "type edName Attic", "dialog Next", "dialog OK");
+                app.Do("tap btnManual", "type edName Attic", "dialog Next", "dialog Cancel", "tap btnManual", "type edName Attic", "dialog Next", "dialog OK");
                 Assert.Equal("Wi-Fi password is empty", app.Text("alertMessageTextView"));
                 app.Do("dialog OK", "tap btnManual", "type edName Attic", "dialog Next", "type edPassword attic-pass", "dialog OK");
                 Assert.Equal(("Verifying", "Attic"), (app.Text("tvState"), app.Text("OldWifiValue")));

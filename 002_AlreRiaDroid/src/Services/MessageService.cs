@@ -244,9 +244,6 @@ namespace AlreRia.Droid.Services
 			return taskCompletitionSource.Task;
 		}
 
-		/// <summary>
-		/// Takes a negative button but never uses it; only the positive button is wired.
-		/// </summary>
 		public void ShowInputMessage (string title, string message, MessageButtonData positiveButton = null, MessageButtonData negativeButton = null, WifiMonitorData selectedNetwork = null)
 		{
 			var taskCompletitionSource = new TaskCompletionSource<object> ();
@@ -258,6 +255,11 @@ namespace AlreRia.Droid.Services
 			if (positiveButton != null) {
 				alert.FirstButtonTitle = positiveButton.Title;
 				alert.FirstButtonClicked += positiveButton.Action;
+			}
+
+			if (negativeButton != null) {
+				alert.SecondButtonTitle = negativeButton.Title;
+				alert.SecondButtonClicked += negativeButton.Action;
 			}
 
 			alert.DismissEvent += (e, i) => taskCompletitionSource.SetResult (null);
