@@ -32,7 +32,8 @@ namespace AlreRia.Tests
         {
             using (var app = new AppSession())
             {
-                app.SignIn().Do("wifi AnnNet", "tap btnMyDevices", "tap btnActivateDevice");
+                app.SignIn().Do("wifi AnnNet", "tap btnMyDevices", "tapin MvxListView 0 imageViewChangeWifiParameters", "item MvxListView 1",
+                    "type edPassword other-pass", "dialog OK", "back", "tap btnActivateDevice");
                 AppSession.Until(() => app.Text("tvWifi").EndsWith("(AnnNet)"));
                 app.Do("type etAkitaNumber T-13", "tap eulAgreeswitch", "tap nextButton", "type edPassword wifi-pass", "dialog OK");
                 AppSession.Until(() => app.Top == "DeviceConnectedView");
@@ -40,7 +41,7 @@ namespace AlreRia.Tests
                 Assert.Equal(new[] { "HomeView", "HomeView" }, AndroidHost.Activities.Select(a => a.GetType().Name));
                 Assert.StartsWith("3(", app.Text("textViewDeviceNumber"));
                 var akita = app.Store.BySerial("T-13");
-                Assert.Equal(("ann@test.example", "AnnNet", "wifi-pass"), (akita.Owner, akita.WifiName, akita.WifiPassword));
+                Assert.Equal(("ann@test.example", "AnnNet", "wifi-pass", null), (akita.Owner, akita.WifiName, akita.WifiPassword, akita.WiFiBssid));
             }
         }
 

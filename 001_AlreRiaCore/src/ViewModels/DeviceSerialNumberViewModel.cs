@@ -233,6 +233,11 @@ namespace AlreRia.Core.ViewModels
 					// below.
 					_connectData.Bssid = SelectedNetwork.Bssid.Substring(7, SelectedNetwork.Bssid.Length - 8);
 				}
+				else
+				{
+					// The phone's network has no Bssid, so none of an earlier network is sent.
+					_connectData.Bssid = null;
+				}
 				_connectData.WifiName = SelectedNetwork.WifiName;
 				_connectData.WifiPassword = SelectedNetwork.WifiPassword;
 				var data = new AlreRiaDeviceDto
