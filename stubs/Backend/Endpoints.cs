@@ -436,7 +436,7 @@ namespace AlreRia.Backend
 
             On("POST", "/api/scan-public-ips", r =>
             {
-                s.Record("scan of public IPs asked");
+                s.Record("scan of public IPs asked for " + r.Req.Email);
                 return Ok();
             }, true);
 
