@@ -156,7 +156,7 @@ namespace AlreRia.Core.ViewModels
       this._networkMonitorService = networkMonitorService;
       // The "as" cast gives null when the injected object is not a Data.AccountInfoData. Every
       // later AccountInfoData access depends on the concrete type.
-      this.AccountInfoData = (IAccountInfoData) accountInfoData as Data.AccountInfoData;
+      this.AccountInfoData = accountInfoData as AccountInfoData;
     }
 
     public override async void Start()
@@ -182,13 +182,13 @@ namespace AlreRia.Core.ViewModels
         closeApp();
       // Each run of Start first removes the handler that the last started instance added, so the
       // static action calls only the newest instance and keeps no earlier one alive.
-      Constants.GoSubscription = (Action)Delegate.Remove(Constants.GoSubscription, _goSubscription);
+      Constants.GoSubscription -= _goSubscription;
       _goSubscription = () => this.GoSubscription();
-      Constants.GoSubscription = (Action)Delegate.Combine(Constants.GoSubscription, _goSubscription);
+      Constants.GoSubscription += _goSubscription;
       // Replaces the last instance's handler in the same way as GoSubscription.
-      Constants.GoRisks = (Action)Delegate.Remove(Constants.GoRisks, _goRisks);
+      Constants.GoRisks -= _goRisks;
       _goRisks = () => this.GoRisks();
-      Constants.GoRisks = (Action)Delegate.Combine(Constants.GoRisks, _goRisks);
+      Constants.GoRisks += _goRisks;
       data = new Dictionary<string, string>()
             {
                 {
@@ -199,9 +199,9 @@ namespace AlreRia.Core.ViewModels
       this._mixpanelService.Track("HomeView", data);
       // A global Logout closes this view through the handler added here, alongside the handlers
       // that others attached; the last started instance's handler is replaced.
-      Constants.Logout = (Action)Delegate.Remove(Constants.Logout, _logout);
+      Constants.Logout -= _logout;
       _logout = () => this.CloseSelf();
-      Constants.Logout = (Action)Delegate.Combine(Constants.Logout, _logout);
+      Constants.Logout += _logout;
       try
       {
         // With no connection the method returns at this point, and the alert check after the try
@@ -211,7 +211,7 @@ namespace AlreRia.Core.ViewModels
         this._loadingService.Show(this._localizationService.GetValue(LOADING));
         SettingProperty<string> isFirstStart = this._keyValueStorageService.GetValue(HomeViewModel.IS_FIRST_START);
         this.LoadAccountInfo();
-        await this.GetStatistic((object)null);
+        await this.GetStatistic(null);
         await this.GetSubscriptionStatus();
         this.GetDevices();
         this._loadingService.Hide();
@@ -223,7 +223,7 @@ namespace AlreRia.Core.ViewModels
         // The first tick is immediate (due time 0), then repeats every 1,000,000 ms, about 16.7
         // minutes. The timer is held only in a local variable, not in _timer, so Dispose does not
         // stop it.
-        Timer stateTimer = new Timer(new TimerCallback(this.GetDevicesState), (object)0, 0, 1000000);
+        Timer stateTimer = new Timer(new TimerCallback(this.GetDevicesState), 0, 0, 1000000);
         this.GetVersionStore();
         // A pending Constants.ID opens the wifi page directly after loading.
         if (!string.IsNullOrEmpty(Constants.ID))
@@ -236,7 +236,7 @@ namespace AlreRia.Core.ViewModels
       // Reached only when the try block ran to its end or threw. It opens the alerts list when a
       // risk item is set and no push link is waiting.
       if (string.IsNullOrEmpty(Constants.PushLink) && Constants.RiskItem != -1)
-        this.MyAlertsCommand.Execute((object)"");
+        this.MyAlertsCommand.Execute("");
     }
 
     private async void GetVersionStore()
@@ -249,7 +249,7 @@ namespace AlreRia.Core.ViewModels
         bool resultSame = await CrossLatestVersion.Current.IsUsingLatestVersion();
         same = resultSame;
         if (!same)
-          this._messageService.ShowMessageAsync("Information", "New version is available in store", true, true, new MessageButtonData("Update", (Action)(() => this.UpdateApp())), new MessageButtonData(HomeViewModel.CANCEL));
+          this._messageService.ShowMessageAsync("Information", "New version is available in store", true, true, new MessageButtonData("Update", () => this.UpdateApp()), new MessageButtonData(HomeViewModel.CANCEL));
       }
       catch (Exception ex)
       {
@@ -266,7 +266,7 @@ namespace AlreRia.Core.ViewModels
       // inequality check, not an ordering, so a newer local build also prompts.
       if (!(actualVersion != version))
         return;
-      this._messageService.ShowMessageAsync("Information", "New version is available in store", true, true, new MessageButtonData("Update", (Action)(() => this.UpdateApp())), new MessageButtonData(HomeViewModel.CANCEL));
+      this._messageService.ShowMessageAsync("Information", "New version is available in store", true, true, new MessageButtonData("Update", () => this.UpdateApp()), new MessageButtonData(HomeViewModel.CANCEL));
     }
 
     public void SendSubscription(string id)
@@ -436,17 +436,17 @@ namespace AlreRia.Core.ViewModels
         // On failure the server's message is shown in a dialog, with no buttons.
         if (!alreriaDevices.IsSuccessful || alreriaDevices.Data == null)
         {
-          await this._messageService.ShowMessageAsync(this._localizationService.GetValue(HomeViewModel.OOPPS), alreriaDevices.Message, false, false, (MessageButtonData)null, (MessageButtonData)null);
+          await this._messageService.ShowMessageAsync(this._localizationService.GetValue(HomeViewModel.OOPPS), alreriaDevices.Message, false, false, null, null);
         }
         else
         {
           // Alerts come from the first device. An empty array throws here and is handled by the
           // catch.
-          this.GetAlerts(((AlreRiaDeviceDto[])alreriaDevices.Data)[0].AlreRiaDeviceId.ToString());
-          AlreRiaDeviceModel[] alreRiaDeviceModels = ((AlreRiaDeviceDto[])alreriaDevices.Data).Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
+          this.GetAlerts(alreriaDevices.Data[0].AlreRiaDeviceId.ToString());
+          AlreRiaDeviceModel[] alreRiaDeviceModels = alreriaDevices.Data.Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
           // The list just fetched is stored first, so the state shown follows this load.
           this._alreRiaDevices = alreriaDevices.Data;
-          this.GetDevicesState((object)null);
+          this.GetDevicesState(null);
         }
       }
       catch (Exception ex)
@@ -472,7 +472,7 @@ namespace AlreRia.Core.ViewModels
         return;
       var dictionary = new Dictionary<string, string>() { { "Open risk", Constants.RiskItem.ToString() } };
       this._mixpanelService.Track("HomeView", dictionary);
-      this.MyAlertsCommand.Execute((object)"");
+      this.MyAlertsCommand.Execute("");
     }
      
     public void Dispose()
@@ -506,9 +506,9 @@ namespace AlreRia.Core.ViewModels
         // A new account leaves the home screen for the intro video and sets the sign-up flag.
         if (accountInfo.Data.IsNew)
         {
-          this.Close((IMvxViewModel)this);
+          this.Close(this);
           Constants.SignUp = true;
-          this.ShowViewModel<LearnVideoViewModel>((IMvxBundle)null, (IMvxBundle)null);
+          this.ShowViewModel<LearnVideoViewModel>();
         }
         else if (this.AccountInfoData.WiFiFailedDevices != null && this.AccountInfoData.WiFiFailedDevices.Length != 0)
         {
@@ -607,13 +607,13 @@ namespace AlreRia.Core.ViewModels
             show = false;
             message1 = this._localizationService.GetValue(HomeViewModel.ERROR);
             message2 = this._localizationService.GetValue("Youcantuseservices");
-            btn1 = new MessageButtonData(this._localizationService.GetValue("Updatesubscription"), (Action)(() => this.ShowViewModel<ServiceProvidersViewModel>((IMvxBundle)null, (IMvxBundle)null)));
+            btn1 = new MessageButtonData(this._localizationService.GetValue("Updatesubscription"), () => this.ShowViewModel<ServiceProvidersViewModel>());
             // The error dialog has a single button.
-            btn2 = (MessageButtonData)null;
+            btn2 = null;
           }
           await this._messageService.ShowMessageAsync(message1, message2, show, show, btn1, btn2);
           // Statistics are reloaded after the dialog completes.
-          await this.GetStatistic((object)null);
+          await this.GetStatistic(null);
         }
       }
       catch (Exception ex)
@@ -627,7 +627,7 @@ namespace AlreRia.Core.ViewModels
       // Unprotected users are sent to pick a provider instead of a request being made.
       if (!this.AccountInfoData.IsProtected)
       {
-        this.ShowViewModel<ServiceProvidersViewModel>((IMvxBundle)null, (IMvxBundle)null);
+        this.ShowViewModel<ServiceProvidersViewModel>();
       }
       else
       {
@@ -650,16 +650,16 @@ namespace AlreRia.Core.ViewModels
           // The format has one {0} slot, filled with the provider description. The same localized
           // text appears on both sides of it.
           string format = this._localizationService.GetValue("Pleasetryagainlater") + "({0})." + this._localizationService.GetValue("Pleasetryagainlater");
-          message = string.Format(format, (object) this.AccountInfoData.BaseDescriptionForMainView);
+          message = string.Format(format, this.AccountInfoData.BaseDescriptionForMainView);
         }
         else
         {
           this.ServiceProviderCallEventToLog();
-          await this.GetStatistic((object)null);
+          await this.GetStatistic(null);
           header = this._localizationService.GetValue("Request_sent");
           message = this._localizationService.GetValue("You_will_receive_a_response_in_less_than_24_hours");
         }
-        await this._messageService.ShowMessageAsync(header, message, success, false, (MessageButtonData)null, (MessageButtonData)null);
+        await this._messageService.ShowMessageAsync(header, message, success, false, null, null);
       }
     }
 
@@ -678,7 +678,7 @@ namespace AlreRia.Core.ViewModels
         AutoResetEvent autoEvent = new AutoResetEvent(false);
         // The first tick is immediate, then one runs every minute. The thread is blocked until
         // autoEvent is signalled, after which the timer is disposed.
-        this._timer = new Timer(new TimerCallback(this.GetNewAlertJob), (object)autoEvent, TimeSpan.FromSeconds(0.0), TimeSpan.FromMinutes(1.0));
+        this._timer = new Timer(new TimerCallback(this.GetNewAlertJob), autoEvent, TimeSpan.FromSeconds(0.0), TimeSpan.FromMinutes(1.0));
         autoEvent.WaitOne();
         this._timer.Dispose();
       }
@@ -699,11 +699,11 @@ namespace AlreRia.Core.ViewModels
         ApiResponse<StatisticsDto> apiResponse1 = apiResponse;
         if (!apiResponse1.IsSuccessful || apiResponse1.Data == null)
           return;
-        this.StatisticData = (StatisticsDto)apiResponse1.Data;
+        this.StatisticData = apiResponse1.Data;
         // Shows the total alert count with the new ones in brackets. For 12 alerts with 3 new,
         // this gives "12 (3)".
-        this.RisksToShow = string.Format("{0} ({1})", (object)this.StatisticData.AlertsNumber, (object)this.StatisticData.NewAlertsNumber);
-        this.IotDevicesCount = string.Format("{0}", (object)this.StatisticData.DevicesNumber);
+        this.RisksToShow = string.Format("{0} ({1})", this.StatisticData.AlertsNumber, this.StatisticData.NewAlertsNumber);
+        this.IotDevicesCount = string.Format("{0}", this.StatisticData.DevicesNumber);
       }
       catch
       {
@@ -822,8 +822,8 @@ namespace AlreRia.Core.ViewModels
       ApiResponse<StatisticsDto> apiResponse1 = apiResponse;
       if (!apiResponse1.IsSuccessful || apiResponse1.Data == null)
         return;
-      this.StatisticData = (StatisticsDto)apiResponse1.Data;
-      this.RisksToShow = string.Format("{0} ({1})", (object)this.StatisticData.AlertsNumber, (object)this.StatisticData.NewAlertsNumber);
+      this.StatisticData = apiResponse1.Data;
+      this.RisksToShow = string.Format("{0} ({1})", this.StatisticData.AlertsNumber, this.StatisticData.NewAlertsNumber);
       // The counts are joined without a space. For 2 devices and 15 others, this gives "2(15)".
       this.AlreRiaDevicesCount = this.StatisticData.AlreRiaDevicesNumber.ToString() + "(" + this.StatisticData.DevicesNumber.ToString() + ")";
       this.IotDevicesCount = this.StatisticData.DevicesNumber.ToString();
@@ -919,59 +919,59 @@ namespace AlreRia.Core.ViewModels
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<LoyaltiViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<LoyaltiViewModel>();
     }
 
     private void OpenProfilePage()
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<UserProfileViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<UserProfileViewModel>();
     }
 
     private void OpenDeviceSerialNumber()
     {
-      this.ShowViewModel<DeviceSerialNumberViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<DeviceSerialNumberViewModel>();
     }
 
     private void ActivateDevice()
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<DeviceSerialNumberViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<DeviceSerialNumberViewModel>();
     }
 
     private void MyAlerts()
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<RisksViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<RisksViewModel>();
     }
 
     private void MyDevices()
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<AkitaDevicesViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<AkitaDevicesViewModel>();
     }
 
     private void IotDevices()
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<IotDevicesViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<IotDevicesViewModel>();
     }
 
     private void OpenAkitaStatus()
     {
       if (!this.IsConnected(true))
         return;
-      this.ShowViewModel<HomeStatusViewModel>((IMvxBundle)null, (IMvxBundle)null);
+      this.ShowViewModel<HomeStatusViewModel>();
     }
 
     private void CloseSelf()
     {
-      this.Close((IMvxViewModel)this);
+      this.Close(this);
     }
 
     public void OpenPage(string page, string id)
@@ -988,7 +988,7 @@ namespace AlreRia.Core.ViewModels
       get
       {
         // Each read builds a new command object, so bindings get a fresh instance.
-        return (ICommand)new MvxCommand(new Action(this.PrepareToCallServiceProvider));
+        return new MvxCommand(new Action(this.PrepareToCallServiceProvider));
       }
     }
 
@@ -996,7 +996,7 @@ namespace AlreRia.Core.ViewModels
     {
       get
       {
-        return (ICommand)new MvxCommand(new Action(this.GetSubscriptionInfo));
+        return new MvxCommand(new Action(this.GetSubscriptionInfo));
       }
     }
 
@@ -1004,7 +1004,7 @@ namespace AlreRia.Core.ViewModels
     {
       get
       {
-        return (ICommand)new MvxCommand(new Action(this.OpenProfilePage));
+        return new MvxCommand(new Action(this.OpenProfilePage));
       }
     }
 
@@ -1012,7 +1012,7 @@ namespace AlreRia.Core.ViewModels
     {
       get
       {
-        return (ICommand)new MvxCommand(new Action(this.OpenDeviceSerialNumber));
+        return new MvxCommand(new Action(this.OpenDeviceSerialNumber));
       }
     }
 
@@ -1020,7 +1020,7 @@ namespace AlreRia.Core.ViewModels
     {
       get
       {
-        return (ICommand)new MvxCommand(new Action(this.OpenLoyalti));
+        return new MvxCommand(new Action(this.OpenLoyalti));
       }
     }
      
@@ -1028,7 +1028,7 @@ namespace AlreRia.Core.ViewModels
     {
       get
       {
-        return (ICommand)new MvxCommand(new Action(this.OpenAkitaStatus));
+        return new MvxCommand(new Action(this.OpenAkitaStatus));
       }
     }
 
@@ -1040,12 +1040,12 @@ namespace AlreRia.Core.ViewModels
         // instead of an exception in the binding.
         try
         {
-          return (ICommand)new MvxCommand(new Action(this.ActivateDevice));
+          return new MvxCommand(new Action(this.ActivateDevice));
         }
         catch (Exception ex)
         {
           this.ExceptionHandling("Failed to ActivateDeviceCommand in MainViewModel", ex);
-          return (ICommand)new MvxCommand((Action)(() => { }));
+          return new MvxCommand(() => { });
         }
       }
     }
@@ -1056,12 +1056,12 @@ namespace AlreRia.Core.ViewModels
       {
         try
         {
-          return (ICommand)new MvxCommand(new Action(this.MyAlerts));
+          return new MvxCommand(new Action(this.MyAlerts));
         }
         catch (Exception ex)
         {
           this.ExceptionHandling("Failed to MyAlertsCommand in MainViewModel", ex);
-          return (ICommand)new MvxCommand((Action)(() => { }));
+          return new MvxCommand(() => { });
         }
       }
     }
@@ -1072,12 +1072,12 @@ namespace AlreRia.Core.ViewModels
       {
         try
         {
-          return (ICommand)new MvxCommand(new Action(this.MyDevices));
+          return new MvxCommand(new Action(this.MyDevices));
         }
         catch (Exception ex)
         {
           this.ExceptionHandling("Failed to MyDevicesCommand in MainViewModel", ex);
-          return (ICommand)new MvxCommand((Action)(() => { }));
+          return new MvxCommand(() => { });
         }
       }
     }
@@ -1088,12 +1088,12 @@ namespace AlreRia.Core.ViewModels
       {
         try
         {
-          return (ICommand)new MvxCommand(new Action(this.IotDevices));
+          return new MvxCommand(new Action(this.IotDevices));
         }
         catch (Exception ex)
         {
           this.ExceptionHandling("Failed to MyDevicesCommand in MainViewModel", ex);
-          return (ICommand)new MvxCommand((Action)(() => { }));
+          return new MvxCommand(() => { });
         }
       }
     }
