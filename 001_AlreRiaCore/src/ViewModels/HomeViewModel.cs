@@ -162,24 +162,17 @@ namespace AlreRia.Core.ViewModels
     public override async void Start()
     {
       base.Start();
-      ApiResponse<GetBuildingsResponse> apiResponse = await this._apiManager.GetAccountInfo();
-      ApiResponse<GetBuildingsResponse> accountInfo = apiResponse;
+      ApiResponse<GetBuildingsResponse> accountInfo = await this._apiManager.GetAccountInfo();
       if (accountInfo.IsSuccessful)
         this.AccountInfoData.FillFromResponse(accountInfo.Data);
       if (!string.IsNullOrEmpty(this.AccountInfoData.Image))
         this.Image = this.AccountInfoData.Image;
       else
         this.Image = this._keyValueStorageService.GetValue("photo").Value;
-      Action onAccountInfo = this.OnAccountInfo;
-      if (onAccountInfo != null)
-        onAccountInfo();
+      this.OnAccountInfo?.Invoke();
       this.StartTimeTracker();
       await this.GetAlreRiaDevices();
-      Dictionary<string, string> data;
-
-      Action closeApp = Constants.CloseApp;
-      if (closeApp != null)
-        closeApp();
+      Constants.CloseApp?.Invoke();
       // Each run of Start first removes the handler that the last started instance added, so the
       // static action calls only the newest instance and keeps no earlier one alive.
       Constants.GoSubscription -= _goSubscription;
@@ -189,7 +182,7 @@ namespace AlreRia.Core.ViewModels
       Constants.GoRisks -= _goRisks;
       _goRisks = () => this.GoRisks();
       Constants.GoRisks += _goRisks;
-      data = new Dictionary<string, string>()
+      Dictionary<string, string> data = new Dictionary<string, string>()
             {
                 {
                 "HomeViewModel",
@@ -209,7 +202,7 @@ namespace AlreRia.Core.ViewModels
         if (!this.IsConnected(false))
           return;
         this._loadingService.Show(this._localizationService.GetValue(LOADING));
-        SettingProperty<string> isFirstStart = this._keyValueStorageService.GetValue(HomeViewModel.IS_FIRST_START);
+        this._keyValueStorageService.GetValue(HomeViewModel.IS_FIRST_START);
         this.LoadAccountInfo();
         await this.GetStatistic(null);
         await this.GetSubscriptionStatus();
@@ -221,9 +214,8 @@ namespace AlreRia.Core.ViewModels
         this._logService.SetUserInfo(this.AccountInfoData);
         this.ServiceProviderCallEventToLog();
         // The first tick is immediate (due time 0), then repeats every 1,000,000 ms, about 16.7
-        // minutes. The timer is held only in a local variable, not in _timer, so Dispose does not
-        // stop it.
-        Timer stateTimer = new Timer(new TimerCallback(this.GetDevicesState), 0, 0, 1000000);
+        // minutes. The timer is not kept in _timer, so Dispose does not stop it.
+        new Timer(new TimerCallback(this.GetDevicesState), 0, 0, 1000000);
         this.GetVersionStore();
         // A pending Constants.ID opens the wifi page directly after loading.
         if (!string.IsNullOrEmpty(Constants.ID))
@@ -241,19 +233,16 @@ namespace AlreRia.Core.ViewModels
 
     private async void GetVersionStore()
     {
-      bool same = false;
       try
       {
         // Asks the store, through Plugin.LatestVersion, whether the installed build is the newest.
         // Any failure is swallowed, so no prompt is shown.
-        bool resultSame = await CrossLatestVersion.Current.IsUsingLatestVersion();
-        same = resultSame;
+        bool same = await CrossLatestVersion.Current.IsUsingLatestVersion();
         if (!same)
           this._messageService.ShowMessageAsync("Information", "New version is available in store", true, true, new MessageButtonData("Update", () => this.UpdateApp()), new MessageButtonData(HomeViewModel.CANCEL));
       }
-      catch (Exception ex)
+      catch (Exception)
       {
-        string error = ex.Message;
       }
     }
 
@@ -275,10 +264,7 @@ namespace AlreRia.Core.ViewModels
 
     private void UpdateApp()
     {
-      Action openStore = this.OpenStore;
-      if (openStore == null)
-        return;
-      openStore();
+      this.OpenStore?.Invoke();
     }
 
     private async void GetRates()
@@ -290,8 +276,7 @@ namespace AlreRia.Core.ViewModels
       // the value is then kept.
       if (int.TryParse(rate.Value, out value) && DateTime.Now.DayOfYear - value > 0)
         rate.Value = "not now";
-      ApiResponse<EULA[]> apiResponse1 = await this._apiManager.GetRates();
-      ApiResponse<EULA[]> result = apiResponse1;
+      ApiResponse<EULA[]> result = await this._apiManager.GetRates();
       if (result.IsSuccessful && result.Data != null)
       {
         // The first returned entry's Id is the one later sent by SendRating. An empty array leaves
@@ -300,14 +285,9 @@ namespace AlreRia.Core.ViewModels
           this._rateId = result.Data[0].Id;
         // On success OnRates fires here and then again below. The one below runs whether the
         // request worked or not.
-        Action onRates = this.OnRates;
-        if (onRates != null)
-          onRates();
+        this.OnRates?.Invoke();
       }
-      Action onRatesAfter = this.OnRates;
-      if (onRatesAfter == null)
-        return;
-      onRatesAfter();
+      this.OnRates?.Invoke();
     }
 
     public async void SendRating()
@@ -316,12 +296,11 @@ namespace AlreRia.Core.ViewModels
       {
         // The argument order is value then key: this stores "set" under "Rate".
         this._keyValueStorageService.Set("set", "Rate");
-        ApiResponse<object> apiResponse = await this._apiManager.SendAgree(this._rateId.ToString());
-        ApiResponse<object> result = apiResponse;
+        ApiResponse<object> result = await this._apiManager.SendAgree(this._rateId.ToString());
         if (result.IsSuccessful)
           await this.GetLoyalti();
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
     }
@@ -340,7 +319,7 @@ namespace AlreRia.Core.ViewModels
         if (akitaStates.IsSuccessful && akitaStates.Data != null)
           this.SetState(akitaStates.Data);
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
     }
@@ -402,10 +381,7 @@ namespace AlreRia.Core.ViewModels
           this._sectors[3] = false;
           break;
       }
-      Action<bool[], int> alreRiaProblem = this.AlreRiaProblem;
-      if (alreRiaProblem == null)
-        return;
-      alreRiaProblem(this._sectors, this._problem);
+      this.AlreRiaProblem?.Invoke(this._sectors, this._problem);
     }
 
     public void OpenUrl()
@@ -425,14 +401,11 @@ namespace AlreRia.Core.ViewModels
 
     public async void GetDevices()
     {
-      DateTime timeNow = DateTime.Now;
-      timeNow = timeNow.AddHours(-1);
       try
       {
         if (!this.IsConnected(true))
           return;
-        ApiResponse<AlreRiaDeviceDto[]> apiResponse = await this._apiManager.GetAlreRiaDevices();
-        ApiResponse<AlreRiaDeviceDto[]> alreriaDevices = apiResponse;
+        ApiResponse<AlreRiaDeviceDto[]> alreriaDevices = await this._apiManager.GetAlreRiaDevices();
         // On failure the server's message is shown in a dialog, with no buttons.
         if (!alreriaDevices.IsSuccessful || alreriaDevices.Data == null)
         {
@@ -443,7 +416,7 @@ namespace AlreRia.Core.ViewModels
           // Alerts come from the first device. An empty array throws here and is handled by the
           // catch.
           this.GetAlerts(alreriaDevices.Data[0].AlreRiaDeviceId.ToString());
-          AlreRiaDeviceModel[] alreRiaDeviceModels = alreriaDevices.Data.Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
+          alreriaDevices.Data.Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
           // The list just fetched is stored first, so the state shown follows this load.
           this._alreRiaDevices = alreriaDevices.Data;
           this.GetDevicesState(null);
@@ -458,9 +431,7 @@ namespace AlreRia.Core.ViewModels
 
         // The finally block also runs on the offline early return, so the spinner is always hidden
         // and the timing is stopped.
-        Action hideSpinner = this.HideSpinner;
-        if (hideSpinner != null)
-          hideSpinner();
+        this.HideSpinner?.Invoke();
         this.StopTimeTracker("HomeViewT");
       }
     }
@@ -478,10 +449,7 @@ namespace AlreRia.Core.ViewModels
     public void Dispose()
     {
       // Disposes only the alert-badge timer held in _timer.
-      Timer timer = this._timer;
-      if (timer == null)
-        return;
-      timer.Dispose();
+      this._timer?.Dispose();
     }
 
     private async void LoadAccountInfo()
@@ -490,8 +458,7 @@ namespace AlreRia.Core.ViewModels
       {
         if (!this.IsConnected(true))
           return;
-        ApiResponse<GetBuildingsResponse> apiResponse = await this._apiManager.GetAccountInfo();
-        ApiResponse<GetBuildingsResponse> accountInfo = apiResponse;
+        ApiResponse<GetBuildingsResponse> accountInfo = await this._apiManager.GetAccountInfo();
         if (!accountInfo.IsSuccessful || accountInfo.Data == null)
           return;
         // The email and the notification tag become global values that other code reads.
@@ -534,8 +501,7 @@ namespace AlreRia.Core.ViewModels
       {
         if (!this.IsConnected(true))
           return;
-        ApiResponse<GetBuildingsResponse> apiResponse = await this._apiManager.GetAccountInfo();
-        ApiResponse<GetBuildingsResponse> accountInfo = apiResponse;
+        ApiResponse<GetBuildingsResponse> accountInfo = await this._apiManager.GetAccountInfo();
         if (!accountInfo.IsSuccessful || accountInfo.Data == null)
           return;
         this.AccountInfoData.LoyaltyPoints = accountInfo.Data.LoyaltyPoints;
@@ -555,20 +521,16 @@ namespace AlreRia.Core.ViewModels
     {
       try
       {
-        ApiResponse<AkitaStatus> apiResponse = await this._apiManager.GetAlreRiaStates(id);
-        ApiResponse<AkitaStatus> result = apiResponse;
+        ApiResponse<AkitaStatus> result = await this._apiManager.GetAlreRiaStates(id);
         if (result.IsSuccessful && result.Data != null)
         {
           this.CriticalAlert = result.Data.Risks.Critical;
           this.HighAlert = result.Data.Risks.High;
           this.MiddleAlert = result.Data.Risks.Medium;
-          Action onAlerts = this.OnAlerts;
-          if (onAlerts == null)
-            return;
-          onAlerts();
+          this.OnAlerts?.Invoke();
         }
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
     }
@@ -634,8 +596,7 @@ namespace AlreRia.Core.ViewModels
         if (!this.IsConnected(true))
           return;
         this._loadingService.Show(this._localizationService.GetValue(HomeViewModel.SENDING_DATA));
-        ApiResponse<object> apiResponse = await this._apiManager.CallServiceProvider();
-        ApiResponse<object> response = apiResponse;
+        ApiResponse<object> response = await this._apiManager.CallServiceProvider();
         // The loader is hidden before the result is checked, so it closes on both outcomes.
         this._loadingService.Hide();
         bool success = response.IsSuccessful;
@@ -667,8 +628,7 @@ namespace AlreRia.Core.ViewModels
     {
       if (!this.IsConnected(true))
         return;
-      ApiResponse<object> apiResponse = await this._apiManager.SendOSVersion(mobileDevicePlatform, mobileAppVersion);
-      ApiResponse<object> apiResult1 = apiResponse;
+      await this._apiManager.SendOSVersion(mobileDevicePlatform, mobileAppVersion);
     }
 
     private void RunGetDeviceGetAlertBadgeNumber()
@@ -695,11 +655,10 @@ namespace AlreRia.Core.ViewModels
         // Polls only while the app is in the foreground and online. Otherwise the tick is a no-op.
         if (this._appRunningStateService.GetRunningState() != AlreRia.Core.Api.Models.AppRunningState.RunningState.Foreground || !this.IsConnected(false))
           return;
-        ApiResponse<StatisticsDto> apiResponse = await this._apiManager.GetStatistics();
-        ApiResponse<StatisticsDto> apiResponse1 = apiResponse;
-        if (!apiResponse1.IsSuccessful || apiResponse1.Data == null)
+        ApiResponse<StatisticsDto> statistics = await this._apiManager.GetStatistics();
+        if (!statistics.IsSuccessful || statistics.Data == null)
           return;
-        this.StatisticData = apiResponse1.Data;
+        this.StatisticData = statistics.Data;
         // Shows the total alert count with the new ones in brackets. For 12 alerts with 3 new,
         // this gives "12 (3)".
         this.RisksToShow = string.Format("{0} ({1})", this.StatisticData.AlertsNumber, this.StatisticData.NewAlertsNumber);
@@ -771,8 +730,7 @@ namespace AlreRia.Core.ViewModels
         // Same foreground and connectivity gate as GetNewAlertJob.
         if (this._appRunningStateService.GetRunningState() != AlreRia.Core.Api.Models.AppRunningState.RunningState.Foreground || !this.IsConnected(false))
           return;
-        ApiResponse<DeviceDto[]> apiResponse = await this._apiManager.GetOtherDevicesDevices(false);
-        ApiResponse<DeviceDto[]> apiResult = apiResponse;
+        ApiResponse<DeviceDto[]> apiResult = await this._apiManager.GetOtherDevicesDevices(false);
         if (!apiResult.IsSuccessful || apiResult.Data == null)
         {
           this.FailResponseToLog<DeviceDto[]>(apiResult, "get iot devices count");
@@ -795,8 +753,7 @@ namespace AlreRia.Core.ViewModels
       {
         if (!this.IsConnected(false))
           return;
-        ApiResponse<AlreRiaDeviceDto[]> apiResponse = await this._apiManager.GetAlreRiaDevices();
-        ApiResponse<AlreRiaDeviceDto[]> apiResult = apiResponse;
+        ApiResponse<AlreRiaDeviceDto[]> apiResult = await this._apiManager.GetAlreRiaDevices();
         if (!apiResult.IsSuccessful || apiResult.Data == null)
         {
           this.FailResponseToLog<AlreRiaDeviceDto[]>(apiResult, "get alreria devices count");
@@ -818,11 +775,10 @@ namespace AlreRia.Core.ViewModels
       // Unlike the other loaders, this method has no try block, so exceptions reach the caller.
       if (!this.IsConnected(false))
         return;
-      ApiResponse<StatisticsDto> apiResponse = await this._apiManager.GetStatistics();
-      ApiResponse<StatisticsDto> apiResponse1 = apiResponse;
-      if (!apiResponse1.IsSuccessful || apiResponse1.Data == null)
+      ApiResponse<StatisticsDto> statistics = await this._apiManager.GetStatistics();
+      if (!statistics.IsSuccessful || statistics.Data == null)
         return;
-      this.StatisticData = apiResponse1.Data;
+      this.StatisticData = statistics.Data;
       this.RisksToShow = string.Format("{0} ({1})", this.StatisticData.AlertsNumber, this.StatisticData.NewAlertsNumber);
       // The counts are joined without a space. For 2 devices and 15 others, this gives "2(15)".
       this.AlreRiaDevicesCount = this.StatisticData.AlreRiaDevicesNumber.ToString() + "(" + this.StatisticData.DevicesNumber.ToString() + ")";
