@@ -253,7 +253,7 @@ namespace AlreRia.Core.ViewModels
       string actualVersion = this._versionService.GetCurrentAppVersion("com.alreria.mob");
       // Prompts only when the installed version string differs from the given one. It is an
       // inequality check, not an ordering, so a newer local build also prompts.
-      if (!(actualVersion != version))
+      if (actualVersion == version)
         return;
       this._messageService.ShowMessageAsync("Information", "New version is available in store", true, true, new MessageButtonData("Update", () => this.UpdateApp()), new MessageButtonData(HomeViewModel.CANCEL));
     }
@@ -606,7 +606,7 @@ namespace AlreRia.Core.ViewModels
         string message;
         if (!success)
         {
-          this.FailResponseToLog<object>(response, "Call Service Provider");
+          this.FailResponseToLog(response, "Call Service Provider");
           header = this._localizationService.GetValue(HomeViewModel.ERROR);
           // The format has one {0} slot, filled with the provider description. The same localized
           // text appears on both sides of it.
@@ -653,7 +653,7 @@ namespace AlreRia.Core.ViewModels
       try
       {
         // Polls only while the app is in the foreground and online. Otherwise the tick is a no-op.
-        if (this._appRunningStateService.GetRunningState() != AlreRia.Core.Api.Models.AppRunningState.RunningState.Foreground || !this.IsConnected(false))
+        if (this._appRunningStateService.GetRunningState() != RunningState.Foreground || !this.IsConnected(false))
           return;
         ApiResponse<StatisticsDto> statistics = await this._apiManager.GetStatistics();
         if (!statistics.IsSuccessful || statistics.Data == null)
@@ -728,12 +728,12 @@ namespace AlreRia.Core.ViewModels
       try
       {
         // Same foreground and connectivity gate as GetNewAlertJob.
-        if (this._appRunningStateService.GetRunningState() != AlreRia.Core.Api.Models.AppRunningState.RunningState.Foreground || !this.IsConnected(false))
+        if (this._appRunningStateService.GetRunningState() != RunningState.Foreground || !this.IsConnected(false))
           return;
         ApiResponse<DeviceDto[]> apiResult = await this._apiManager.GetOtherDevicesDevices(false);
         if (!apiResult.IsSuccessful || apiResult.Data == null)
         {
-          this.FailResponseToLog<DeviceDto[]>(apiResult, "get iot devices count");
+          this.FailResponseToLog(apiResult, "get iot devices count");
         }
         else
         {
@@ -756,7 +756,7 @@ namespace AlreRia.Core.ViewModels
         ApiResponse<AlreRiaDeviceDto[]> apiResult = await this._apiManager.GetAlreRiaDevices();
         if (!apiResult.IsSuccessful || apiResult.Data == null)
         {
-          this.FailResponseToLog<AlreRiaDeviceDto[]>(apiResult, "get alreria devices count");
+          this.FailResponseToLog(apiResult, "get alreria devices count");
         }
         else
         {
@@ -933,7 +933,7 @@ namespace AlreRia.Core.ViewModels
     public void OpenPage(string page, string id)
     {
       // Only "wifi" is handled. Other page names are ignored.
-      if (!(page == "wifi"))
+      if (page != "wifi")
         return;
       var dictionary = new Dictionary<string, string>() { { "Id", id }, { "isFail", "false" } };
       this.ShowViewModel<ChangeWifiViewModel>(dictionary, null);
