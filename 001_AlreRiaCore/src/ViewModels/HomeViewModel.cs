@@ -389,10 +389,10 @@ namespace AlreRia.Core.ViewModels
       // The push link is passed as "type" to the privacy policy view.
       if (!string.IsNullOrEmpty(Constants.PushLink))
       {
-        var dictionary = new Dictionary<string, string>() { { "type", Constants.PushLink } };
-        var dictionary1 = new Dictionary<string, string>() { { "Open push link", Constants.PushLink } };
-        this._mixpanelService.Track("HomeView", dictionary1);
-        this.ShowViewModel<PrivacyPolicyViewModel>(dictionary, null);
+        var parameters = new Dictionary<string, string>() { { "type", Constants.PushLink } };
+        var trackData = new Dictionary<string, string>() { { "Open push link", Constants.PushLink } };
+        this._mixpanelService.Track("HomeView", trackData);
+        this.ShowViewModel<PrivacyPolicyViewModel>(parameters, null);
       }
       // Cleared in every case, so a link opens at most once. Start also checks this value before
       // showing alerts.
@@ -542,23 +542,23 @@ namespace AlreRia.Core.ViewModels
     /// </summary>
     private async void PrepareToCallServiceProvider()
     {
-      string message1 = this._localizationService.GetValue("Are_you_sure");
-      string message2 = this._localizationService.GetValue("Doyouwanttobuyasubscription");
-      MessageButtonData btn1 = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.YES), new Action(this.CallServiceProvider));
-      MessageButtonData btn2 = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.NO));
+      string title = this._localizationService.GetValue("Are_you_sure");
+      string message = this._localizationService.GetValue("Doyouwanttobuyasubscription");
+      MessageButtonData positiveButton = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.YES), new Action(this.CallServiceProvider));
+      MessageButtonData negativeButton = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.NO));
       try
       {
         if (!this.AccountInfoData.IsProtected)
         {
-          await this._messageService.ShowMessageAsync(message1, message2, true, true, btn1, btn2);
+          await this._messageService.ShowMessageAsync(title, message, true, true, positiveButton, negativeButton);
         }
         else
         {
           bool show = true;
-          message1 = this._localizationService.GetValue("Wed_to_help");
-          message2 = this._localizationService.GetValue("Do_you_want_Akita_engineers_to_reach_you_via_email");
-          btn1 = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.YES), new Action(this.CallServiceProvider));
-          btn2 = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.NO));
+          title = this._localizationService.GetValue("Wed_to_help");
+          message = this._localizationService.GetValue("Do_you_want_Akita_engineers_to_reach_you_via_email");
+          positiveButton = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.YES), new Action(this.CallServiceProvider));
+          negativeButton = new MessageButtonData(this._localizationService.GetValue(HomeViewModel.NO));
           if (this.AccountInfoData.SubscriptionDto == null)
           {
             // When offline, the method returns without showing any dialog.
@@ -567,13 +567,13 @@ namespace AlreRia.Core.ViewModels
             // show is false for the error dialog, which is passed to both flags of
             // ShowMessageAsync.
             show = false;
-            message1 = this._localizationService.GetValue(HomeViewModel.ERROR);
-            message2 = this._localizationService.GetValue("Youcantuseservices");
-            btn1 = new MessageButtonData(this._localizationService.GetValue("Updatesubscription"), () => this.ShowViewModel<ServiceProvidersViewModel>());
+            title = this._localizationService.GetValue(HomeViewModel.ERROR);
+            message = this._localizationService.GetValue("Youcantuseservices");
+            positiveButton = new MessageButtonData(this._localizationService.GetValue("Updatesubscription"), () => this.ShowViewModel<ServiceProvidersViewModel>());
             // The error dialog has a single button.
-            btn2 = null;
+            negativeButton = null;
           }
-          await this._messageService.ShowMessageAsync(message1, message2, show, show, btn1, btn2);
+          await this._messageService.ShowMessageAsync(title, message, show, show, positiveButton, negativeButton);
           // Statistics are reloaded after the dialog completes.
           await this.GetStatistic(null);
         }
@@ -600,8 +600,8 @@ namespace AlreRia.Core.ViewModels
         // The loader is hidden before the result is checked, so it closes on both outcomes.
         this._loadingService.Hide();
         bool success = response.IsSuccessful;
-        Dictionary<string, string> dictionary1 = new Dictionary<string, string>() { { "CallServiceProvider", success.ToString() } };
-        this._mixpanelService.Track("HomeView", dictionary1);
+        Dictionary<string, string> trackData = new Dictionary<string, string>() { { "CallServiceProvider", success.ToString() } };
+        this._mixpanelService.Track("HomeView", trackData);
         string header;
         string message;
         if (!success)
@@ -648,7 +648,7 @@ namespace AlreRia.Core.ViewModels
       }
     }
 
-    private async void GetNewAlertJob(object obj = null)
+    private async void GetNewAlertJob(object state = null)
     {
       try
       {
@@ -791,12 +791,12 @@ namespace AlreRia.Core.ViewModels
 
     public bool IsAkitaOn()
     {
-      bool flag1 = false;
+      bool isOn = false;
       // Reads only the first device. A null or empty array throws, while a null first entry gives
       // false. Both ON and IDLE count as on.
       if (this._alreRiaDevices[0]?.State == DeviceState.ON || this._alreRiaDevices[0]?.State == DeviceState.IDLE)
-        flag1 = true;
-      return flag1;
+        isOn = true;
+      return isOn;
     }
 
     private void FailTaskToLog(string messageKey, string messageValue)
