@@ -261,8 +261,6 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         private async void GetDeviceLog(string mac)
         {
-            AlreRiaDeviceDto device = new AlreRiaDeviceDto() { MacAddress = mac };
-
             // Falls back to the first device's id when no MAC matches; this throws outside the try
             // block if the collection is empty.
             var id = DevicesCollection[0].Dto.AlreRiaDeviceId.ToString();
@@ -347,13 +345,13 @@ namespace AlreRia.Core.ViewModels
             }
         }
 
-        private void OnMacSelectedCommand(string obj)
+        private void OnMacSelectedCommand(string mac)
         {
 
 
             for (int i = 0; i < DevicesCollection.Length; i++)
             {
-                if (DevicesCollection[i].Dto.MacAddress == obj)
+                if (DevicesCollection[i].Dto.MacAddress == mac)
                 {
                     // Null or false both take this branch; only an explicit true skips it.
                     if (DevicesCollection[i].Dto.IsWiFiFailed != true)
@@ -367,8 +365,8 @@ namespace AlreRia.Core.ViewModels
 
             // Mac is set only after the log fetch is started, but the fetch takes its MAC from the
             // argument, so the order does not change which device is queried.
-            GetDeviceLog(obj);
-            Mac = obj;
+            GetDeviceLog(mac);
+            Mac = mac;
         }
 
         public object OnMacSelected
@@ -392,12 +390,12 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         private void FailResponseToLog(ApiResponse<AlreRiaDeviceDto[]> response)
         {
-            var m = new Dictionary<string, string>
+            var logData = new Dictionary<string, string>
             {
                 {Constants.Logs.RESPONSE, response.ToString()},
                 {Constants.Logs.APP_VERSION, Constants.CurrentAppVersion}
             };
-            FailResponseToLog(m, "Get AlreRia Devices");
+            FailResponseToLog(logData, "Get AlreRia Devices");
         }
     }
 }
