@@ -77,16 +77,16 @@ namespace AlreRia.Core.ViewModels
 			if (facebookDto == null)
 				return;
 			_loadingService.Show(_localizationService.GetValue(CONTACTING_SERVER));
-			var token = await ApiService.LoginFb(facebookDto);
+			var loginResponse = await ApiService.LoginFb(facebookDto);
 			_loadingService.Hide();
 			var title = _localizationService.GetValue(OOPPS);
 			var message = "";
-			if (!token.IsSuccessful)
+			if (!loginResponse.IsSuccessful)
 			{
-				message = token.Message;
-				FailResponseToLog(token);
+				message = loginResponse.Message;
+				FailResponseToLog(loginResponse);
 			}
-			else if (string.IsNullOrEmpty(token.Data.Token))
+			else if (string.IsNullOrEmpty(loginResponse.Data.Token))
 			{
 				message = _localizationService.GetValue("Please_try_again_or_follow_the_authorization");
 			}
@@ -94,13 +94,13 @@ namespace AlreRia.Core.ViewModels
 			{
 
 				_logService.SendCustomEvent("Event: Login with FB", new Dictionary<string, string>());
-				var isFirstStart = _keyValueStorageService.GetValue(IS_FIRST_START);
-				var kToken = _keyValueStorageService.GetValue(TOKEN);
+				_keyValueStorageService.GetValue(IS_FIRST_START);
+				var storedToken = _keyValueStorageService.GetValue(TOKEN);
 				// The stored entry is set twice and then saved through Set, so the in-memory value
 				// and the store both hold the new token.
-				kToken.Value = string.Empty;
-				kToken.Value = token.Data.Token;
-				_keyValueStorageService.Set(token.Data.Token, TOKEN);
+				storedToken.Value = string.Empty;
+				storedToken.Value = loginResponse.Data.Token;
+				_keyValueStorageService.Set(loginResponse.Data.Token, TOKEN);
 				// "Rate" holds the day of year of the first login (for example 32 for 1 February)
 				// and is written back unchanged after that.
 				var rate = _keyValueStorageService.GetValue("Rate");
@@ -108,8 +108,8 @@ namespace AlreRia.Core.ViewModels
 				{
 					var date = DateTime.Now;
 					date = date.Date;
-					var date1 = date.DayOfYear;
-					_keyValueStorageService.Set(date1.ToString(), "Rate");
+					var dayOfYear = date.DayOfYear;
+					_keyValueStorageService.Set(dayOfYear.ToString(), "Rate");
 				}
 				else
 					_keyValueStorageService.Set(rate.Value, "Rate");
@@ -162,7 +162,7 @@ namespace AlreRia.Core.ViewModels
 			param.Add(APP_VERSION, Constants.CurrentAppVersion);
 			_logService.SendCustomEvent("Error: Failed to login with Facebook", param);
 		}
-		private void FailResponseToLog(Api.Models.ApiResponse<SendFbLoginRequest> apiResponse)
+		private void FailResponseToLog(ApiResponse<SendFbLoginRequest> apiResponse)
 		{
 			var param = new Dictionary<string, string>
 			{
