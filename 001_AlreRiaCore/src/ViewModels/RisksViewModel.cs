@@ -126,8 +126,7 @@ namespace AlreRia.Core.ViewModels
             // The seen ids are sent before the screen closes. Close runs even when the request
             // fails, and the failure is only logged.
             var arrId = GetArrId();
-            var responseReq = await _apiManager.SendSeenRisks(arrId);
-            var response = responseReq;
+            var response = await _apiManager.SendSeenRisks(arrId);
             if (!response.IsSuccessful)
                 FailResponseToLog(response, "put alerts list");
             Close(this);
@@ -152,7 +151,7 @@ namespace AlreRia.Core.ViewModels
             // confirmed.
             OnRescan(true);
             ShowSpinner?.Invoke(true);
-            var rescan = await _apiManager.Rescan();
+            await _apiManager.Rescan();
             // Runs without awaiting. The rescan result is ignored, and GetAlerts hides the spinner
             // when it finishes.
             GetAlerts();
@@ -164,8 +163,7 @@ namespace AlreRia.Core.ViewModels
                 return;
             ShowSpinner?.Invoke(true);
 
-            var responseReq = await _apiManager.AlertIgnore(id);
-            var response = responseReq;
+            var response = await _apiManager.AlertIgnore(id);
             var dict = new Dictionary<string, string>();
             dict.Add("Igrore risk", response.IsSuccessful.ToString());
             dict.Add("Igrore risk id", id.ToString());
@@ -174,7 +172,7 @@ namespace AlreRia.Core.ViewModels
             {
                 // When ignore fails, the alert is put back in the active list. Ignore does not
                 // move it out first, so this only restores one that was already moved elsewhere.
-                var list = ManipulateCollectionUnignore(id);
+                ManipulateCollectionUnignore(id);
                 FailResponseToLog(response, id, "ignore");
                 ShowSpinner?.Invoke(false);
 
@@ -202,13 +200,12 @@ namespace AlreRia.Core.ViewModels
 
             // The alert is moved to the archive tab before the request is sent, so the list
             // updates at once; on failure it is moved back to active.
-            var list = ManipulateCollectionArchieve(id);
+            ManipulateCollectionArchieve(id);
             ShowSpinner?.Invoke(true);
 
             IsLoading = true;
 
-            var responseReq = await _apiManager.AlertArchive(id);
-            var response = responseReq;
+            var response = await _apiManager.AlertArchive(id);
 
             var dict = new Dictionary<string, string>();
             dict.Add("Archive risk", response.IsSuccessful.ToString());
@@ -218,7 +215,7 @@ namespace AlreRia.Core.ViewModels
             {
                 // Rolls back the move made before the request by putting the alert back into the
                 // active list.
-                var list2 = ManipulateCollectionUnignore(id);
+                ManipulateCollectionUnignore(id);
                 ShowSpinner?.Invoke(false);
                 IsLoading = false;
                 FailResponseToLog(response, id, "archieve");
@@ -370,7 +367,7 @@ namespace AlreRia.Core.ViewModels
             {
                 AlertsCollectionArray = response.Data.Select(d => new AlertModel(d, this, AccountInfoData)).ToArray();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // The fallback runs only when data exists. When Data is null the earlier array is
                 // kept, and the switch below copies that stale array into the tab.
@@ -410,7 +407,7 @@ namespace AlreRia.Core.ViewModels
                 {
                     AlertsCollectionArray = response.Data.Select(d => new AlertModel(d, this, AccountInfoData)).ToArray();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     var listTmp = new List<AlertModel>();
                     for (var i = 0; i < response.Data.Length; i++)
@@ -462,7 +459,7 @@ namespace AlreRia.Core.ViewModels
                 AlertsCollectionArray = response.Data.Select(d => new AlertModel(d, this, AccountInfoData)).ToArray();
                 AlertsCollectionArray = AlertsCollectionArray.OrderByDescending(a => a.Dto.LastAlertArrivedAt).ToArray();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 var listTmp = new List<AlertModel>();
                 for (var i = 0; i < response.Data.Length; i++)
@@ -636,8 +633,7 @@ namespace AlreRia.Core.ViewModels
             if (!IsConnected())
                 return;
             ShowSpinner?.Invoke(true);
-            var responseReq = await _apiManager.CallServiceProviderByAlertId(alertId);
-            var response = responseReq;
+            var response = await _apiManager.CallServiceProviderByAlertId(alertId);
             ShowSpinner?.Invoke(false);
 
             var dict = new Dictionary<string, string>();
