@@ -136,13 +136,13 @@ namespace AlreRia.Core.ViewModels
         {
             var title = _localizationService.GetValue("Rescan");
             var description = _localizationService.GetValue("You_want_to_start_rescanning_your_network");
-            var btn1 = new MessageButtonData(_localizationService.GetValue("Rescan"), Rescan);
+            var rescanButton = new MessageButtonData(_localizationService.GetValue("Rescan"), Rescan);
             // Cancel just shows the panel again; no request is sent.
-            var btn2 = new MessageButtonData(_localizationService.GetValue(ViewModelsContants.CANCEL), ShowPanel)
+            var cancelButton = new MessageButtonData(_localizationService.GetValue(ViewModelsContants.CANCEL), ShowPanel)
             {
                 Color = "#e25855"
             };
-            await _messageService.ShowMessageAsync(title, description, true, true, btn1, btn2);
+            await _messageService.ShowMessageAsync(title, description, true, true, rescanButton, cancelButton);
         }
 
         private async void Rescan()
@@ -501,15 +501,15 @@ namespace AlreRia.Core.ViewModels
             var watch = Stopwatch.StartNew();
             var response = await _apiManager.GetAlertsByCustomer(type + 1);
             watch.Stop();
-            var t = watch.ElapsedMilliseconds;
+            var elapsedMs = watch.ElapsedMilliseconds;
             var dict = new Dictionary<string, string>();
             if (type == 1)
             {
-                dict.Add("Get Ignore Alerts", t.ToString());
+                dict.Add("Get Ignore Alerts", elapsedMs.ToString());
             }
             else
             {
-                dict.Add("Get Archive Alerts", t.ToString());
+                dict.Add("Get Archive Alerts", elapsedMs.ToString());
             }
             _mixpanelService.Track("RisksView", dict);
             if (response == null || !response.IsSuccessful || response.Data == null)
