@@ -441,7 +441,7 @@ namespace AlreRia.Core.ViewModels
             StartTimeTracker();
             // Type 0 asks for active alerts; GetOtherAlerts asks for type + 1, so its type 1 maps
             // to request 2.
-            var response = await _apiManager.GetAlertsByCustomer(0);
+            var response = await _apiManager.GetAlertsByCustomer((int)AlertStatus.Open);
             if (response == null || !response.IsSuccessful || response.Data == null)
             {
                 // This branch also runs when response is null; the dialog then has no message.
