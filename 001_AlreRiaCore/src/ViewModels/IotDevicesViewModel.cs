@@ -438,7 +438,6 @@ namespace AlreRia.Core.ViewModels
                 }
 
                 var devices = devicesDto.Data;
-                var otherDevicesCollectionActiveTemp = new List<DeviceDto>();
                 var otherDevicesCollectionActiveTemp2 = new List<DeviceDto>();
                 // The IP sort runs first and the ON/other split below keeps that order inside each
                 // group. The result is ON devices by IP, followed by all other devices by IP.
@@ -479,15 +478,14 @@ namespace AlreRia.Core.ViewModels
                     // devices whose id is also null match.
                     if (item == _alreRiaDeviceId)
                     {
-                        var deviceDto = device;
                         // Handlers are added each time the list is loaded. Fresh objects from the
                         // server avoid stacking duplicate handlers.
-                        deviceDto.ClickDevice += OnItemSelected;
-                        deviceDto.RenameDevice += OnRenameDevice;
+                        device.ClickDevice += OnItemSelected;
+                        device.RenameDevice += OnRenameDevice;
                         // Vendor and DeviceType are filled with defaults so bindings and
                         // IsManageableDevice find no null in the chain.
-                        deviceDto.Vendor = device.Vendor ?? new Vendor();
-                        deviceDto.Vendor.DeviceType = device.Vendor.DeviceType ??
+                        device.Vendor = device.Vendor ?? new Vendor();
+                        device.Vendor.DeviceType = device.Vendor.DeviceType ??
                                                       new DeviceType()
                                                       {
                                                           DeviceTypeId = 0
