@@ -170,7 +170,7 @@ namespace AlreRia.Core.ViewModels
 
         public async void DeleteDevice(int id)
         {
-            string str = "";
+            string title = "";
 
             // _id keeps one confirmation open per device, so a second tap on the same device is
             // ignored. It is reset to 0 on cancel or after a successful call. If the call fails,
@@ -195,7 +195,7 @@ namespace AlreRia.Core.ViewModels
             );
 
 
-            await _messageService.ShowMessageAsync(str, locText, true, true, btnOk, btnCancel);
+            await _messageService.ShowMessageAsync(title, locText, true, true, btnOk, btnCancel);
         }
 
         public async void ShowPopup()
@@ -226,7 +226,7 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         public async void RestoreDevice(int id)
         {
-            string str = "";
+            string title = "";
 
             if (_id == id)
             {
@@ -248,12 +248,12 @@ namespace AlreRia.Core.ViewModels
             );
 
 
-            await _messageService.ShowMessageAsync(str, locText, true, true, btnOk, btnCancel);
+            await _messageService.ShowMessageAsync(title, locText, true, true, btnOk, btnCancel);
         }
 
-        private async void Delete(int pos)
+        private async void Delete(int id)
         {
-            ApiResponse<object> apiResponse = await _apiManager.DeleteIotDevice(pos.ToString());
+            ApiResponse<object> apiResponse = await _apiManager.DeleteIotDevice(id.ToString());
 
             if (apiResponse.IsSuccessful)
             {
@@ -266,9 +266,9 @@ namespace AlreRia.Core.ViewModels
             }
         }
 
-        private async void Restore(int pos)
+        private async void Restore(int id)
         {
-            ApiResponse<object> apiResponse = await _apiManager.RestoreIotDevice(pos.ToString());
+            ApiResponse<object> apiResponse = await _apiManager.RestoreIotDevice(id.ToString());
 
             if (apiResponse.IsSuccessful)
             {
@@ -287,7 +287,7 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         public async void SendVendor()
         {
-            var responce = false;
+            var uploaded = false;
             if (_data == null && _filePath == null)
             {
                 if (Constants.CameraStream != null)
@@ -320,9 +320,9 @@ namespace AlreRia.Core.ViewModels
                     fileName = "";
                 }
 
-                responce = await _filesApiService.PostMultiPartInfoAsync(fileName, fileData, _vendor);
+                uploaded = await _filesApiService.PostMultiPartInfoAsync(fileName, fileData, _vendor);
 
-                var dic = new Dictionary<string, string>() { { "SendVendor", responce.ToString() } };
+                var dic = new Dictionary<string, string>() { { "SendVendor", uploaded.ToString() } };
                 _mixpanelService.Track("IotDevicesView", dic);
             }
             catch (Exception e)
@@ -336,7 +336,7 @@ namespace AlreRia.Core.ViewModels
                 Constants.CameraStream = null;
             }
 
-            if (responce)
+            if (uploaded)
             {
                 await _messageService.ShowMessageAsync("",
                     _localizationService.GetValue("Congratulations_You_earned_loyalty_point"), true, true,
@@ -370,20 +370,20 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         private async Task GetBands(string mac)
         {
-            ApiResponse<Bands> devices = await _apiManager.GetIotBand(mac);
+            ApiResponse<Bands> response = await _apiManager.GetIotBand(mac);
 
-            if (devices.IsSuccessful && devices.Data != null)
+            if (response.IsSuccessful && response.Data != null)
             {
-                var bands = devices.Data;
+                var bands = response.Data;
 
                 var maxPacketsSize = 0.0f;
                 for (var i = 0; i < _devicesCollectionActive.Length; i++)
                 {
-                    var item = _devicesCollectionActive[i].MacAddress;
+                    var deviceMac = _devicesCollectionActive[i].MacAddress;
                     // The match is by prefix, so a destination MAC that starts with the device MAC
                     // counts as that device. The first match found is used.
                     var band = Array.Find(bands.TrafficStatistics,
-                        element => element.DestMacAddress.StartsWith(item, StringComparison.Ordinal));
+                        element => element.DestMacAddress.StartsWith(deviceMac, StringComparison.Ordinal));
 
                     if (band != null)
                     {
@@ -438,7 +438,7 @@ namespace AlreRia.Core.ViewModels
                 }
 
                 var devices = devicesDto.Data;
-                var otherDevicesCollectionActiveTemp2 = new List<DeviceDto>();
+                var activeDevices = new List<DeviceDto>();
                 // The IP sort runs first and the ON/other split below keeps that order inside each
                 // group. The result is ON devices by IP, followed by all other devices by IP.
                 Array.Sort(devices, IotDeviceIpsCompare);
@@ -472,11 +472,11 @@ namespace AlreRia.Core.ViewModels
 
                 foreach (var device in devices)
                 {
-                    var item = device.AlreRiaDeviceId;
+                    var alreRiaDeviceId = device.AlreRiaDeviceId;
                     // Only devices belonging to the gateway id passed in through the bundle are
                     // shown as active. If no id was passed, _alreRiaDeviceId is null and only
                     // devices whose id is also null match.
-                    if (item == _alreRiaDeviceId)
+                    if (alreRiaDeviceId == _alreRiaDeviceId)
                     {
                         // Handlers are added each time the list is loaded. Fresh objects from the
                         // server avoid stacking duplicate handlers.
@@ -491,11 +491,11 @@ namespace AlreRia.Core.ViewModels
                                                           DeviceTypeId = 0
                                                       };
 
-                        otherDevicesCollectionActiveTemp2.Add(device);
+                        activeDevices.Add(device);
                     }
                 }
 
-                OtherDevicesCollectionActive = otherDevicesCollectionActiveTemp2.ToArray();
+                OtherDevicesCollectionActive = activeDevices.ToArray();
 
                 for (var i = 0; i < OtherDevicesCollectionActive.Length; i++)
                 {
@@ -562,7 +562,7 @@ namespace AlreRia.Core.ViewModels
             var data = new WifiMonitorData();
             data.WifiName = dto.Name;
 
-            string str = "";
+            string title = "";
 
             var locText = _localizationService.GetValue("Please_enter_IoT_device_new_name");
 
@@ -577,7 +577,7 @@ namespace AlreRia.Core.ViewModels
             );
 
 
-            _messageService.ShowInputMessageName(str, locText, btnOk, btnCancel, data);
+            _messageService.ShowInputMessageName(title, locText, btnOk, btnCancel, data);
         }
 
         private void OnRenameDevice(DeviceDto dto)
@@ -723,11 +723,11 @@ namespace AlreRia.Core.ViewModels
             // null.
             if (parameters.Data.ContainsKey("AlreRiaDeviceId"))
             {
-                var typeString = parameters.Data["AlreRiaDeviceId"];
-                var type = 0;
-                if (Int32.TryParse(typeString, out type))
+                var idString = parameters.Data["AlreRiaDeviceId"];
+                var id = 0;
+                if (Int32.TryParse(idString, out id))
                 {
-                    _alreRiaDeviceId = type;
+                    _alreRiaDeviceId = id;
                 }
             }
 
