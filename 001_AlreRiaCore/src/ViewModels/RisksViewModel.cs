@@ -126,8 +126,7 @@ namespace AlreRia.Core.ViewModels
             // The seen ids are sent before the screen closes. Close runs even when the request
             // fails, and the failure is only logged.
             var arrId = GetArrId();
-            var responseReq = await _apiManager.SendSeenRisks(arrId);
-            var response = responseReq;
+            var response = await _apiManager.SendSeenRisks(arrId);
             if (!response.IsSuccessful)
                 FailResponseToLog(response, "put alerts list");
             Close(this);
@@ -137,13 +136,13 @@ namespace AlreRia.Core.ViewModels
         {
             var title = _localizationService.GetValue("Rescan");
             var description = _localizationService.GetValue("You_want_to_start_rescanning_your_network");
-            var btn1 = new MessageButtonData(_localizationService.GetValue("Rescan"), Rescan);
+            var rescanButton = new MessageButtonData(_localizationService.GetValue("Rescan"), Rescan);
             // Cancel just shows the panel again; no request is sent.
-            var btn2 = new MessageButtonData(_localizationService.GetValue(ViewModelsContants.CANCEL), ShowPanel)
+            var cancelButton = new MessageButtonData(_localizationService.GetValue(ViewModelsContants.CANCEL), ShowPanel)
             {
                 Color = "#e25855"
             };
-            await _messageService.ShowMessageAsync(title, description, true, true, btn1, btn2);
+            await _messageService.ShowMessageAsync(title, description, true, true, rescanButton, cancelButton);
         }
 
         private async void Rescan()
@@ -152,7 +151,7 @@ namespace AlreRia.Core.ViewModels
             // confirmed.
             OnRescan(true);
             ShowSpinner?.Invoke(true);
-            var rescan = await _apiManager.Rescan();
+            await _apiManager.Rescan();
             // Runs without awaiting. The rescan result is ignored, and GetAlerts hides the spinner
             // when it finishes.
             GetAlerts();
@@ -164,8 +163,7 @@ namespace AlreRia.Core.ViewModels
                 return;
             ShowSpinner?.Invoke(true);
 
-            var responseReq = await _apiManager.AlertIgnore(id);
-            var response = responseReq;
+            var response = await _apiManager.AlertIgnore(id);
             var dict = new Dictionary<string, string>();
             dict.Add("Igrore risk", response.IsSuccessful.ToString());
             dict.Add("Igrore risk id", id.ToString());
@@ -174,7 +172,7 @@ namespace AlreRia.Core.ViewModels
             {
                 // When ignore fails, the alert is put back in the active list. Ignore does not
                 // move it out first, so this only restores one that was already moved elsewhere.
-                var list = ManipulateCollectionUnignore(id);
+                ManipulateCollectionUnignore(id);
                 FailResponseToLog(response, id, "ignore");
                 ShowSpinner?.Invoke(false);
 
@@ -202,13 +200,12 @@ namespace AlreRia.Core.ViewModels
 
             // The alert is moved to the archive tab before the request is sent, so the list
             // updates at once; on failure it is moved back to active.
-            var list = ManipulateCollectionArchieve(id);
+            ManipulateCollectionArchieve(id);
             ShowSpinner?.Invoke(true);
 
             IsLoading = true;
 
-            var responseReq = await _apiManager.AlertArchive(id);
-            var response = responseReq;
+            var response = await _apiManager.AlertArchive(id);
 
             var dict = new Dictionary<string, string>();
             dict.Add("Archive risk", response.IsSuccessful.ToString());
@@ -218,7 +215,7 @@ namespace AlreRia.Core.ViewModels
             {
                 // Rolls back the move made before the request by putting the alert back into the
                 // active list.
-                var list2 = ManipulateCollectionUnignore(id);
+                ManipulateCollectionUnignore(id);
                 ShowSpinner?.Invoke(false);
                 IsLoading = false;
                 FailResponseToLog(response, id, "archieve");
@@ -370,7 +367,7 @@ namespace AlreRia.Core.ViewModels
             {
                 AlertsCollectionArray = response.Data.Select(d => new AlertModel(d, this, AccountInfoData)).ToArray();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // The fallback runs only when data exists. When Data is null the earlier array is
                 // kept, and the switch below copies that stale array into the tab.
@@ -410,7 +407,7 @@ namespace AlreRia.Core.ViewModels
                 {
                     AlertsCollectionArray = response.Data.Select(d => new AlertModel(d, this, AccountInfoData)).ToArray();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     var listTmp = new List<AlertModel>();
                     for (var i = 0; i < response.Data.Length; i++)
@@ -444,7 +441,7 @@ namespace AlreRia.Core.ViewModels
             StartTimeTracker();
             // Type 0 asks for active alerts; GetOtherAlerts asks for type + 1, so its type 1 maps
             // to request 2.
-            var response = await _apiManager.GetAlertsByCustomer(0);
+            var response = await _apiManager.GetAlertsByCustomer((int)AlertStatus.Open);
             if (response == null || !response.IsSuccessful || response.Data == null)
             {
                 // This branch also runs when response is null; the dialog then has no message.
@@ -462,7 +459,7 @@ namespace AlreRia.Core.ViewModels
                 AlertsCollectionArray = response.Data.Select(d => new AlertModel(d, this, AccountInfoData)).ToArray();
                 AlertsCollectionArray = AlertsCollectionArray.OrderByDescending(a => a.Dto.LastAlertArrivedAt).ToArray();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 var listTmp = new List<AlertModel>();
                 for (var i = 0; i < response.Data.Length; i++)
@@ -504,15 +501,15 @@ namespace AlreRia.Core.ViewModels
             var watch = Stopwatch.StartNew();
             var response = await _apiManager.GetAlertsByCustomer(type + 1);
             watch.Stop();
-            var t = watch.ElapsedMilliseconds;
+            var elapsedMs = watch.ElapsedMilliseconds;
             var dict = new Dictionary<string, string>();
             if (type == 1)
             {
-                dict.Add("Get Ignore Alerts", t.ToString());
+                dict.Add("Get Ignore Alerts", elapsedMs.ToString());
             }
             else
             {
-                dict.Add("Get Archive Alerts", t.ToString());
+                dict.Add("Get Archive Alerts", elapsedMs.ToString());
             }
             _mixpanelService.Track("RisksView", dict);
             if (response == null || !response.IsSuccessful || response.Data == null)
@@ -636,8 +633,7 @@ namespace AlreRia.Core.ViewModels
             if (!IsConnected())
                 return;
             ShowSpinner?.Invoke(true);
-            var responseReq = await _apiManager.CallServiceProviderByAlertId(alertId);
-            var response = responseReq;
+            var response = await _apiManager.CallServiceProviderByAlertId(alertId);
             ShowSpinner?.Invoke(false);
 
             var dict = new Dictionary<string, string>();
