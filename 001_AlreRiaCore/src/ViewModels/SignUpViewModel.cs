@@ -155,13 +155,12 @@ namespace AlreRia.Core.ViewModels
 
 		private async void GetGeolocation()
 		{
-			var geo = await _geolocationService.GetDeviceLocation();
+			await _geolocationService.GetDeviceLocation();
 		}
 
 		public bool GetAccessGeolocation()
 		{
-			var isGeolocationEnabled = false;
-			isGeolocationEnabled = _geolocationService.CheckAccessForGeoLocation();
+			var isGeolocationEnabled = _geolocationService.CheckAccessForGeoLocation();
 			return isGeolocationEnabled;
 
 		}
