@@ -221,7 +221,7 @@ namespace AlreRia.Core.ViewModels
             {
                 var title = "";
                 var message = "";
-                var isError = false;
+                var success = false;
 
                 // A network entered by hand through ManualSet has no Bssid, so no MAC address is
                 // sent for it, not even one of a network picked earlier.
@@ -283,13 +283,12 @@ namespace AlreRia.Core.ViewModels
 
                 ShowSpinner?.Invoke(false);
 
-                // On failure the server message is shown, and isError stays false even on this
-                // path.
+                // On failure the server message is shown, and success stays false.
                 if (!result.IsSuccessful)
                 {
                     title = _localizationService.GetValue(OOPPS);
                     message = result.Message;
-                    isError = false;
+                    success = false;
                 }
                 else
                 {
@@ -311,7 +310,7 @@ namespace AlreRia.Core.ViewModels
                     return;
                 }
 
-                await _messageService.ShowMessageAsync(title, message, isError);
+                await _messageService.ShowMessageAsync(title, message, success);
             }
             catch (Exception e)
             {
@@ -367,10 +366,10 @@ namespace AlreRia.Core.ViewModels
         }
 
         #region LogToLoggly
-        private void FailGetlocationToLog(bool reason)
+        private void FailGetlocationToLog(bool servicesDisabled)
         {
             var data = new Dictionary<string, string>();
-            if (reason)
+            if (servicesDisabled)
             {
                 data.Add(REASON, "GeoLocation Services disabled in settings");
             }
@@ -416,13 +415,13 @@ namespace AlreRia.Core.ViewModels
             _logService.SendCustomEvent("Warning: Wifi networks not found", data);
         }
 
-        private void WarningFrequencyWifiToLog(string fr)
+        private void WarningFrequencyWifiToLog(string frequency)
         {
             var data = new Dictionary<string, string>
             {
                 { USER , AccountInfoData.Name },
                 { APP_VERSION, Constants.CurrentAppVersion },
-                { "Fequency", fr }
+                { "Fequency", frequency }
             };
 
             _logglyService.SendLog("Error: ", "Warning: Wifi frequency", null, "Error information", data);
