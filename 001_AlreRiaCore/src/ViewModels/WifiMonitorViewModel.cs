@@ -338,8 +338,6 @@ namespace AlreRia.Core.ViewModels
                 {
                     WifiMonitorData item = new WifiMonitorData();
                     item.WifiName = Constants.WifiList[i].Ssid;
-
-                    item.WifiName = Constants.WifiList[i].Ssid;
                     item.Bssid = $"BSSID ({Constants.WifiList[i].Bssid})";
                     item.Signal = Constants.WifiList[i].Signal;
                     result.Add(item);
