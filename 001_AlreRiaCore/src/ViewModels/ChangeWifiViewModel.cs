@@ -294,13 +294,13 @@ namespace AlreRia.Core.ViewModels
             {
                 var title = "";
                 var message = "";
-                var IsPass = false;
+                var success = false;
                 // Only the name is checked; the message text reuses the empty-password string.
                 if (string.IsNullOrWhiteSpace(SelectedNetwork.WifiName))
                 {
                     title = _localizationService.GetValue(ERROR) + "!";
                     message = _localizationService.GetValue("WiFi_password_is_empty");
-                    await _messageService.ShowMessageAsync(title, message, IsPass);
+                    await _messageService.ShowMessageAsync(title, message, success);
                     return;
                 }
                 _connectData.WifiName = SelectedNetwork.WifiName;
