@@ -147,8 +147,8 @@ namespace AlreRia.Core.ViewModels
         /// <summary>
         /// Get WiFi state
         /// </summary>
-        /// <param name="obj">Параметры</param>
-        private async void GetDeviceState(Object obj)
+        /// <param name="state">Параметры</param>
+        private async void GetDeviceState(Object state)
         {
             // The counter increments before the comparison, so a callback that arrives after
             // MaxTries does nothing. Callbacks may overlap, so each takes its own count at once;
@@ -165,7 +165,7 @@ namespace AlreRia.Core.ViewModels
                 return;
             }
 
-            var autoEvent = (AutoResetEvent)obj;
+            var autoEvent = (AutoResetEvent)state;
 
             try
             {
