@@ -123,9 +123,9 @@ namespace AlreRia.Core.ViewModels
 		public override void Start()
 		{
 			base.Start();
-			var item = new Dictionary<string, string>();
-			item.Add("DeviceSerialNumberViewModel", "Start");
-			_mixpanelService.Track("DeviceSerialNumber", item);
+			var properties = new Dictionary<string, string>();
+			properties.Add("DeviceSerialNumberViewModel", "Start");
+			_mixpanelService.Track("DeviceSerialNumber", properties);
 		}
 
 		public async void ShowDialogGPS()
@@ -207,9 +207,9 @@ namespace AlreRia.Core.ViewModels
 						}
 						else
 						{
-							var item = new Dictionary<string, string>();
-							item.Add("AddAkita", "1");
-							ShowViewModel<ConnectingViewModel>(item);
+							var parameters = new Dictionary<string, string>();
+							parameters.Add("AddAkita", "1");
+							ShowViewModel<ConnectingViewModel>(parameters);
 						}
 					}
 					// This return skips the shared dialog; the failure branch instead reaches it
@@ -268,9 +268,9 @@ namespace AlreRia.Core.ViewModels
 				}
 				else
 				{
-					var item = new Dictionary<string, string>();
-					item.Add("AddAkita", "1");
-					ShowViewModel<ConnectingViewModel>(item);
+					var parameters = new Dictionary<string, string>();
+					parameters.Add("AddAkita", "1");
+					ShowViewModel<ConnectingViewModel>(parameters);
 				}
 			}
 			catch (Exception ex)
@@ -317,11 +317,11 @@ namespace AlreRia.Core.ViewModels
 
 		private void FailResponseToLog(ApiResponse<object> apiResponse)
 		{
-			var item = new Dictionary<string, string>();
-			item.Add(RESPONSE, apiResponse.ToString());
-			item.Add(APP_VERSION, Constants.CurrentAppVersion);
+			var data = new Dictionary<string, string>();
+			data.Add(RESPONSE, apiResponse.ToString());
+			data.Add(APP_VERSION, Constants.CurrentAppVersion);
 
-			FailResponseToLog(item, "Check Serial Number");
+			FailResponseToLog(data, "Check Serial Number");
 		}
 	}
 }
