@@ -218,8 +218,7 @@ namespace AlreRia.Core.Api
 								// The probe reuses the same client, so it carries the same bearer
 								// token as the rejected request.
 								var res = await client.GetAsync($"{_defaultHost}api/account/info");
-								var res1 = res;
-								if (res1.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+								if (res.StatusCode == System.Net.HttpStatusCode.Unauthorized)
 								{
                                     var sendErrData = new Dictionary<string, string>
                                     {
@@ -247,7 +246,7 @@ namespace AlreRia.Core.Api
 							response.ApiErrorMessage = "Activation taking it's time. Please stand by";
                             response.ErrorMessage = "Activation taking it's time. Please stand by";
 
-                            var contentErr = await httpResponse.Content.ReadAsStringAsync();
+                            await httpResponse.Content.ReadAsStringAsync();
 						}
 						else
 						{
@@ -260,7 +259,7 @@ namespace AlreRia.Core.Api
 								response.ApiErrorMessage = responseObject.error;
 								response.ErrorMessage = responseObject.Message;
 							}
-							var erroeDesc = await httpResponse.Content.ReadAsStringAsync();
+							await httpResponse.Content.ReadAsStringAsync();
 						}
 					}
 				}
@@ -309,7 +308,7 @@ namespace AlreRia.Core.Api
             {
                 return WrapRequest<SendLoginRequest>($"api/account/login", HttpMethod.Post, request, 90, true);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw;
             }
