@@ -177,11 +177,11 @@ namespace AlreRia.Core.Api
         }
 
         /// <summary>
-        /// The bytes are sent as the scan log file, whatever the parameter name says.
+        /// The bytes are sent as the scan log file.
         /// </summary>
-        public async Task<bool> PostMultiPartDevicesAsync(byte[] imageAsBytes)
+        public async Task<bool> PostMultiPartDevicesAsync(byte[] scanLog)
         {
-            var response = await UploadDevices(imageAsBytes);
+            var response = await UploadDevices(scanLog);
 
             return response.IsSuccessful;
         }

@@ -53,7 +53,7 @@ namespace AlreRia.Core.Api
         Task<ApiResponse<object>> SendNotifyState(bool isAllowNotify);
         Task<ApiResponse<EULA[]>> GetEULA();
         Task<ApiResponse<object>> SendAgree(string id);
-        Task<ApiResponse<object>> ResetPassword(string userName);
+        Task<ApiResponse<object>> ResetPassword(string email);
         Task<ApiResponse<SubscriptionPlanModel[]>> GetPlans();
         Task<ApiResponse<WifiMonitorData>> GetWifiState(string id);
         Task<ApiResponse<object>> DeleteIotDevice(string id);

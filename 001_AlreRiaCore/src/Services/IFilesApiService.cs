@@ -10,6 +10,6 @@ namespace AlreRia.Core.Services
         /// </summary>
         Task<bool> PostMultiPartInfoAsync(string fileName, byte[] imageAsBytes, UnknownVendor vendor);
 
-        Task<bool> PostMultiPartDevicesAsync(byte[] imageAsBytes);
+        Task<bool> PostMultiPartDevicesAsync(byte[] scanLog);
     }
 }
