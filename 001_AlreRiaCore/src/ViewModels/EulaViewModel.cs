@@ -91,8 +91,7 @@ namespace AlreRia.Core.ViewModels
         /// </summary>
         private async void NextStep()
         {
-            var inet = IsConnected(true);
-            if (!inet)
+            if (!IsConnected(true))
             {
                 return;
             }
@@ -104,9 +103,9 @@ namespace AlreRia.Core.ViewModels
 
             // Only the day of the month (1–31) is stored under DATE, and it is stored before the
             // agreements are sent.
-            int someDay = DateTime.Today.Day;
+            int dayOfMonth = DateTime.Today.Day;
 
-            _keyValueStorageService.GetValue(DATE).Value = someDay.ToString();
+            _keyValueStorageService.GetValue(DATE).Value = dayOfMonth.ToString();
 
             // Agreements are sent one at a time in Constants.Eulas order. An exception stops the
             // remaining sends, but the flow still reaches the home screen.
@@ -128,11 +127,11 @@ namespace AlreRia.Core.ViewModels
                     {APP_VERSION, Constants.CurrentAppVersion }
                 };
             _logService.SendCustomEvent("Event: Confirm EULA", dict);
-            var dictM = new Dictionary<string, string>()
+            var propertiesMixpanel = new Dictionary<string, string>()
                 {
                     { "Confirm EULA", "true" }
                 };
-            _mixpanelService.Track("EulaView", dictM);
+            _mixpanelService.Track("EulaView", propertiesMixpanel);
 
             Close(this);
 
