@@ -97,13 +97,13 @@ namespace AlreRia.Core.ViewModels
 
         private void FailResponseToLog<T>(ApiResponse<T> response, string requestName)
         {
-            var m = new Dictionary<string, string>
+            var dataForLog = new Dictionary<string, string>
             {
                 {Constants.Logs.USER_NAME, AccountInfoData.Name},
                 {Constants.Logs.RESPONSE, response.ToString()},
                 {Constants.Logs.APP_VERSION, Constants.CurrentAppVersion}
             };
-            _logService.SendCustomEvent($"Error: Failed to {requestName} request", m);
+            _logService.SendCustomEvent($"Error: Failed to {requestName} request", dataForLog);
         }
 
         /// <summary>
