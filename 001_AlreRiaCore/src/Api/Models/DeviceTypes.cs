@@ -24,8 +24,8 @@ namespace AlreRia.Core.Api.Models
         /// <summary>
         /// Any id other than DEVICE_TYPE_AKITA, including unknown ones, yields "Device".
         /// </summary>
-        public static string PairIdName(int DeviceTypeId) {
-            return (DeviceTypeId == DEVICE_TYPE_AKITA) ? "Akita" : "Device";
+        public static string PairIdName(int deviceTypeId) {
+            return (deviceTypeId == DEVICE_TYPE_AKITA) ? "Akita" : "Device";
         }
 
         /// <summary>
