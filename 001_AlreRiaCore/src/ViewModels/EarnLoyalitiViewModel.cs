@@ -22,7 +22,7 @@ namespace AlreRia.Core.ViewModels
 		/// Replaced with a new list on each load; views must re-read it after OnPartners fires
 		/// rather than keep the old reference.
 		/// </summary>
-		public List<EarnLoyaliti> SpendLoyalitiList;
+		public List<EarnLoyaliti> EarnLoyalitiList;
 		public Action OnPartners;
 
 
@@ -66,9 +66,9 @@ namespace AlreRia.Core.ViewModels
 		/// </summary>
 		private async void GetPartners()
 		{
-			SpendLoyalitiList = new List<EarnLoyaliti>();
-			SpendLoyalitiList.Add(new EarnLoyaliti(this){ Task = "Unk vendor1", Descriprion = "Description1", Points = 1 });
-			SpendLoyalitiList.Add(new EarnLoyaliti(this){ Task = "Unk vendor2", Descriprion = "Description2", Points = 2 });
+			EarnLoyalitiList = new List<EarnLoyaliti>();
+			EarnLoyalitiList.Add(new EarnLoyaliti(this){ Task = "Unk vendor1", Descriprion = "Description1", Points = 1 });
+			EarnLoyalitiList.Add(new EarnLoyaliti(this){ Task = "Unk vendor2", Descriprion = "Description2", Points = 2 });
 
 
 			// Raised before the loader hides; a handler that throws leaves the loading overlay

@@ -416,7 +416,7 @@ namespace AlreRia.Core.ViewModels
           // Alerts come from the first device. An empty array throws here and is handled by the
           // catch.
           this.GetAlerts(alreriaDevices.Data[0].AlreRiaDeviceId.ToString());
-          alreriaDevices.Data.Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
+          AlreRiaDeviceModel[] alreRiaDeviceModels = alreriaDevices.Data.Select(device => new AlreRiaDeviceModel(device, null)).ToArray();
           // The list just fetched is stored first, so the state shown follows this load.
           this._alreRiaDevices = alreriaDevices.Data;
           this.GetDevicesState(null);

@@ -47,7 +47,7 @@ namespace AlreRia.Droid.Views
         private void SetSubsribe()
         {
             var EarnLoyalityListView = FindViewById<ListView>(Resource.Id.SpendLoyalitylistView);
-            EarnLoyalityListView.Adapter = new EarnLoyalitiAdapter(this, ViewModel.SpendLoyalitiList);
+            EarnLoyalityListView.Adapter = new EarnLoyalitiAdapter(this, ViewModel.EarnLoyalitiList);
             HideCustomSpinner();
         }
 
