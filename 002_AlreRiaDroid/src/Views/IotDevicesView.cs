@@ -111,7 +111,6 @@ namespace AlreRia.Droid.Views
             FindViewById<TextView>(Resource.Id.bandwidth_label).Visibility = ViewStates.Gone;
 
             List<IotRating> iotRating = new List<IotRating>();
-            Random r = new Random();
 
             if (ViewModel.OtherDevicesCollectionActive != null)
             {
@@ -124,12 +123,12 @@ namespace AlreRia.Droid.Views
             // Sorted by rating, highest first. Ratings are cast to int, so 7.9 and 7.1 both become
             // 7 and their order then follows the stable sort reversed. An empty or null active
             // collection gives an empty list, not an error.
-            List<IotRating> qqq = iotRating.OrderBy(x => x.Rating).Reverse().ToList();
+            List<IotRating> sortedRatings = iotRating.OrderBy(x => x.Rating).Reverse().ToList();
 
-            var SpinnerAdapter = new IotAdapter(qqq);
+            var ratingAdapter = new IotAdapter(sortedRatings);
 
             var recyclerView = FindViewById<RecyclerView>(Resource.Id.horizontal_recycler_view);
-            recyclerView.SetAdapter(SpinnerAdapter);
+            recyclerView.SetAdapter(ratingAdapter);
             recyclerView.SetLayoutManager(new LinearLayoutManager(this));
 
             FindViewById<RecyclerView>(Resource.Id.horizontal_recycler_view).Visibility = ViewStates.Visible;
@@ -160,15 +159,15 @@ namespace AlreRia.Droid.Views
             // child is cast to ViewGroup, so a row with a plain view at that depth throws.
             for (var i = 0; i < count; i++)
             {
-                var viewGroup = (ViewGroup)((ViewGroup)devicesList.GetChildAt(i));
-                for (var g = 0; g < viewGroup.ChildCount; g++)
+                var row = (ViewGroup)devicesList.GetChildAt(i);
+                for (var g = 0; g < row.ChildCount; g++)
                 {
-                    var viewGroup0 = ((ViewGroup)viewGroup.GetChildAt(g));
-                    for (var j = 0; j < viewGroup0.ChildCount; j++)
+                    var innerGroup = ((ViewGroup)row.GetChildAt(g));
+                    for (var j = 0; j < innerGroup.ChildCount; j++)
                     {
 
 
-                        var child = viewGroup0.GetChildAt(j);
+                        var child = innerGroup.GetChildAt(j);
 
                         // Matches on the exact runtime type name, so a subclass of ImageView is
                         // not picked up as the menu anchor.
@@ -226,13 +225,13 @@ namespace AlreRia.Droid.Views
                     popup.Inflate(Resource.Menu.popup_menu);
                     // Item 1, the identify option, is shown only when the vendor is null or named
                     // "Unknown". This relies on the order of items in popup_menu.
-                    if (device.Vendor == null || device.Vendor == null || device.Vendor.Name == "Unknown")
+                    if (device.Vendor == null || device.Vendor.Name == "Unknown")
                         popup.Menu.GetItem(1).SetVisible(true);
                     else
                         popup.Menu.GetItem(1).SetVisible(false);
                   
-                    popup.MenuItemClick += (object s1, Android.Widget.PopupMenu.MenuItemClickEventArgs arg1) => {
-                        switch (arg1.Item.ItemId)
+                    popup.MenuItemClick += (object sender, Android.Widget.PopupMenu.MenuItemClickEventArgs e) => {
+                        switch (e.Item.ItemId)
                         {
                             case (Resource.Id.popup_menu_rename):
 
@@ -247,7 +246,7 @@ namespace AlreRia.Droid.Views
                                 break;
                         }
                     };
-                    popup.DismissEvent += (object s2, Android.Widget.PopupMenu.DismissEventArgs arg2) =>
+                    popup.DismissEvent += (object sender, Android.Widget.PopupMenu.DismissEventArgs e) =>
                     {
                     };
 
@@ -381,7 +380,7 @@ namespace AlreRia.Droid.Views
          
         }
 
-        public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
+        public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
 
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
@@ -440,8 +439,6 @@ namespace AlreRia.Droid.Views
             }
 
 
-            var ad = Android.OS.Environment.ExternalStorageState;
-                
             if (data != null)
             {
                
@@ -449,13 +446,12 @@ namespace AlreRia.Droid.Views
                 // read permission is still missing.
                 if (ContextCompat.CheckSelfPermission(
                     this,
-                    Manifest.Permission.ReadExternalStorage) != (int)Android.Content.PM.Permission.Granted)
+                    Manifest.Permission.ReadExternalStorage) != Permission.Granted)
                 {
                     ActivityCompat.RequestPermissions(
                         this,
                         new string[] { Manifest.Permission.ReadExternalStorage }, 0);
                 }
-                var path = Android.OS.Environment.ExternalStorageDirectory.Path + "/" + Android.OS.Environment.DirectoryDownloads + "/" + data.Data?.ToString();
                 ViewModel.SetFile(GetActualPathFromFile(data.Data));
             }
         }
@@ -495,16 +491,16 @@ namespace AlreRia.Droid.Views
                         // A numeric Downloads id is appended to the public downloads URI. A
                         // "raw:" id carries the file's path itself; any other id has no path to
                         // look up, and contentUri stays null, as it does if the append throws.
-                        if (long.TryParse(docId, out long result))
+                        if (long.TryParse(docId, out _))
                         {
-                            contentUri = Android.Content.ContentUris.WithAppendedId(Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(docId));
+                            contentUri = ContentUris.WithAppendedId(Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(docId));
                         }
                         else if (docId.StartsWith("raw:"))
                         {
                             return docId.Substring(4);
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
 
                     }
@@ -524,15 +520,15 @@ namespace AlreRia.Droid.Views
                     Android.Net.Uri contentUri = null;
                     if ("image".Equals(type))
                     {
-                        contentUri = Android.Provider.MediaStore.Images.Media.ExternalContentUri;
+                        contentUri = MediaStore.Images.Media.ExternalContentUri;
                     }
                     else if ("video".Equals(type))
                     {
-                        contentUri = Android.Provider.MediaStore.Video.Media.ExternalContentUri;
+                        contentUri = MediaStore.Video.Media.ExternalContentUri;
                     }
                     else if ("audio".Equals(type))
                     {
-                        contentUri = Android.Provider.MediaStore.Audio.Media.ExternalContentUri;
+                        contentUri = MediaStore.Audio.Media.ExternalContentUri;
                     }
 
                     string selection = "_id=?";
@@ -567,7 +563,7 @@ namespace AlreRia.Droid.Views
         {
             if (ContextCompat.CheckSelfPermission(
                 this,
-                Manifest.Permission.Camera) != (int)Android.Content.PM.Permission.Granted)
+                Manifest.Permission.Camera) != Permission.Granted)
             {
                 // The permission is requested, and then requested again when no rationale is due.
                 // The result arrives in OnRequestPermissionsResult with code 101.
@@ -594,7 +590,7 @@ namespace AlreRia.Droid.Views
         /// is no URI to query. The cursor is closed in every case, including when
         /// GetColumnIndexOrThrow throws.
         /// </summary>
-        public static String getDataColumn(Android.Content.Context context, Android.Net.Uri uri, String selection, String[] selectionArgs)
+        public static String getDataColumn(Context context, Android.Net.Uri uri, String selection, String[] selectionArgs)
         {
             if (uri == null)
             {
