@@ -56,8 +56,8 @@ namespace AlreRia.Droid.Views
 
         private Android.Support.Design.Widget.TabLayout _tabLayout;
         private Android.Support.V4.View.ViewPager viewpager;
-        private RisksAdapter _adapter3;
-        private RisksAdapter _adapter1;
+        private RisksAdapter _otherTabAdapter;
+        private RisksAdapter _activeAdapter;
 
         private int _curTabIndex; // use when Refresh
 
@@ -113,9 +113,9 @@ namespace AlreRia.Droid.Views
 
         }
 
-        private void SetEmptyMessage(Boolean obj)
+        private void SetEmptyMessage(Boolean rescanStarted)
         {
-            if (obj)
+            if (rescanStarted)
             {
                 RunOnUiThread(() =>
                 {
@@ -225,12 +225,11 @@ namespace AlreRia.Droid.Views
         }
 
 
-        private void SetStatusPanel(bool status)
+        private void SetStatusPanel(bool visible)
         {
-            var btnTabs = _tabLayout?.Touchables;
             for (int i = 0; i < _tabLayout.ChildCount; i++)
             {
-                if (status)
+                if (visible)
                     _tabLayout.GetChildAt(i).Visibility = ViewStates.Visible;
                 else
                     _tabLayout.GetChildAt(i).Visibility = ViewStates.Gone;
@@ -268,12 +267,12 @@ namespace AlreRia.Droid.Views
 
         private void selectTabIndex(int index)
         {
-            var handerHandle = new Handler();
+            var handler = new Handler();
             Action action = () =>
             {
                 _tabLayout.SetScrollPosition(index, 0, true);
             };
-            handerHandle.PostDelayed(action, 100);
+            handler.PostDelayed(action, 100);
         }
 
 
@@ -314,9 +313,9 @@ namespace AlreRia.Droid.Views
                                         : "-") + ")");
                         var listViewThird = FindViewById<ListView>(Resource.Id.third_list);
 
-                        _adapter3 = new RisksAdapter(this, ViewModel.AlertsCollectionIgnore, subscribeStatus, ref _endArchive,
+                        _otherTabAdapter = new RisksAdapter(this, ViewModel.AlertsCollectionIgnore, subscribeStatus, ref _endArchive,
                             subscriptionPlanId, ViewModel.ShowAlertDialogCommand, true);
-                        listViewThird.Adapter = _adapter3;
+                        listViewThird.Adapter = _otherTabAdapter;
 
                         SetStatusPanel(true);
                         FindViewById<ListView>(Resource.Id.third_list).Visibility = ViewStates.Visible;
@@ -329,12 +328,12 @@ namespace AlreRia.Droid.Views
                                     (ViewModel.AlertsCollectionArchive.Count > 0
                                         ? ViewModel.AlertsCollectionArchive.Count.ToString()
                                         : "-") + ")");
-                        var listViewThird = FindViewById<ListView>(Resource.Id.service_list);
+                        var listViewService = FindViewById<ListView>(Resource.Id.service_list);
 
-                        _adapter3 = new RisksAdapter(this, ViewModel.AlertsCollectionArchive,
+                        _otherTabAdapter = new RisksAdapter(this, ViewModel.AlertsCollectionArchive,
                             subscribeStatus, ref _endArchive, subscriptionPlanId,
                             ViewModel.ShowAlertDialogCommand, true);
-                        listViewThird.Adapter = _adapter3;
+                        listViewService.Adapter = _otherTabAdapter;
 
                         SetStatusPanel(true);
                         FindViewById<ListView>(Resource.Id.service_list).Visibility = ViewStates.Visible;
@@ -404,12 +403,12 @@ namespace AlreRia.Droid.Views
 
         private void SetSubsribe()
         {
-            if(_adapter1 != null)
+            if(_activeAdapter != null)
             {
-                _adapter1.AlertsCollection = ViewModel.AlertsCollectionActive;
+                _activeAdapter.AlertsCollection = ViewModel.AlertsCollectionActive;
 
                  RunOnUiThread(() => {
-                    _adapter1.NotifyDataSetChanged();
+                    _activeAdapter.NotifyDataSetChanged();
                     ShowPanel();
                 });
                 
@@ -449,11 +448,11 @@ namespace AlreRia.Droid.Views
             if (listView != null)
             {
                
-                _adapter1 = new RisksAdapter(this, ViewModel.AlertsCollectionActive,
+                _activeAdapter = new RisksAdapter(this, ViewModel.AlertsCollectionActive,
                     subscribeStatus, ref _endActive, subscriptionPlanId,
                     ViewModel.ShowAlertDialogCommand);
                
-                listView.Adapter = _adapter1;
+                listView.Adapter = _activeAdapter;
             }
 
             RunOnUiThread(() =>
