@@ -59,7 +59,6 @@ namespace AlreRia.Droid.Views
             {
                 StartService(intent);
             }
-            var assets = Assets;
             Task.Run(() =>
             {
                 FirebaseInstanceId instance = FirebaseInstanceId.Instance;
@@ -150,7 +149,7 @@ namespace AlreRia.Droid.Views
             {
                 StartActivity(myAppLinkToMarket);
             }
-            catch (ActivityNotFoundException e)
+            catch (ActivityNotFoundException)
             {
             }
         } 
@@ -170,9 +169,9 @@ namespace AlreRia.Droid.Views
         private void OpenLink(string url)
         {
             Android.Net.Uri uri = Android.Net.Uri.Parse(url);
-            Intent myAppLinkToMarket = new Intent(Intent.ActionView, uri);
+            Intent linkIntent = new Intent(Intent.ActionView, uri);
 
-            StartActivity(myAppLinkToMarket);
+            StartActivity(linkIntent);
         }
 
         void GoSubscription(object sender, EventArgs e)
@@ -268,7 +267,6 @@ namespace AlreRia.Droid.Views
                 return;
             }
 
-            var name = Resources.GetString(Resource.String.channel_name);
             var description = GetString(Resource.String.channel_description);
             var channel = new NotificationChannel(CHANNEL_ID, "Local Notifications", NotificationImportance.Default)
             {
@@ -312,9 +310,9 @@ namespace AlreRia.Droid.Views
     {
         public string title;
         public string text;
-        public Noti( string body, string text)
+        public Noti( string title, string text)
         {
-            title = body;
+            this.title = title;
             this.text = text;
         }
     }
