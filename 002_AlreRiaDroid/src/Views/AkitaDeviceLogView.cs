@@ -33,7 +33,7 @@ namespace AlreRia.Droid.Views
         {
             base.OnCreate(savedInstanceState);
             SetContentViewBase(Resource.Layout.AkitaDeviceLogView, "Device info");
-            var toolbar = (Android.Widget.Toolbar)FindViewById(Resource.Id.toolbar);
+            var toolbar = (Toolbar)FindViewById(Resource.Id.toolbar);
             SetActionBar(toolbar);
             ActionBar.SetDisplayHomeAsUpEnabled(true);
 

@@ -33,7 +33,7 @@ namespace AlreRia.Droid.Views
 
             FindViewById<ImageView>(Resource.Id.SpinnerImage).Visibility = Android.Views.ViewStates.Gone;
 
-            FindViewById<Android.Widget.ProgressBar>(Resource.Id.spinnerReceiver).Visibility = Android.Views.ViewStates.Visible;
+            FindViewById<ProgressBar>(Resource.Id.spinnerReceiver).Visibility = Android.Views.ViewStates.Visible;
             ViewModel.OnDataReceived += Hide;
         }
 
@@ -43,7 +43,7 @@ namespace AlreRia.Droid.Views
         /// </summary>
         void Hide()
         {
-            FindViewById<Android.Widget.ProgressBar>(Resource.Id.spinnerReceiver).Visibility = Android.Views.ViewStates.Gone;
+            FindViewById<ProgressBar>(Resource.Id.spinnerReceiver).Visibility = Android.Views.ViewStates.Gone;
             if (ViewModel.AkitaTrackListItems == null || ViewModel.AkitaTrackListItems.Length == 0)
             {
                 FindViewById<TextView>(Resource.Id.NoData).Visibility = Android.Views.ViewStates.Visible;

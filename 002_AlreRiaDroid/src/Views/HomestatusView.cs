@@ -22,7 +22,7 @@ namespace AlreRia.Droid.Views
             ViewModel.OnDevices += SetUI;
             SetContentViewBase(Resource.Layout.HomeStatusView, "");
 
-            Android.Widget.Toolbar toolbar = (Android.Widget.Toolbar)FindViewById(Resource.Id.main_toolbar);
+            Toolbar toolbar = (Toolbar)FindViewById(Resource.Id.main_toolbar);
 
             SetActionBar(toolbar);
 
