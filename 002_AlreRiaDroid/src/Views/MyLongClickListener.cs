@@ -26,26 +26,26 @@ namespace AlreRia.Droid.Views
             // Walks ItemsSource by position, since an enumerable has no indexer; the parent is
             // assumed to be an MvxListView holding DeviceDto items.
             var list = parent as MvxListView;
-            var enu = list.ItemsSource;
-            var count = 0;
+            var items = list.ItemsSource;
+            var index = 0;
             int? devId = -1;
-            var isDisable = false;
-            foreach (var item in enu)
+            var isDisabled = false;
+            foreach (var item in items)
             {
-                if (count == position)
+                if (index == position)
                 {
                     devId = ((DeviceDto)item).DeviceId;
                     if (((DeviceDto)item).State == DeviceState.Disabled)
-                        isDisable = true;
+                        isDisabled = true;
                     break;
                 }
-                count++;
+                index++;
             }
             // -1 means no item matched the position, so nothing is changed; returning true still
             // consumes the long press.
             if (devId != -1)
             {
-                if (isDisable)
+                if (isDisabled)
                 {
                     _vm.RestoreDevice((int)devId);
                 }

@@ -20,10 +20,10 @@ namespace AlreRia.Droid.Views
         public void OnTabChanged(string tabId)
         {
             {
-                var existsRecyclerView = _activity.FindViewById<RecyclerView>(Resource.Id.recyclerView);
+                var recyclerView = _activity.FindViewById<RecyclerView>(Resource.Id.recyclerView);
                 // The tab id must match "Bandwidth" exactly, and the controls are hidden only
                 // while the recycler view is visible.
-                if (tabId == "Bandwidth" && existsRecyclerView.Visibility == ViewStates.Visible)
+                if (tabId == "Bandwidth" && recyclerView.Visibility == ViewStates.Visible)
                 {
                     _activity.FindViewById<Button>(Resource.Id.bOpen).Visibility = ViewStates.Gone;
 
