@@ -90,7 +90,7 @@ namespace AlreRia.Droid.Views
 
 
             var tvWifi = FindViewById<TextView>(Resource.Id.tvWifi);
-            tvWifi.MovementMethod = Android.Text.Method.LinkMovementMethod.Instance;
+            tvWifi.MovementMethod = LinkMovementMethod.Instance;
 
             FindViewById<Switch>(Resource.Id.eulAgreeswitch).Click += EulSwitchClick;
             HideCustomSpinner();
@@ -123,10 +123,10 @@ namespace AlreRia.Droid.Views
             }
         }
 
-        private void TrackEvent(string obj)
+        private void TrackEvent(string error)
         {
             JSONObject eventProperties = new JSONObject();
-            eventProperties.Put("Error", obj);
+            eventProperties.Put("Error", error);
             _mixpanel.Track("SignUpView", eventProperties);
         }
 
@@ -158,9 +158,9 @@ namespace AlreRia.Droid.Views
         /// </summary>
         private void SetCheckColor()
         {
-            if ((_tvWifi == null || string.IsNullOrEmpty(_tvWifi.Text)))
+            if (_tvWifi == null || string.IsNullOrEmpty(_tvWifi.Text))
             {
-                if ((_mixpanel != null))
+                if (_mixpanel != null)
                 {
                     JSONObject jsonData = new JSONObject();
                     jsonData.Put("Error ", "IsNullOrEmpty(_tvWifi.Text)");
@@ -200,7 +200,7 @@ namespace AlreRia.Droid.Views
             }
             catch (Exception ex)
             {
-                if ((_mixpanel != null))
+                if (_mixpanel != null)
                 {
                     JSONObject jsonData = new JSONObject();
                     jsonData.Put("Error ", ex.Message);
@@ -219,7 +219,7 @@ namespace AlreRia.Droid.Views
             }
             catch (Exception ex)
             {
-                if ((_mixpanel == null))
+                if (_mixpanel == null)
                 {
                     DAL.Mixpanel = MixpanelAPI.GetInstance(this, "YOUR_MIXPANEL_TOKEN");
                     _mixpanel = DAL.Mixpanel;
@@ -236,10 +236,10 @@ namespace AlreRia.Droid.Views
         public static bool IsConnectedWifi(Context context)
         {
             var connectivityManager = (ConnectivityManager)context.GetSystemService(Context.ConnectivityService);
-            NetworkInfo mWifi = connectivityManager.GetNetworkInfo(ConnectivityType.Wifi);
-            if (mWifi != null && mWifi.IsConnected)
+            NetworkInfo wifiInfo = connectivityManager.GetNetworkInfo(ConnectivityType.Wifi);
+            if (wifiInfo != null && wifiInfo.IsConnected)
             {
-                return mWifi.Type == ConnectivityType.Wifi;
+                return wifiInfo.Type == ConnectivityType.Wifi;
             }
 
             return false;
@@ -328,7 +328,7 @@ namespace AlreRia.Droid.Views
         /// <summary>
         /// Below API 23 permissions are granted at install time, so the scan goes ahead directly.
         /// </summary>
-        private async System.Threading.Tasks.Task CheckLocationPermission()
+        private async Task CheckLocationPermission()
         {
             // Android M Permission check 
             if ((int)Build.VERSION.SdkInt >= 23)
@@ -348,18 +348,18 @@ namespace AlreRia.Droid.Views
             }
         }
 
-        private void RequestPermission(String strPermission, int perCode, Context _c, Activity _a)
+        private void RequestPermission(String permission, int requestCode, Context context, Activity activity)
         {
-            ActivityCompat.RequestPermissions(_a, new String[] { strPermission }, perCode);
+            ActivityCompat.RequestPermissions(activity, new String[] { permission }, requestCode);
         }
 
         private void CheckDialog()
         {
             CheckLocationPermission();
         }
-        private Boolean CheckPermission(String strPermission, Context _c, Activity _a)
+        private Boolean CheckPermission(String permission, Context context, Activity activity)
         {
-            Permission result = ContextCompat.CheckSelfPermission(_c, strPermission);
+            Permission result = ContextCompat.CheckSelfPermission(context, permission);
             if (result == Permission.Granted)
             {
                 return true;
@@ -387,8 +387,8 @@ namespace AlreRia.Droid.Views
 
         private void EulSwitchClick(object sender, EventArgs e)
         {
-            var switchT = (Switch)sender;
-            if (switchT.Checked)
+            var agreeSwitch = (Switch)sender;
+            if (agreeSwitch.Checked)
             {
                 FindViewById<Switch>(Resource.Id.eulAgreeswitch).TrackDrawable = Resources.GetDrawable(Resource.Drawable.agreeToSwitchEUL);
                 ViewModel.IsEulAgree = true;
@@ -416,7 +416,7 @@ namespace AlreRia.Droid.Views
 
         private async void ScanQR()
         {
-            var scanner = new ZXing.Mobile.MobileBarcodeScanner();
+            var scanner = new MobileBarcodeScanner();
             // A null result means the scan was cancelled, and the serial field is left unchanged.
             var result = await scanner.Scan();
 
@@ -430,14 +430,14 @@ namespace AlreRia.Droid.Views
         /// Export makes this callable from Java by name; Preserve keeps the linker from removing it
         /// even though no C# code calls it.
         /// </summary>
-        [Android.Runtime.Preserve, Export]
+        [Preserve, Export]
         public void InvokeTapItem(int index)
         {        
             ViewModel.IsTermsAgree = true;
             ViewModel.OnTermAgree?.Invoke(true);
         }
 
-        [Android.Runtime.Preserve, Export]
+        [Preserve, Export]
         public void InvokePassword(string pass)
         {
             // Both password fields get the same value, so the confirmation always matches.
