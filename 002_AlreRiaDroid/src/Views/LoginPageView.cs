@@ -24,11 +24,11 @@ using Xamarin.Facebook.Login.Widget;
 namespace AlreRia.Droid.Views
 {
     [Activity(Label = "LoginPageView", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class LoginPageView : BaseView<LoginPageViewModel>, Xamarin.Facebook.IFacebookCallback
+    public class LoginPageView : BaseView<LoginPageViewModel>, IFacebookCallback
     {
         private const int LOCATION_PERMISSION_REQUEST_CODE = 101;
 
-        private ICallbackManager _mCallbackManager;
+        private ICallbackManager _callbackManager;
         private LoginPageViewModel _loginPageViewModel;
         
         private TextView _facebookCustomButton;
@@ -73,12 +73,12 @@ namespace AlreRia.Droid.Views
                 var loginButton = FindViewById<LoginButton>(Resource.Id.buttonFacebookLogin);
                 loginButton.SetReadPermissions("email","public_profile");
 
-                _mCallbackManager = CallbackManagerFactory.Create();
+                _callbackManager = CallbackManagerFactory.Create();
 
-                loginButton.RegisterCallback(_mCallbackManager, this);
+                loginButton.RegisterCallback(_callbackManager, this);
                 // Registered on both the button and the LoginManager, because the custom button
                 // below starts login through LoginManager rather than through the LoginButton.
-                LoginManager.Instance.RegisterCallback(_mCallbackManager, this);
+                LoginManager.Instance.RegisterCallback(_callbackManager, this);
                 // With no stored app token, any cached Facebook session is cleared so the next
                 // Facebook login starts fresh instead of reusing the previous account.
                 if (_loginPageViewModel.IsTokenEmpty())
@@ -193,14 +193,14 @@ namespace AlreRia.Droid.Views
             }
         }
 
-        void RequestPermission(string strPermission, int perCode, Context _c, Activity _a)
+        void RequestPermission(string permission, int requestCode, Context context, Activity activity)
         {
-            ActivityCompat.RequestPermissions(_a, new string[] { strPermission }, perCode);
+            ActivityCompat.RequestPermissions(activity, new string[] { permission }, requestCode);
         }
 
-        bool CheckPermission(string strPermission, Context _c, Activity _a)
+        bool CheckPermission(string permission, Context context, Activity activity)
         {
-            Permission result = ContextCompat.CheckSelfPermission(_c, strPermission);
+            Permission result = ContextCompat.CheckSelfPermission(context, permission);
             if (result == Permission.Granted)
             {
                 return true;
@@ -231,16 +231,16 @@ namespace AlreRia.Droid.Views
             base.OnActivityResult(requestCode, resultCode, data);
             // Forwards every activity result to the Facebook callback manager; without it the SDK
             // login flow never reaches OnSuccess, OnCancel or OnError.
-            _mCallbackManager.OnActivityResult(requestCode,(int) resultCode, data);
+            _callbackManager.OnActivityResult(requestCode,(int) resultCode, data);
         }
 
-        public void ShowKeyboard(View pView)
+        public void ShowKeyboard(View view)
         {
-            pView.RequestFocus();
-            InputMethodManager inputMethodManager = pView.Context.GetSystemService(Context.InputMethodService) as InputMethodManager;
+            view.RequestFocus();
+            InputMethodManager inputMethodManager = view.Context.GetSystemService(Context.InputMethodService) as InputMethodManager;
             // The cast yields null if the service is not an InputMethodManager, which would throw
             // on this call.
-            inputMethodManager.ShowSoftInput(pView, ShowFlags.Implicit);
+            inputMethodManager.ShowSoftInput(view, ShowFlags.Implicit);
         }
 
         public override void ShowSpinner()
@@ -255,10 +255,10 @@ namespace AlreRia.Droid.Views
             ViewModel.HideNoInternet();
         }
 
-        public void HideKeyboard(View pView)
+        public void HideKeyboard(View view)
         {
-            InputMethodManager inputMethodManager = pView.Context.GetSystemService(Context.InputMethodService) as InputMethodManager;
-            inputMethodManager.HideSoftInputFromWindow(pView.WindowToken, HideSoftInputFlags.None);
+            InputMethodManager inputMethodManager = view.Context.GetSystemService(Context.InputMethodService) as InputMethodManager;
+            inputMethodManager.HideSoftInputFromWindow(view.WindowToken, HideSoftInputFlags.None);
         }
 
         /// <summary>
