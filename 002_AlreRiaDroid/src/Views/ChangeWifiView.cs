@@ -18,7 +18,7 @@ namespace AlreRia.Droid.Views
 
             SetContentViewBase(Resource.Layout.ChangeWifiView, "Select WiFi access point");
 
-            Android.Widget.Toolbar toolbar = (Android.Widget.Toolbar)FindViewById(Resource.Id.main_toolbar);
+            Toolbar toolbar = (Toolbar)FindViewById(Resource.Id.main_toolbar);
 
             SetActionBar(toolbar);
 

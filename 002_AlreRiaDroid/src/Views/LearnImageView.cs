@@ -51,11 +51,11 @@ namespace AlreRia.Droid.Views
                     break;
                 case 0:
                     FindViewById<ImageView>(Resource.Id.imageView).SetImageResource(Resource.Drawable.intro_1);
-                    FindViewById<Android.Widget.EditText>(Resource.Id.txtWizardText).Text = Resources.GetString(Resource.String.Step1);
+                    FindViewById<EditText>(Resource.Id.txtWizardText).Text = Resources.GetString(Resource.String.Step1);
                     break;
                 case 1:
                     FindViewById<ImageView>(Resource.Id.imageView).SetImageResource(Resource.Drawable.intro_2);
-                    FindViewById<Android.Widget.EditText>(Resource.Id.txtWizardText).Text = Resources.GetString(Resource.String.Step2);
+                    FindViewById<EditText>(Resource.Id.txtWizardText).Text = Resources.GetString(Resource.String.Step2);
                     break;
                 // Any page from 2 up ends the walkthrough through NextCommand.
                 default:

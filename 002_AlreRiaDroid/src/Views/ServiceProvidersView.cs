@@ -52,7 +52,7 @@ namespace AlreRia.Droid.Views
 
             base.ShowSpinner();
             ViewModel.BuySubscription += BuySubscription;
-            var toolbar = (Android.Widget.Toolbar)this.FindViewById(Resource.Id.toolbar);
+            var toolbar = (Toolbar)this.FindViewById(Resource.Id.toolbar);
             this.SetActionBar(toolbar);
             this.ActionBar.SetDisplayHomeAsUpEnabled(true);
             FindViewById<TextView>(Resource.Id.toolBart).Text = Resources.GetString(Resource.String.subscription);

@@ -37,7 +37,7 @@ namespace AlreRia.Droid.Views
             _swOff = Resources.GetDrawable(Resource.Drawable.swoff);
             // Keeps the track drawable and AllowNotification in step with the switch; the value is
             // only saved on pause.
-            _switch.CheckedChange += (object sender, Android.Widget.CompoundButton.CheckedChangeEventArgs e) =>
+            _switch.CheckedChange += (object sender, CompoundButton.CheckedChangeEventArgs e) =>
             {
 
                 if (e.IsChecked)
