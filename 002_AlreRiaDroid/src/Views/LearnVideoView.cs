@@ -88,11 +88,11 @@ namespace AlreRia.Droid.Views
             // Group 1 captures the id after "youtu.be/", "youtube.com/embed/" or a "v=" or "v/"
             // query part; a non-matching URL returns null.
             string pattern = @"youtu(?:\.be|be\.com)/(?:.*v(?:/|=)|(?:.*/)?)([a-zA-Z0-9-_]+)";
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(pattern);
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(pattern);
 
-            System.Text.RegularExpressions.Match m = reg.Match(strVideoURL);
-            if (!m.Success) return null;
-            var videoId = m.Groups[1].Value;
+            System.Text.RegularExpressions.Match match = regex.Match(strVideoURL);
+            if (!match.Success) return null;
+            var videoId = match.Groups[1].Value;
             return videoId;
         }
         private void FnPlayInWebView()
@@ -100,12 +100,12 @@ namespace AlreRia.Droid.Views
             // The template's literal "640" and "360" become placeholder tokens first, and the
             // tokens are then swapped for the computed size; this only works while the template
             // holds exactly one "640" and one "360".
-            var htmlTest = html.Replace("640", "videoWidth").Replace("360", "videoHeight");
+            var htmlTemplate = html.Replace("640", "videoWidth").Replace("360", "videoHeight");
             string strUrl = "http://youtube.com/embed/Gl2sy4QXa-M";
 
             // The "strUrl" token is replaced before the sizes are filled in, so the numeric
             // strings cannot collide with it.
-            var htmlstr = htmlTest.Replace("strUrl", strUrl).Replace("videoWidth", videoWidth.ToString()).Replace("videoHeight", videoHeight.ToString());
+            var pageHtml = htmlTemplate.Replace("strUrl", strUrl).Replace("videoWidth", videoWidth.ToString()).Replace("videoHeight", videoHeight.ToString());
             _myWebView.Settings.JavaScriptEnabled = true;
             _myWebView.SetWebChromeClient(new WebChromeClient());
             _myWebView.Settings.DefaultZoom = WebSettings.ZoomDensity.Medium;
@@ -122,7 +122,7 @@ namespace AlreRia.Droid.Views
 
 
             // The page is loaded as inline data, so the iframe is the only remote content.
-            _myWebView.LoadData(htmlstr, "text/html", "UTF-8");
+            _myWebView.LoadData(pageHtml, "text/html", "UTF-8");
         }
 
         public override void ShowSpinner()
