@@ -32,10 +32,10 @@ namespace AlreRia.Droid.Views
             }
         }
 
-        private void TrackEvent(string obj)
+        private void TrackEvent(string error)
         {
             JSONObject eventProperties = new JSONObject();
-            eventProperties.Put("Error", obj);
+            eventProperties.Put("Error", error);
             DAL.Mixpanel.Track("ConnectingView", eventProperties);
         }
     }

@@ -62,10 +62,10 @@ namespace AlreRia.Droid.Views
             }
         }
 
-        private void TrackEvent(string obj)
+        private void TrackEvent(string error)
         {
             JSONObject eventProperties = new JSONObject();
-            eventProperties.Put("Error", obj);
+            eventProperties.Put("Error", error);
             DAL.Mixpanel.Track("DeviceSerialNumberView", eventProperties);
         }
 
@@ -128,9 +128,9 @@ namespace AlreRia.Droid.Views
 
         private void EulSwitchClick(object sender, EventArgs e)
         {
-            var switchT = (Switch)sender;
-            switchT.TrackDrawable = Resources.GetDrawable(switchT.Checked ? Resource.Drawable.agreeToSwitchEUL : Resource.Drawable.disagreeToSwitchEUL);
-            ViewModel.IsEulAgree = switchT.Checked;
+            var agreeSwitch = (Switch)sender;
+            agreeSwitch.TrackDrawable = Resources.GetDrawable(agreeSwitch.Checked ? Resource.Drawable.agreeToSwitchEUL : Resource.Drawable.disagreeToSwitchEUL);
+            ViewModel.IsEulAgree = agreeSwitch.Checked;
         }
     }
 }
