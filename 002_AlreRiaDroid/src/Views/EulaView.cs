@@ -88,8 +88,8 @@ namespace AlreRia.Droid.Views
         /// </summary>
         private void EulSwitchClick(object sender, EventArgs e)
         {
-            Android.Widget.Switch swi = (Android.Widget.Switch)sender;
-            swi.TrackDrawable = swi.Checked ? Resources.GetDrawable(Resource.Drawable.track) : Resources.GetDrawable(Resource.Drawable.trackOff);
+            Android.Widget.Switch eulaSwitch = (Android.Widget.Switch)sender;
+            eulaSwitch.TrackDrawable = eulaSwitch.Checked ? Resources.GetDrawable(Resource.Drawable.track) : Resources.GetDrawable(Resource.Drawable.trackOff);
         }
 
         protected override void OnStop()

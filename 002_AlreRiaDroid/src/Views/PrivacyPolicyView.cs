@@ -29,7 +29,7 @@ namespace AlreRia.Droid.Views
             var locationLayout = FindViewById<LinearLayout>(Resource.Id.bottomLayout);
 
             // Only the text is swapped per case below; the typeface is fixed once.
-            var tv = FindViewById<TextView>(Resource.Id.toolbar_title);
+            var toolbarTitle = FindViewById<TextView>(Resource.Id.toolbar_title);
 
             FindViewById<TextView>(Resource.Id.toolbar_title).SetTypeface(null, TypefaceStyle.Normal);
 
@@ -44,19 +44,19 @@ namespace AlreRia.Droid.Views
             {
                 case "Privacy":
                     webView.LoadUrl("https://vendor.example/docs/policy.htm");
-                    tv.Text = Resources.GetString(Resource.String.policy_title);
+                    toolbarTitle.Text = Resources.GetString(Resource.String.policy_title);
                     break;
                 case "EULA":
                     webView.LoadUrl("https://vendor.example/docs/terms.htm");
-                    tv.Text = Resources.GetString(Resource.String.eula_title);
+                    toolbarTitle.Text = Resources.GetString(Resource.String.eula_title);
                     break;
                 case "LearnMoreST":
-                    tv.Text = Resources.GetString(Resource.String.learnT);
+                    toolbarTitle.Text = Resources.GetString(Resource.String.learnT);
                     termLayout.Visibility = ViewStates.Visible;
                     webView.Visibility = ViewStates.Gone;
                     break;
                 case "LearnMoreFL":
-                    tv.Text = Resources.GetString(Resource.String.learnT);
+                    toolbarTitle.Text = Resources.GetString(Resource.String.learnT);
                     locationLayout.Visibility = ViewStates.Visible;
                     webView.Visibility = ViewStates.Gone;
                     break;

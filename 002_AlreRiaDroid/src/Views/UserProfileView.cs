@@ -74,8 +74,8 @@ namespace AlreRia.Droid.Views
             base.OnResume();
             // Fields are reloaded on every resume. Setting Checked afterwards raises
             // CheckedChange, which writes the same value back and sets the matching drawable.
-            var myData = (UserProfileViewModel)DataContext;
-            myData.InitializeFields();
+            var viewModel = (UserProfileViewModel)DataContext;
+            viewModel.InitializeFields();
             _switch.Checked = ViewModel.AccountInfoData.AllowNotification;
         }
 
