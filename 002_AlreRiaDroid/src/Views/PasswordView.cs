@@ -74,13 +74,13 @@ namespace AlreRia.Droid.Views
         public override void ShowSpinner()
         {
             base.ShowSpinner();
-            ((BaseViewModel)ViewModel).ShowNoInternet();
+            ViewModel.ShowNoInternet();
         }
 
         public override void HideSpinner()
         {
             base.HideSpinner();
-            ((BaseViewModel)ViewModel).HideNoInternet();
+            ViewModel.HideNoInternet();
         }
     }
 }
