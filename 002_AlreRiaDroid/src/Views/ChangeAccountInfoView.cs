@@ -38,7 +38,7 @@ namespace AlreRia.Droid.Views
                 {
                     
                     InputMethodManager imm = (InputMethodManager)GetSystemService(Android.Content.Context.InputMethodService);
-                    imm.HideSoftInputFromWindow(editTextUsername.WindowToken, 0);
+                    imm.HideSoftInputFromWindow(editTextUsername.WindowToken, HideSoftInputFlags.None);
                     llAccount.RequestFocus();
                 }
 
