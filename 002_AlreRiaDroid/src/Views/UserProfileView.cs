@@ -37,7 +37,7 @@ namespace AlreRia.Droid.Views
             _swOff = Resources.GetDrawable(Resource.Drawable.swoff);
             // Keeps the track drawable and AllowNotification in step with the switch; the value is
             // only saved on pause.
-            _switch.CheckedChange += (object sender, Android.Widget.CompoundButton.CheckedChangeEventArgs e) =>
+            _switch.CheckedChange += (object sender, CompoundButton.CheckedChangeEventArgs e) =>
             {
 
                 if (e.IsChecked)
@@ -74,8 +74,8 @@ namespace AlreRia.Droid.Views
             base.OnResume();
             // Fields are reloaded on every resume. Setting Checked afterwards raises
             // CheckedChange, which writes the same value back and sets the matching drawable.
-            var myData = (UserProfileViewModel)DataContext;
-            myData.InitializeFields();
+            var viewModel = (UserProfileViewModel)DataContext;
+            viewModel.InitializeFields();
             _switch.Checked = ViewModel.AccountInfoData.AllowNotification;
         }
 
