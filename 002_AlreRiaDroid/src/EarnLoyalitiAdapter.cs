@@ -17,13 +17,13 @@ namespace AlreRia.Droid
 	/// </summary>
 	public class EarnLoyalitiAdapter : BaseAdapter
 	{
-		private List<EarnLoyaliti> _spendLoyaliti;
+		private List<EarnLoyaliti> _earnLoyaliti;
 		private Activity _activity;
 		private readonly Dictionary<View, EventHandler> _clicks = new Dictionary<View, EventHandler>();
 
-		public EarnLoyalitiAdapter(Activity activity, List<EarnLoyaliti> spendLoyaliti)
+		public EarnLoyalitiAdapter(Activity activity, List<EarnLoyaliti> earnLoyaliti)
 		{
-			_spendLoyaliti = spendLoyaliti;
+			_earnLoyaliti = earnLoyaliti;
 		}
 
 		public override int Count {
@@ -32,11 +32,11 @@ namespace AlreRia.Droid
 
 		public int GetCount()
 		{
-			if (_spendLoyaliti == null)
+			if (_earnLoyaliti == null)
 			{
 				return 0;
 			}
-			return _spendLoyaliti.Count;
+			return _earnLoyaliti.Count;
 		}
 
 		/// <summary>
@@ -68,10 +68,10 @@ namespace AlreRia.Droid
 			{
 				doneButton.Click -= click;
 			}
-			doneButton.Click += _clicks[doneButton] = _spendLoyaliti[position].CallIotDevices;
-			v.FindViewById<TextView>(Resource.Id.task_text).Text = _spendLoyaliti[position].Task;
-			v.FindViewById<TextView>(Resource.Id.description_text).Text = _spendLoyaliti[position].Descriprion;
-			v.FindViewById<TextView>(Resource.Id.data_text_2).Text = _spendLoyaliti[position].Points.ToString();
+			doneButton.Click += _clicks[doneButton] = _earnLoyaliti[position].CallIotDevices;
+			v.FindViewById<TextView>(Resource.Id.task_text).Text = _earnLoyaliti[position].Task;
+			v.FindViewById<TextView>(Resource.Id.description_text).Text = _earnLoyaliti[position].Descriprion;
+			v.FindViewById<TextView>(Resource.Id.data_text_2).Text = _earnLoyaliti[position].Points.ToString();
 
 			return v;
 		}
