@@ -103,7 +103,7 @@ namespace AlreRia.Droid.Services
 			alert.Show ();
 		}
 
-		public void ShowInputMessageName (string title, string message, MessageButtonData positiveButton = null, MessageButtonData negativeButton = null, AlreRia.Core.Data.WifiMonitorData selectedNetwork = null)
+		public void ShowInputMessageName (string title, string message, MessageButtonData positiveButton = null, MessageButtonData negativeButton = null, WifiMonitorData selectedNetwork = null)
 		{
 			var taskCompletitionSource = new TaskCompletionSource<object> ();
 			var topActivity = Mvx.Resolve<IMvxAndroidCurrentTopActivity> ().Activity;
@@ -152,12 +152,12 @@ namespace AlreRia.Droid.Services
 		{
 			// Uses the application context rather than an activity, so the toast still works when
 			// no activity is in front.
-			var topActivity = Mvx.Resolve<IMvxAndroidGlobals> ().ApplicationContext;
+			var applicationContext = Mvx.Resolve<IMvxAndroidGlobals> ().ApplicationContext;
 
 			// With no positive button only a short toast is shown and the negative button is
 			// ignored.
 			if (positiveButton == null) {
-				Toast.MakeText (topActivity, message, ToastLength.Short).Show ();
+				Toast.MakeText (applicationContext, message, ToastLength.Short).Show ();
 				return;
 			}
 
