@@ -42,7 +42,7 @@ namespace AlreRia.Droid.Services
                 }
 
                 // Get the location manager
-                _locationManager = (LocationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.LocationService);
+                _locationManager = (LocationManager)Android.App.Application.Context.GetSystemService(Context.LocationService);
 
                 _droidLocationListener = new DroidLocationListener();
 
@@ -95,7 +95,7 @@ namespace AlreRia.Droid.Services
         {
             try
             {
-                LocationManager locationManager = (LocationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.LocationService);
+                LocationManager locationManager = (LocationManager)Android.App.Application.Context.GetSystemService(Context.LocationService);
 
                 // Either GPS or network being enabled counts as access. Any exception yields
                 // false.
@@ -132,7 +132,7 @@ namespace AlreRia.Droid.Services
         /// <summary>
         /// Droid location listener.
         /// </summary>
-        public class DroidLocationListener : Java.Lang.Object, Android.Locations.ILocationListener
+        public class DroidLocationListener : Java.Lang.Object, ILocationListener
         {
             /// <summary>
             /// Raises the location changed event.
