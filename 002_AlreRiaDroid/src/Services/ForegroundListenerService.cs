@@ -44,7 +44,7 @@ namespace AlreRia.Droid.Services
         public ForegroundListenerService()
         {
             global::Android.Content.Context context = Mvx.Resolve<IMvxAndroidGlobals>().ApplicationContext;
-            Android.App.Application app = context as global::Android.App.Application;
+            Application app = context as Application;
             // Callbacks are registered only when the context is an Application. Otherwise neither
             // event ever fires.
             app?.RegisterActivityLifecycleCallbacks(this);            
