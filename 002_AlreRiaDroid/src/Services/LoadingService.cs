@@ -55,9 +55,9 @@ namespace AlreRia.Droid.Services
                 // The padding centres the spinner inside a window-sized view. For a 1080x1920
                 // window it is 440 left and right and 860 top and bottom.
                 progressBar.SetPadding(width / 2 - 100, height / 2 - 100, width / 2 - 100, height / 2 - 100);
-                var relativeLayout = new RelativeLayout.LayoutParams(width, height);
-                relativeLayout.AddRule(LayoutRules.CenterVertical);
-                _activity.AddContentView(progressBar, relativeLayout);
+                var layoutParams = new RelativeLayout.LayoutParams(width, height);
+                layoutParams.AddRule(LayoutRules.CenterVertical);
+                _activity.AddContentView(progressBar, layoutParams);
 
                 progressBar.Visibility = ViewStates.Visible;
             });
