@@ -16,9 +16,9 @@ namespace AlreRia.Droid.Services
         private int stop;
 
         /// <summary>
-        /// The ports.
+        /// The next port.
         /// </summary>
-        private int ports;
+        private int nextPort;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="T:AlreRia.Droid.Services.PortList"/> class.
@@ -31,7 +31,7 @@ namespace AlreRia.Droid.Services
             // then -1.
             start = starts;
             stop = stops;
-            ports = start;
+            nextPort = start;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace AlreRia.Droid.Services
         {
             // True while the next port is not past stop. When starts exceeds stops it is false
             // from the first call.
-            return (stop - ports) >= 0;
+            return (stop - nextPort) >= 0;
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace AlreRia.Droid.Services
         {
             if (MorePorts())
             {
-                return ports++;
+                return nextPort++;
             }
             else
             {
