@@ -132,7 +132,7 @@ namespace AlreRia.Droid.PushNotification
         }
     }
 
-    [Android.App.Service]
+    [Service]
     [IntentFilter(new[] { "com.google.firebase.INSTANCE_ID_EVENT" })]
     public class HiFirebaseIIDService : FirebaseInstanceIdService
     {
@@ -167,7 +167,7 @@ namespace AlreRia.Droid.PushNotification
 
 
 
-                var templateRegistration = PushNotificationData.NotificationHub.RegisterTemplate(pnsHandler, "defaultTemplate", 
+                PushNotificationData.NotificationHub.RegisterTemplate(pnsHandler, "defaultTemplate", 
                     PushNotificationData.FCMTemplateBody, PushNotificationData.SubscriptionTags);
 
                 Log.Debug(PushNotificationData.DebugTag, "Successful registration of ID " + registration.RegistrationId);
@@ -179,7 +179,7 @@ namespace AlreRia.Droid.PushNotification
         }
     }
 
-    [Android.App.Service]
+    [Service]
     [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
     public class HiFirebaseMessagingService : FirebaseMessagingService
     {
@@ -246,9 +246,9 @@ namespace AlreRia.Droid.PushNotification
                 intent.PutExtra("id", id);
             }
             
-            if (int.TryParse(risk, out var risItem))
+            if (int.TryParse(risk, out var riskItem))
             {
-                intent.PutExtra("notify", risItem);
+                intent.PutExtra("notify", riskItem);
             }
 
             var pendingIntent = PendingIntent.GetActivity(this, 0 /* Request code */, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent);
